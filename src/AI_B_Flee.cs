@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class AI_B_Flee : AI_B_MoveToTarget 
+{
+	//
+	// Components
+	//
+
+	public PanicInput panicInput;
+
+	/// <summary>
+	/// Valid only while panicking and inside the range of the refuge point;
+	/// CheckCloseEnoughToPosition keeps its hysteresis state across calls.
+	/// </summary>
+	public override bool IsValid()
+	{
+		if ( ! panicInput.panics )
+		{
+			return false;
+		}
+
+		return CheckCloseEnoughToPosition( panicInput.refugePoint.position );
+	}
+
+	protected override void OnDeactivate()
+	{
+		base.OnDeactivate();
+		panicInput.CalmDown();
+	}
+
+	public override void Behave()
+	{
+		// Value is read with no HasValue check, so an unreachable refuge point throws here.
+		Vector3? pathingInfoDir = pathingInfo.GetTravelDirection( panicInput.refugePoint );
+		Vector3 xzDir = Math.FlattenY( pathingInfoDir.Value );
+	
+		// Face in that direction
+		focusInput.SetLookDirection( xzDir );
+	
+		// Move in that direction
+		Vector3 localDir = trans.InverseTransformDirection( xzDir );
+		movementInput.SetMovementVector( localDir );
+	}
+	
+}

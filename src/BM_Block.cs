@@ -1,0 +1,26 @@
+public class BM_Block : AI_Behaviour {
+
+    public CombatInput combatInput;
+    public A_Block blockAction;
+
+    /// <summary>
+    /// Valid only while the block input is held; releasing it stops the block through OnDeactivate.
+    /// </summary>
+    public override bool IsValid () {
+        bool block = combatInput.block;
+
+        return block;
+    }
+
+    protected override void OnActivate () {
+        blockAction.StartBlock ();
+
+        base.OnActivate ();
+    }
+
+    protected override void OnDeactivate () {
+        blockAction.StopBlock ();
+
+        base.OnDeactivate ();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses the mission-failed behaviour unchanged.
+/// </summary>
+public class PlayerDeadPhase : MissionFailedPhase
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component; PortalEntrance finds the exit camera beneath it.
+/// </summary>
+public class PortalExit : MonoBehaviour {
+}

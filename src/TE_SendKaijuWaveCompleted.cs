@@ -1,0 +1,10 @@
+/// <summary>
+/// Raises the survival-wave-completed event.
+/// </summary>
+public class TE_SendKaijuWaveCompleted : TriggeredEvent
+{
+    public override void Trigger()
+    {
+        GameEvents.OnSurvivalWaveCompleted();
+    }
+}
