@@ -85,7 +85,7 @@ public class AI_B_AttackTarget : AI_Behaviour
 	{
 		Vector3 us = Math.FlattenY(trans.position);
 		Vector3 them = Math.FlattenY( targetPosition );
-		float distance = ( us - them ).SqrMagnitude();
+		float distance = ( us - them ).sqrMagnitude;
 
 		float max = rangeDefinition.maxRange * rangeDefinition.maxRange;
 		float min = rangeDefinition.sweetRange * rangeDefinition.sweetRange;

@@ -63,7 +63,7 @@ public class AI_B_EnemySpecialAttack : AI_Behaviour
 
 		// Special moves are used only against a NavigationEntity whose Entity is a player
 		// character; anything else is rejected.
-		if ( ne == null || ( ne != null && ne.gameObject.GetComponentInChildren<Entity>().type != EntityType.PLAYER_CHARACTER ))
+		if ( ne == null || ( ne != null && ne.gameObject.GetComponentInChildren<Entity>().type != EntityType.Player ))
 		{
 			return false;
 		}

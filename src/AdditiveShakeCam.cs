@@ -1,4 +1,3 @@
-using SpaghettiMachine;
 using System.Collections;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SpaghettiMachine;
 
 /// <summary>
 /// Where a rect is anchored, as fractions of its size; (0.5, 0.5) is the centre.

@@ -41,7 +41,7 @@ public class AttackCollider : InsiderTrigger<DamageCollider> {
         var infos = new List<DamageInfo>();
         foreach (var insider in insiders) {
             var info = insider.TakeDamage(modifiedDamageInfo);
-            if (info.result != HitResult.MISSED) {
+            if (info.result != HitResult.MISS) {
                 wasHit = true;
             }
 

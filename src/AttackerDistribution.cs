@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SpaghettiMachine;
 using System.Collections.Generic;
 using System.Collections;
 

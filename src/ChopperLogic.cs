@@ -40,8 +40,8 @@ public class ChopperLogic : MonoBehaviour
 
 	void OnHit( DamageInfo info )
 	{
-		// Hits from Environment entities are ignored: no hit animation and no event.
-		if( info.culprit.GetComponentInChildren<Entity>().type != EntityType.Environment )
+		// Hits from Building entities are ignored: no hit animation and no event.
+		if( info.culprit.GetComponentInChildren<Entity>().type != EntityType.Building )
 		{
 			animator.Play( hitAnim );
 

@@ -93,11 +93,11 @@ public class CombatImpactEffects : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only PHYSICAL and ACID damage spawn anything. Other types are ignored. The directions here
+    /// Only MELEE and ACID damage spawn anything. Other types are ignored. The directions here
     /// are mirrored from SpawnHitEffect because this side receives the blow.
     /// </summary>
     public void SpawnGetHitEffect(DamageInfo info) {
-        if (info.type == DamageType.PHYSICAL) {
+        if (info.type == DamageType.MELEE) {
             getHitDir = info.attackDirection;
 
             var getHitEffectPos = Vector3.zero;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using KaijuStructs;
 
 public class CreateGUITexture : MonoBehaviour 
 {

@@ -125,7 +125,7 @@ public class CustomizerIntefaceSwitch : InterfaceSwitch
 		CameraOffAxis coa = cameraRoot.GetComponent<CameraOffAxis>();
 		cameraRoot.SetActive(true);
 		if(coa != null)
-			yield return cameraRoot.GetComponent<CameraOffAxis>().AnimateOffAxis();
+			yield return cameraRoot.GetComponent<CameraOffAxis>().AnimateOffAxis(0.5f);
 		FadeAll(1);
 		yield return toolFrameBack.FadeAlpha(1,0.25f, EasingType.easeOut);
 

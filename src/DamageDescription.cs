@@ -3,7 +3,7 @@ using UnityEngine;
 
 [Serializable]
 public class DamageDescription {
-    public DamageType type = DamageType.PHYSICAL;
+    public DamageType type = DamageType.MELEE;
 
     public bool isKnockdown = false;
     public bool isStun = false;

@@ -21,7 +21,7 @@ public struct DamageInfo {
     public LivingEntity victim;
 
     public DamageInfo(GameObject culprit, DamageType type, float amount, 
-        bool isKnockdown, bool isStun, bool isCritical, bool isUnblockable) {
+        bool isKnockdown = false, bool isStun = false, bool isCritical = false, bool isUnblockable = false) {
         this.culprit = culprit;
         this.type = type;
         this.amount = amount;

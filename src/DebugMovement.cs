@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using TaskFramework;
 
 public class DebugMovement : MonoBehaviour {
 	const int QUEUE_SIZE = 2000;

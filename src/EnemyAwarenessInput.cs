@@ -1,5 +1,4 @@
 using System;
-using SpaghettiMachine;
 using SLinq;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Missions;
+using static Missions;
 
 /// <summary>
 /// Static hub of game events. Each field is shared process-wide, so subscribers outlive scenes

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SpaghettiMachine;
 
 /// <summary>
 /// Startup step run as a coroutine; progress defaults to 0 until finished, then 1.

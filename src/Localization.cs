@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using System.Security.Cryptography;
-using SpaghettiMachine;
 
 /// <summary>
 /// Loads one translator per sheet and exposes static lookups; until loading ends every sheet has an
@@ -157,7 +156,7 @@ public class Localization : Initializer
 		Dictionary<string, Translator> translators = new Dictionary<string, Translator>();
 		WWW index = new WWW(path + INDEX_FILE);
 		
-        Hashtable ht = index.responseHeaders;
+        Hashtable ht = new Hashtable(index.responseHeaders);
         foreach(DictionaryEntry entry in ht)
         {
              UnityEngine.Debug.Log(" K "+entry.Key + ": V " + entry.Value);

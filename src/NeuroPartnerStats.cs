@@ -1,5 +1,5 @@
 using UnityEngine;
-using Missions;
+using static Missions;
 
 /// <summary>
 /// --- Facade for group of stat modifiers used for Neuro Partners.

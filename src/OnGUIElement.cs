@@ -288,7 +288,7 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="value">Value.</param>
 	public float EaseValue(EasingType type, float value) {
 		// Linear skips the easing factory and returns the progress unchanged.
-		if(type == EasingType.linear)return value;
+		if(type == EasingType.none)return value;
 		return EasingFunction.Create(type).Ease(value);
 	}
 

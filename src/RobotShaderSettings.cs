@@ -1,8 +1,6 @@
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
-using RSG;
-using SpaghettiMachine.Actions;
 using UnityEngine;
 
 public class RobotShaderSettings : MonoBehaviour

@@ -125,7 +125,7 @@ public class ShareDesignScreen : InterfaceScreen {
 	}
 
 	IEnumerator DoFadeAll(float alpha) {
-		var easeType = alpha < 1f ? EasingType.EaseOut : EasingType.EaseIn;
+		var easeType = alpha < 1f ? EasingType.easeOut : EasingType.easeIn;
 		downloadBtn.FadeAlpha(alpha, fadeDuration, easeType);
 		facebookBtn.FadeAlpha(alpha, fadeDuration, easeType);
 		twitterBtn.FadeAlpha(alpha, fadeDuration, easeType);

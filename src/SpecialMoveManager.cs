@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Missions;
+using static Missions;
 
 /// <summary>
 /// Owns the player's special moves, their shared charging, and the running of one move at a time.

@@ -1,5 +1,5 @@
 using System;
-using Missions;
+using static Missions;
 using UnityEngine;
 
 public class StartGameStateOnEvent : MonoBehaviour

@@ -21,7 +21,7 @@ public class StopTrigger : MonoBehaviour {
 
 	void OnTriggerEnter(Collider c) {
 		var entity = Hierarchy.GetComponentInParents<Entity>(c.transform);
-		if (entity.type == Entity.Types.Player) {
+		if (entity.type == EntityType.Player) {
 			// Stopping by name first keeps an earlier fade from running alongside the new one; the
 			// new fade starts from whatever speed the interrupted one reached.
 			StopCoroutine("FadeImpl");
@@ -31,7 +31,7 @@ public class StopTrigger : MonoBehaviour {
 
 	void OnTriggerExit(Collider c) {
 		var entity = Hierarchy.GetComponentInParents<Entity>(c.transform);
-		if (entity.type == Entity.Types.Player) {
+		if (entity.type == EntityType.Player) {
 			StopCoroutine("FadeImpl");
 			StartCoroutine("FadeImpl", 1f);
 		}

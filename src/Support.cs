@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SpaghettiMachine;
 using System.Text;
 using System.Security.Cryptography;
 using System.Linq;

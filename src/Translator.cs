@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using SpaghettiMachine;
 
 /// <summary>
 /// Holds one sheet's key-to-text map plus image slots for values that name image files.

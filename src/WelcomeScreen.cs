@@ -70,7 +70,7 @@ public class WelcomeScreen : InterfaceScreen {
 		
 		// GUI.enabled stays set for the rest of this OnGUI pass.
 		GUI.enabled = Application.platform != RuntimePlatform.WindowsPlayer && Application.platform != RuntimePlatform.OSXPlayer;
-		if (SessionManager.instance.status == SessionManager.Status.LoggedOut) {
+		if (SessionManager.instance.status == SessionManager.Status.LOGGED_OUT) {
 			loginBtn.Draw();
 		} else {
 			logoutBtn.Draw();

@@ -1,6 +1,4 @@
 using UnityEngine;
-using SpaghettiMachine;
-using STLib;
 
 /// <summary>
 /// Renders a localized label into its own render texture, which then becomes this object's main

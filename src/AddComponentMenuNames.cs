@@ -1,0 +1,4 @@
+public static class AddComponentMenuNames
+{
+	public const string SPECIAL_ATTACKS = "Special Attacks/";
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BrainLocation : MonoBehaviour
+{
+	public AI_Brain brain;
+}

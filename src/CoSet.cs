@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CoSet
+{
+	public Coroutine func;
+	public bool completed;
+}

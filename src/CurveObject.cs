@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CurveObject : MonoBehaviour
+{
+	public Curve curve;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GUIStyleAsset : ScriptableObject
+{
+	public GUIStyle guiStyle = new GUIStyle();
+}

@@ -1,0 +1,5 @@
+public enum PosterOrientation
+{
+	Horizontal,
+	Vertical
+}

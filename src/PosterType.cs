@@ -1,0 +1,6 @@
+// A Blueprint poster shows the robot with the blueprint shader settings.
+public enum PosterType
+{
+	Normal,
+	Blueprint
+}

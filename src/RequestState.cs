@@ -1,0 +1,7 @@
+public enum RequestState
+{
+	DONE,
+	PENDING,
+	PAUSED,
+	CANCELLED
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class RobotIconPresets : MonoBehaviour
+{
+	public List<RobotIconPreset> presets;
+}

@@ -1,0 +1,11 @@
+public enum StyleType
+{
+	none,
+	button,
+	box,
+	label,
+	textField,
+	textArea,
+	toggle,
+	identifier
+}

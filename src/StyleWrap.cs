@@ -1,0 +1,5 @@
+public enum StyleWrap
+{
+	clamp,
+	repeat
+}
