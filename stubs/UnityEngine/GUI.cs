@@ -222,10 +222,12 @@ namespace UnityEngine
 			}
 		}
 
+		// The rect moved and scaled by the GUI matrix; a rotation turns the control in place.
 		internal static Rect ToScreen(Rect r)
 		{
-			Vector3 a = matrix.MultiplyPoint3x4(new Vector3(r.xMin, r.yMin, 0f)), b = matrix.MultiplyPoint3x4(new Vector3(r.xMax, r.yMax, 0f));
-			return Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
+			Vector3 c = matrix.MultiplyPoint3x4(new Vector3(r.center.x, r.center.y, 0f));
+			float w = r.width * matrix.MultiplyVector(Vector3.right).magnitude, h = r.height * matrix.MultiplyVector(Vector3.up).magnitude;
+			return new Rect(c.x - w / 2f, c.y - h / 2f, w, h);
 		}
 
 		internal static void Record(string kind, GUIContent content, Rect position)

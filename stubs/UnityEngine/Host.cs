@@ -423,7 +423,7 @@ namespace UnityEngine
 				bool own = engine && t.Assembly == typeof(Host).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly || !(own || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(own || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						continue;
 					object v = CloneValue(f.GetValue(from), f.FieldType, map, depth);
 					if (v != Skip)

@@ -1,5 +1,6 @@
-// Stand-in for the engine's scripting API: colliders with ray tests, rigidbodies, joints and Physics (no simulation).
+// Stand-in for the engine's scripting API: colliders with ray tests, rigidbodies, joints and Physics (ray queries over the scene's colliders, no simulation).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -203,8 +204,14 @@ namespace UnityEngine
 	{
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = -5)
 		{
-			hitInfo = new RaycastHit();
-			return false;
+			RaycastHit[] hits = RaycastAll(origin, direction, distance, layerMask);
+			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
+			return hits.Length > 0;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+		{
+			return Raycast(origin, direction, out hitInfo, Mathf.Infinity);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = -5)
@@ -212,9 +219,19 @@ namespace UnityEngine
 			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
 		}
 
+		// Every enabled collider on an active object in the mask, nearest first.
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = -5)
 		{
-			return new RaycastHit[0];
+			List<RaycastHit> hits = new List<RaycastHit>();
+			Ray ray = new Ray(origin, direction);
+			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out RaycastHit hit, distance))
+					hits.Add(hit);
+			}
+			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+			return hits.ToArray();
 		}
 
 		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)

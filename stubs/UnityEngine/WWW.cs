@@ -1,5 +1,5 @@
 // Stand-in for the engine's scripting API: WWW, WWWForm and AssetBundle. file:// and http:// addresses are fetched for
-// real (relative ones against Application.absoluteURL); asset bundles come from the host program's bundle table.
+// real (relative ones against Application.absoluteURL, or the data path where there is no page); asset bundles come from the host program's bundle table.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,7 +46,7 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form)
 		{
 			if (!url.Contains("://"))
-				url = new Uri(new Uri(string.IsNullOrEmpty(Application.absoluteURL) ? "file:///" : Application.absoluteURL), url).ToString();
+				url = new Uri(new Uri(string.IsNullOrEmpty(Application.absoluteURL) ? "file://" + Application.dataPath + "/" : Application.absoluteURL), url).ToString();
 			this.url = url;
 			if (url.StartsWith("file://"))
 			{
@@ -142,6 +142,8 @@ namespace UnityEngine
 		public void LoadImageIntoTexture(Texture2D tex)
 		{
 			tex.LoadImage(bytes);
+			if (string.IsNullOrEmpty(tex.name))
+				tex.name = Path.GetFileNameWithoutExtension(url);
 		}
 
 		public void Dispose()
