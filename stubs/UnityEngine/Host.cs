@@ -70,6 +70,7 @@ namespace UnityEngine
 			pending = null;
 			Time.Reset();
 			Input.Reset();
+			Physics.Reset();
 			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the engine's scripting API: colliders with ray tests, rigidbodies, joints and Physics (ray queries over the scene's colliders, no simulation).
+// Stand-in for the engine's scripting API: colliders with ray tests, rigidbodies, joints and Physics (ray queries and trigger messages over the scene's colliders, no simulation).
 using System;
 using System.Collections.Generic;
 
@@ -238,8 +238,62 @@ namespace UnityEngine
 		{
 		}
 
+		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		// Trigger messages between overlapping bounds, where one collider is a trigger and one side
+		// moves (a rigidbody or a character controller on it or above it).
 		internal static void Step()
 		{
+			List<Collider> all = new List<Collider>();
+			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
+				if (((Collider)o).enabled)
+					all.Add((Collider)o);
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			for (int i = 0; i < all.Count; i++)
+			{
+				for (int j = i + 1; j < all.Count; j++)
+				{
+					Collider a = all[i], b = all[j];
+					if ((a.isTrigger || b.isTrigger) && (Moves(a) || Moves(b)) && Overlap(a.bounds, b.bounds))
+						now.Add(new KeyValuePair<Collider, Collider>(a, b));
+				}
+			}
+			foreach (KeyValuePair<Collider, Collider> pair in now)
+				Send(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+			foreach (KeyValuePair<Collider, Collider> pair in touching)
+				if (!now.Contains(pair) && pair.Key && pair.Value)
+					Send(pair, "OnTriggerExit");
+			touching = now;
+		}
+
+		internal static void Reset()
+		{
+			touching.Clear();
+		}
+
+		static bool Moves(Collider c)
+		{
+			if (c is CharacterController)
+				return true;
+			for (Transform t = c.transform; t != null; t = t.parent)
+				if (t.GetComponent<Rigidbody>() != null)
+					return true;
+			return false;
+		}
+
+		static bool Overlap(Bounds a, Bounds b)
+		{
+			return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
+		}
+
+		static void Send(KeyValuePair<Collider, Collider> pair, string message)
+		{
+			foreach (Component c in pair.Key.gameObject.GetComponents<MonoBehaviour>())
+				if (pair.Key && pair.Value)
+					Host.Message(c, message, pair.Value);
+			foreach (Component c in pair.Value.gameObject.GetComponents<MonoBehaviour>())
+				if (pair.Key && pair.Value)
+					Host.Message(c, message, pair.Key);
 		}
 	}
 }
