@@ -15,4 +15,9 @@ public static partial class GameScenes
 	static void Shatterdome()
 	{
 	}
+
+	// What the way in from the simulator room's portal needs in a mission scene.
+	static void MissionEntry()
+	{
+	}
 }
