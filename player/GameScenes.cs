@@ -56,7 +56,7 @@ public static partial class GameScenes
 		master.Add<Master2D>();
 		Layout("layout.txt", master);
 		GameObject init = Obj("LevelInitialization");
-		Localization localization = Obj("Localization", null, init).Add<Localization>(l => l.sheetIdentifiers = new[] { "Game", "Images", "Links" });
+		Localization localization = Obj("Localization", null, init).Add<Localization>(l => l.sheetIdentifiers = new[] { "Game", "Images", "Links", "Voice-commentary" });
 		Subtitles subtitles = Obj("Subtitles", "Subtitles", init).Add<Subtitles>(s => s.textStyle = Style("SubtitleStyle"));
 		init.Add<LevelInitialization>(l => l.initializers = new System.Collections.Generic.List<Initializer> { localization, subtitles });
 		Obj("AVButtons").Add<AVButtons>(a =>

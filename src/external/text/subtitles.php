@@ -1,1 +1,1 @@
-{"files": []}
+{"files": ["entered_door.srt", "entered_mission_1.srt", "entered_mission_2.srt", "entered_mission_3.srt", "entered_mission_4.srt", "entered_mission_5.srt", "entered_result_room.srt", "entered_simulator_room_again.srt", "entered_simulator_room_first.srt", "helicopter_all_destroyed.srt", "helicopter_single_destroyed.srt", "helicopter_under_attack.srt", "kaiju_killed.srt", "kaiju_spawned.srt", "mission_building_attacked.srt", "mission_building_destroyed.srt", "mission_ready.srt", "open_exit_portal.srt", "player_died.srt"]}
