@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using static Build;
 
@@ -6,10 +7,307 @@ public static partial class GameScenes
 {
 	static void Arena()
 	{
+		GameObject mesh = Obj("NavigationMesh");
+		mesh.Add<NavigationMesh>();
+		Obj("Bay", null, mesh).Add<NavigationPolygon>().transform.localScale = new Vector3(200f, 1f, 200f);
+		Obj("EntityManager", "EntityManager").Add<EntityManager>();
+		Obj("HealthBarDrawer", "HealthBarDrawer").Add<HealthBarDrawer>();
+		GameObject managers = Obj("Managers", "Managers");
+		managers.Add<TargetBuildingAssignmentManager>();
+		managers.Add<FlockCreator>();
+		Transform kaiju = Kaiju().transform;
+		kaiju.position = new Vector3(0f, 0f, 40f);
+		kaiju.rotation = Quaternion.Euler(0f, 180f, 0f);
 	}
 
-	// Called by the robot rig's builder: the components the player's robot fights with.
+	// A clip of the given length; a walk clip moves the Pelvis bone by step each second.
+	static AnimationClip Clip(string name, float length, WrapMode wrap = WrapMode.Once, Vector3 step = default)
+	{
+		AnimationClip c = new AnimationClip { name = name, length = length, wrapMode = wrap };
+		if (step.x != 0f)
+			c.SetCurve("Pelvis", typeof(Transform), "localPosition.x", AnimationCurve.Linear(0f, 0f, length, step.x * length));
+		if (step.z != 0f)
+			c.SetCurve("Pelvis", typeof(Transform), "localPosition.z", AnimationCurve.Linear(0f, 0f, length, step.z * length));
+		return c;
+	}
+
+	static AnimationClip On(this AnimationClip c, float time, string function, string arg = null)
+	{
+		c.AddEvent(new AnimationEvent { time = time, functionName = function, stringParameter = arg });
+		return c;
+	}
+
+	static A_Movement.AnimationAngle[] Walks(float speed, List<AnimationClip> clips)
+	{
+		clips.Add(Clip("walk", 1f, WrapMode.Loop, Vector3.forward * speed));
+		clips.Add(Clip("walk_back", 1f, WrapMode.Loop, -Vector3.forward * speed));
+		clips.Add(Clip("walk_left", 1f, WrapMode.Loop, -Vector3.right * speed));
+		clips.Add(Clip("walk_right", 1f, WrapMode.Loop, Vector3.right * speed));
+		clips.Add(Clip("idle", 2f, WrapMode.Loop));
+		return new[]
+		{
+			new A_Movement.AnimationAngle { animation = "walk_back", angle = -181f }, new A_Movement.AnimationAngle { animation = "walk_left", angle = -90f },
+			new A_Movement.AnimationAngle { animation = "walk", angle = 0f }, new A_Movement.AnimationAngle { animation = "walk_right", angle = 90f },
+			new A_Movement.AnimationAngle { animation = "walk_back", angle = 181f }
+		};
+	}
+
+	// Mission 1's kaiju: its body (health, hitbox, claw, actions) with an AI brain that targets the player and a
+	// body brain that turns the inputs into actions.
+	public static GameObject Kaiju()
+	{
+		GameObject root = Obj("Knifehead");
+		root.Add<Rigidbody>(r => r.isKinematic = true);
+		Transform pelvis = Obj("Pelvis", null, root).transform;
+		Renderer graphic = Obj("Mesh", null, root).Add<MeshRenderer>();
+		GameObject hitbox = Obj("Hitbox", null, root);
+		BoxCollider hull = hitbox.Add<BoxCollider>(b => { b.center = new Vector3(0f, 4f, 0f); b.size = new Vector3(4f, 8f, 4f); });
+		DamageCollider damage = hitbox.Add<DamageCollider>();
+		GameObject claw = Obj("Claw", null, root);
+		claw.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 4f, 4f); b.size = new Vector3(4f, 8f, 8f); });
+		AttackCollider attack = claw.Add<AttackCollider>(a => { a.owner = root.transform; a.ignoreColliders = new Collider[] { hull }; });
+
+		List<AnimationClip> clips = new List<AnimationClip>
+		{
+			Clip("attack", 0.6f).On(0.1f, "DispatchAttackStart"), Clip("attack_hit", 0.4f), Clip("attack_miss", 0.4f),
+			Clip("gethit", 0.5f), Clip("knockdown", 1f), Clip("standup", 1f), Clip("stunned", 1.5f), Clip("death", 2f),
+			Clip("dive", 1f, WrapMode.ClampForever), Clip("waterAttack", 1.2f, WrapMode.ClampForever).On(0.5f, "SpecialMove", "DoDiveHit")
+		};
+		A_Movement.AnimationAngle[] walks = Walks(6f, clips);
+		Animation anim = root.Add<Animation>(a => a.clips = clips);
+		LivingEntity entity = root.Add<LivingEntity>(e => { e._type = EntityType.Kaiju; e.targetPoint = hitbox.transform; });
+		HealthStatus health = root.Add<HealthStatus>(h => h.damageColliders = new[] { damage });
+		root.Add<HealthBar>(h => h.status = health);
+		NavigationEntity nav = root.Add<NavigationEntity>();
+		BrainLocation location = root.Add<BrainLocation>();
+		CombatTargeting targeting = root.Add<CombatTargeting>(t =>
+		{
+			t.opponentTypes = new[] { EntityType.Player };
+			t.scoringModifiers = new TargetScoringModifier[0];
+		});
+		TravelTargeting travel = root.Add<TravelTargeting>();
+		MovementInput move = root.Add<MovementInput>();
+		FocusInput focus = root.Add<FocusInput>();
+		EnemyAwarenessInput awareness = root.Add<EnemyAwarenessInput>(a =>
+		{
+			a.opponentType = EntityType.Player;
+			a.entity = entity;
+			a.gotoCombatStanceRange = new Range(0f, 30f);
+			a.gotoPassiveStanceRange = new Range(0f, 40f);
+		});
+		CombatInput combat = root.Add<CombatInput>(c => { c.entity = entity; c.enemyAwareness = awareness; });
+		GetHitInput hits = root.Add<GetHitInput>(h => { h.damageColliders = new[] { damage }; h.stunChance = 1f; });
+		EnemySpecialMoveInput specialInput = root.Add<EnemySpecialMoveInput>();
+		RangeDefinitions ranges = root.Add<RangeDefinitions>(r => r.rangeDefinitions = new List<RangeDefinitions.RangeDefinition>
+		{
+			new RangeDefinitions.RangeDefinition { rangeType = RangeDefinitions.RangeDefinitionType.melee, sweetRange = 6f, maxRange = 9f }
+		});
+		TargetInput targets = root.Add<TargetInput>(t => t.enemyType = EntityType.Player);
+		A_Movement movement = root.Add<A_Movement>(m => { m.animator = anim; m.movementAnimations = walks; m.idleAnimation = "idle"; });
+		A_Focus look = root.Add<A_Focus>(f => { f.rootTransform = root.transform; f.animator = anim; });
+		CombatEvents events = root.Add<CombatEvents>();
+		A_Combat fight = root.Add<A_Combat>(c =>
+		{
+			c.owner = root.transform;
+			c.combatEvents = events;
+			c.enemyAwareness = awareness;
+			c.animator = anim;
+			c.attackCollider = attack;
+			c.attackSequence = new[] { new A_Combat.AttackAnimationSet { damageDescription = new DamageDescription(), startAnimation = "attack", hitAnimation = "attack_hit", missAnimation = "attack_miss" } };
+		});
+		A_GetHit getHit = root.Add<A_GetHit>(g => { g.animator = anim; g.hitAnimations = new[] { "gethit" }; g.directionalHitAnims = new A_GetHit.AttackDirectionHitAnim[0]; g.combatEvents = events; });
+		A_GetHitKnockdown knockdown = root.Add<A_GetHitKnockdown>(k => { k.animator = anim; k.knockdownAnimation = "knockdown"; k.standupAnimation = "standup"; });
+		A_GetHitStunned stunned = root.Add<A_GetHitStunned>(s => { s.animator = anim; s.stunnedAnimation = "stunned"; });
+		A_Death death = root.Add<A_Death>(d => d.properties = root.Add<AnimationProperties>(p => p.anim = anim));
+		EnemySpecialMoveManager specials = root.Add<EnemySpecialMoveManager>(m => m.targeting = targets);
+		KaijuKnifeheadDive dive = root.Add<KaijuKnifeheadDive>(d =>
+		{
+			d.animator = anim;
+			d.range = new Range(4f, 40f);
+			d.maxDotAngle = 2f;
+			d.damageRange = new Range(0f, 10f);
+			d.specialMoveManager = specials;
+			d.focusAction = look;
+			d.graphic = graphic;
+			d.navigationEntity = nav;
+			d.pathing = new NavigationPathing { entity = nav };
+			d.ownEntity = entity;
+		});
+		specials.specialAttacks.Add(new EnemySpecialMoveManager.SpecialAttackBind { attack = dive, attackType = A_EnemySpecialAttack.AttackType.Slot_0 });
+		root.Add<RMCComputer>(r => { r.pelvis = pelvis; r.applyMotionToRootTransform = true; });
+		damage.modifiers = new DamageModifier[]
+		{
+			hitbox.Add<DivingModifier>(m => m.diveAction = dive),
+			hitbox.Add<DM_MultiplyForType>(m => { m.type = EntityType.Player; m.damageMultiplier = 1.5f; })
+		};
+
+		GameObject ai = Obj("AI", null, root);
+		location.brain = ai.Add<AI_Brain>();
+		GameObject attackPlayer = Obj("AttackPlayer", null, ai);
+		attackPlayer.Add<AI_BG_AttackPlayer>();
+		NavigationPathing pathing = new NavigationPathing { entity = nav };
+		attackPlayer.Add<AI_B_EnemySpecialAttack>(b =>
+		{
+			b.combatTargeting = targeting;
+			b.travelTargeting = travel;
+			b.focusInput = focus;
+			b.specialMoveManager = specials;
+			b.specialMoveInput = specialInput;
+			b.initialWait = 0f;
+			b.cooldownMin = b.cooldownMax = 20f;
+		});
+		attackPlayer.Add<AI_B_AttackTarget>(b =>
+		{
+			b.combatTargeting = targeting;
+			b.travelTargeting = travel;
+			b.combatInput = combat;
+			b.focusInput = focus;
+			b.rangeDefinitions = ranges;
+			b.rangeType = RangeDefinitions.RangeDefinitionType.melee;
+		});
+		foreach (AI_B_MoveToTarget b in new AI_B_MoveToTarget[] { attackPlayer.Add<AI_B_MoveToClosest>(), attackPlayer.Add<AI_B_MoveToAttackRange>() })
+		{
+			b.pathingInfo = pathing;
+			b.movementInput = move;
+			b.focusInput = focus;
+			b.combatTargeting = targeting;
+			b.travelTargeting = travel;
+			b.rangeDefinitions = ranges;
+			b.rangeType = RangeDefinitions.RangeDefinitionType.melee;
+		}
+
+		GameObject body = Obj("Body", null, root);
+		body.Add<AI_Brain>();
+		body.Add<AI_BehaviourGroup>();
+		body.Add<BM_Death>(b => { b.health = health; b.death = death; });
+		body.Add<BM_EnemySpecialAttack_Execute>(b => { b.specialMoveManager = specials; b.specialMoveInput = specialInput; b.focusInput = focus; b.focusAction = look; });
+		body.Add<BM_EnemySpecialAttack_Activate>(b => { b.specialMoveManager = specials; b.specialMoveInput = specialInput; });
+		body.Add<BM_TakeHitKnockdown>(b => { b.hitInput = hits; b.knockdownAction = knockdown; });
+		body.Add<BM_TakeHitStunned>(b => { b.hitInput = hits; b.stunnedAction = stunned; });
+		body.Add<BM_IdleWhenPlayerSpecialMove>();
+		body.Add<BM_TakeHit>(b => { b.hitInput = hits; b.hitAction = getHit; });
+		body.Add<BM_Attack>(b => { b.combatInput = combat; b.focusInput = focus; b.combatAction = fight; b.focusAction = look; });
+		body.Add<BM_Move>(b => { b.movementInput = move; b.focusInput = focus; b.movementAction = movement; b.focusAction = look; });
+		return root;
+	}
+
+	// Called by the robot rig's builder: what the player's robot moves and fights with (its animation, clips with
+	// their events, root motion, inputs, actions, brain), on the object the spawn places (the bone lookup's).
 	static void RobotCombat(GameObject rig)
 	{
+		GameObject root = rig.GetComponentInChildren<BoneConnectionLookup>().gameObject;
+		List<AnimationClip> clips = new List<AnimationClip>
+		{
+			Clip("punch_a", 0.4f).On(0.05f, "DispatchAttackStart"), Clip("punch_a_hit", 0.3f).On(0.1f, "OpenComboWindow"), Clip("punch_a_miss", 0.3f),
+			Clip("punch_b", 0.4f).On(0.05f, "DispatchAttackStart"), Clip("punch_b_hit", 0.3f), Clip("punch_b_miss", 0.3f),
+			Clip("charge_up", 1f, WrapMode.ClampForever), Clip("charge_punch", 0.5f).On(0.05f, "DispatchAttackStart"), Clip("charge_hit", 0.4f), Clip("charge_miss", 0.4f),
+			Clip("block", 1f, WrapMode.Loop), Clip("sidestep_left", 0.5f).On(0.3f, "SetSidestepInterruptable"), Clip("sidestep_right", 0.5f).On(0.3f, "SetSidestepInterruptable"),
+			Clip("sprint_attack", 0.5f), Clip("sprint_attack_hit", 0.4f), Clip("gethit", 0.4f), Clip("gethit_blocked", 0.3f), Clip("knockdown", 1f),
+			Clip("standup", 1f), Clip("stunned", 1.2f), Clip("gethit_akm", 0.5f), Clip("death", 2f), Clip("sprint", 1f, WrapMode.Loop, Vector3.forward * 20f),
+			Clip("special_headwrecker", 1.5f, WrapMode.ClampForever).On(0.8f, "SpecialMove", "DoHit")
+		};
+		A_Movement.AnimationAngle[] walks = Walks(8f, clips);
+		Animation anim = root.Add<Animation>(a => a.clips = clips);
+		root.Add<RMCComputer>(r => { r.pelvis = Obj("Pelvis", null, root).transform; r.applyMotionToRootTransform = true; });
+		A_Movement movement = root.Add<A_Movement>(m => { m.animator = anim; m.movementAnimations = walks; m.idleAnimation = "idle"; m.sprintAnimation = "sprint"; });
+		LivingEntity entity = root.Add<LivingEntity>(e => { e._type = EntityType.Player; e.targetPoint = root.transform; });
+		root.Add<NavigationEntity>();
+		rig.Add<PlayerInput>();
+		rig.tag = "Player";
+		MovementInput move = root.Add<MovementInput>();
+		A_Focus look = root.Add<A_Focus>(f => f.rootTransform = root.transform);
+		FocusInput focus = root.Add<FocusInput>();
+
+		GameObject hitbox = Obj("Hitbox", null, root);
+		BoxCollider hull = hitbox.Add<BoxCollider>(b => { b.center = new Vector3(0f, 3f, 0f); b.size = new Vector3(2f, 6f, 2f); });
+		DamageCollider damage = hitbox.Add<DamageCollider>();
+		root.Add<HealthStatus>(h => h.damageColliders = new[] { damage });
+		GameObject fist = Obj("Fist", null, root);
+		fist.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 3f, 3f); b.size = new Vector3(3f, 4f, 4f); });
+		AttackCollider attack = fist.Add<AttackCollider>(a => { a.owner = root.transform; a.ignoreColliders = new Collider[] { hull }; });
+		TargetInput targets = root.Add<TargetInput>();
+
+		CombatEvents events = root.Add<CombatEvents>();
+		EnemyAwarenessInput awareness = root.Add<EnemyAwarenessInput>(a =>
+		{
+			a.entity = entity;
+			a.gotoCombatStanceRange = new Range(0f, 20f);
+			a.gotoPassiveStanceRange = new Range(0f, 30f);
+			a.minimumDotForCombatStance = 0.3f;
+		});
+		CombatInput combat = root.Add<CombatInput>(c => { c.entity = entity; c.enemyAwareness = awareness; });
+		SpecialMoveInput specialInput = root.Add<SpecialMoveInput>();
+		GetHitInput hits = root.Add<GetHitInput>(h => h.damageColliders = new[] { damage });
+		DamageDescription Hit(float amount, bool critical = false)
+		{
+			return new DamageDescription { damageAmount = amount, isCritical = critical };
+		}
+		A_Combat fight = root.Add<A_Combat>(c =>
+		{
+			c.owner = root.transform;
+			c.combatEvents = events;
+			c.enemyAwareness = awareness;
+			c.animator = anim;
+			c.attackCollider = attack;
+			c.attackSequence = new[]
+			{
+				new A_Combat.AttackAnimationSet { damageDescription = Hit(10f), startAnimation = "punch_a", hitAnimation = "punch_a_hit", missAnimation = "punch_a_miss" },
+				new A_Combat.AttackAnimationSet { damageDescription = Hit(10f), startAnimation = "punch_b", hitAnimation = "punch_b_hit", missAnimation = "punch_b_miss" }
+			};
+			c.chargeAnimationSet = new A_Combat.ChargedAnimationSet
+			{
+				chargedDamageDescription = Hit(20f, true), unchargedDamageDescription = Hit(12f), chargeupAnimation = "charge_up",
+				startAnimation = "charge_punch", hitAnimation = "charge_hit", missAnimation = "charge_miss"
+			};
+		});
+		A_Block block = root.Add<A_Block>(b => { b.animator = anim; b.blockAnimation = "block"; });
+		A_Sidestep sidestep = root.Add<A_Sidestep>(s => { s.animator = anim; s.sidestep_Left = "sidestep_left"; s.sidestep_Right = "sidestep_right"; });
+		A_SprintAttack sprintAttack = root.Add<A_SprintAttack>(a =>
+		{
+			a.animator = anim;
+			a.owner = root.transform;
+			a.attackCollider = attack;
+			a.combatEvents = events;
+			a.attackSequence = new A_SprintAttack.AttackAnimationSet { damageDescription = new DamageDescription { type = DamageType.SPRINT, damageAmount = 15f, isKnockdown = true }, startAnimation = "sprint_attack", hitAnimation = "sprint_attack_hit" };
+		});
+		A_GetHit getHit = root.Add<A_GetHit>(g => { g.animator = anim; g.hitAnimations = new[] { "gethit" }; g.directionalHitAnims = new A_GetHit.AttackDirectionHitAnim[0]; g.combatEvents = events; });
+		A_GetHitBlocked blocked = root.Add<A_GetHitBlocked>(g => { g.animator = anim; g.hitAnimations = new[] { "gethit_blocked" }; g.combatEvents = events; });
+		A_GetHitKnockdown knockdown = root.Add<A_GetHitKnockdown>(k => { k.animator = anim; k.knockdownAnimation = "knockdown"; k.standupAnimation = "standup"; });
+		A_GetHitStunned stunned = root.Add<A_GetHitStunned>(s => { s.animator = anim; s.stunnedAnimation = "stunned"; });
+		A_Blasted blasted = root.Add<A_Blasted>(b => b.animator = anim);
+		A_Death death = root.Add<A_Death>(d => d.properties = root.Add<AnimationProperties>(p => p.anim = anim));
+		A_Dash dash = root.Add<A_Dash>(d => d.parameterManager = root.Add<CharacterMecanimParameterManager>());
+		root.Add<JaegerDashInput>(j => j.actionDash = dash);
+		SpecialMoveManager specials = root.Add<SpecialMoveManager>(m => { m.targetting = targets; m.movementAction = movement; });
+		root.Add<SpecialMoveCharger>(c => { c.specialMoveManager = specials; c.combatEvents = events; });
+		Obj("Headwrecker", null, root).Add<Headwrecker>(h => h.name = "headwrecker");
+		SprintAttackInput sprintInput = root.Add<SprintAttackInput>(s => { s.combatInput = combat; s.movementInput = move; s.movementAction = movement; });
+
+		GameObject controls = Obj("Controls", null, rig);
+		controls.Add<MovementController>(c => c.movementInput = move);
+		controls.Add<CombatController>(c => c.input = combat);
+		controls.Add<FocusController>(c => { c.input = focus; c.enemyAwareness = awareness; c.combatAction = fight; c.combatEvents = events; });
+		controls.Add<SpecialMoveController>(c => c.specialMoveInput = specialInput);
+		controls.Add<SprintAttackController>(c => c.sprintAttackInput = sprintInput);
+
+		GameObject body = Obj("Body", null, root);
+		body.Add<AI_Brain>();
+		body.Add<AI_BehaviourGroup>();
+		body.Add<BM_Death>(b => { b.health = entity.GetComponent<HealthStatus>(); b.death = death; });
+		body.Add<BM_SpecialMove_Execute>(b => { b.specialMoveManager = specials; b.specialMoveInput = specialInput; b.focusInput = focus; b.focusAction = look; });
+		body.Add<BM_SpecialMove_Activate>(b => { b.specialMoveManager = specials; b.specialMoveInput = specialInput; });
+		body.Add<BM_TakeHitKnockdown>(b => { b.hitInput = hits; b.knockdownAction = knockdown; });
+		body.Add<BM_TakeHitStunned>(b => { b.hitInput = hits; b.stunnedAction = stunned; });
+		body.Add<BM_Blasted>(b => { b.hitInput = hits; b.blastedAction = blasted; });
+		body.Add<BM_TakeHitBlocked>(b => { b.hitInput = hits; b.combatInput = combat; b.hitAction = blocked; });
+		body.Add<BM_TakeHit>(b => { b.hitInput = hits; b.hitAction = getHit; });
+		BM_Block guard = body.Add<BM_Block>(b => { b.combatInput = combat; b.blockAction = block; });
+		BM_Sidestep step = body.Add<BM_Sidestep>(b => { b.combatInput = combat; b.focusInput = focus; b.enemyAwareness = awareness; b.sidestepAction = sidestep; b.focusAction = look; });
+		body.Add<BM_SprintAttack>(b => { b.movementInput = move; b.combatInput = combat; b.focusInput = focus; b.sprintAttackAction = sprintAttack; b.focusAction = look; b.movementAction = movement; b.sprintAttackInput = sprintInput; });
+		body.Add<BM_Attack>(b => { b.combatInput = combat; b.focusInput = focus; b.combatAction = fight; b.focusAction = look; });
+		body.Add<BM_Sprint>(b => { b.movementInput = move; b.focusInput = focus; b.moveAction = movement; b.focusAction = look; });
+		body.Add<BM_MoveCombat>(b => { b.movementInput = move; b.focusInput = focus; b.movementAction = movement; b.focusAction = look; b.enemyAwareness = awareness; b.combatInput = combat; });
+		body.Add<BM_Move>(b => { b.movementInput = move; b.focusInput = focus; b.movementAction = movement; b.focusAction = look; });
+		damage.modifiers = new DamageModifier[] { hitbox.Add<BlockModifier>(m => m.blockBiomechanics = new AI_Behaviour[] { guard }), hitbox.Add<SidestepModifier>(m => m.sidestepMechanic = step) };
 	}
 }

@@ -1,23 +1,234 @@
+using System.Collections.Generic;
 using UnityEngine;
 using static Build;
+using Part = RobotPartHandle.PartType;
+using Weapon = Missions.WeaponType;
 
+// The hub (the hangar with the robot on display) and the simulator room with the portal into mission 1.
 public static partial class GameScenes
 {
 	static void FillHub()
 	{
 		Host.AddScene("Shatterdome", Shatterdome);
+		Host.AddScene("MysticalSpace", MysticalSpace);
+		Host.AddScene("_AdditiveSimulatorHUD", () => { });
+		Host.AddScene("_AdditiveGameComponents", GameComponents);
+		Host.AddScene("Mission1", Mission1);
+		Host.bundles["scene_Mission1"] = () => null;
+		Bundles();
 	}
 
+	static GameObject Posed(this GameObject go, Vector3 position, float yaw = 0f, float pitch = 0f)
+	{
+		go.transform.localPosition = position;
+		go.transform.localRotation = Quaternion.Euler(pitch, yaw, 0f);
+		return go;
+	}
+
+	static WeaponManager.WeaponOption Arm(Weapon type, RobotComposer.SetType set, Part part, bool swap)
+	{
+		return new WeaponManager.WeaponOption { image = Tex("weapon_" + type), type = type, setType = set, partType = part, specialMoveName = type.ToString().ToLower(), hasModelSwap = swap };
+	}
+
+	// What the menus share with the hub and the missions: the bundle loaders (the player's robot loads from the
+	// menu on) on the object tagged BundleLoader, and the session.
 	static void MenuHubComponents()
 	{
+		GameObject go = Obj("BundleLoader", "BundleLoader");
+		BundleLoader loader = go.Add<BundleLoader>();
+		go.Add<GameJaegerLoader>(g =>
+		{
+			g.loader = loader;
+			g.json = Text("src/data/default_design.json");
+			g.floorLayer = 1;
+		});
+		go.Add<WeaponManager>(w => w.options = new List<WeaponManager.WeaponOption>
+		{
+			Arm(Weapon.HeadWrecker, RobotComposer.SetType.striker, Part.head, false),
+			Arm(Weapon.ChestLauncher, RobotComposer.SetType.chestLauncher_game, Part.chest, true),
+			Arm(Weapon.PulseGauntlet, RobotComposer.SetType.striker, Part.lowerArmRight, false)
+		});
+		go.Add<KaijuLoader>(k => k.kaiju = new List<KaijuLoader.KaijuDescriptor>());
+		Obj("SessionManager").Add<SessionManagerGame>();
 	}
 
+	static TextMesh Text3D(string name, GameObject parent, Vector3 position)
+	{
+		GameObject go = Obj(name, null, parent).Posed(position);
+		go.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Text")));
+		return go.Add<LocalizedTextMesh>().GetComponent<TextMesh>();
+	}
+
+	// The hangar is built around the point 9999 below the origin, where GameJaegerLoader puts the robot.
 	static void Shatterdome()
 	{
+		GameObject hub = Obj("Shatterdome");
+		hub.Add<ShatterdomeInitialization>();
+		BoxCollider robot = Obj("JaegerPlatform", null, hub).Add<BoxCollider>(b => { b.center = new Vector3(0f, 2.5f, 0f); b.size = new Vector3(4f, 5f, 4f); });
+		GameObject door = Obj("Door", null, hub).Posed(new Vector3(9f, 0f, -4f));
+		door.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Outlined")));
+		BoxCollider doorCollider = door.Add<BoxCollider>(b => { b.center = new Vector3(0f, 2.5f, 0f); b.size = new Vector3(4f, 5f, 1f); });
+		Transform mainView = Obj("MainView", null, hub).Posed(new Vector3(0f, 3f, 10f), 180f).transform;
+		GameObject cam = Obj("HangarCamera", null, hub).Posed(new Vector3(0f, 10f, 30f), 180f, 13f);
+		Camera camera = cam.Add<Camera>();
+		cam.Add<CameraControl>();
+		ShatterdomeCameraBehaviour look = cam.Add<ShatterdomeCameraBehaviour>(s => s.baseTransform = mainView);
+		CameraPanFromAnywhere startPan = cam.Add<CameraPanFromAnywhere>(p =>
+		{
+			p.origin = Obj("StartView", null, hub).Posed(cam.transform.localPosition, 180f, 13f).transform;
+			p.destination = mainView;
+		});
+		CameraPanFromAnywhere toDoor = cam.Add<CameraPanFromAnywhere>(p =>
+		{
+			p.origin = cam.transform;
+			p.destination = Obj("DoorView", null, hub).Posed(new Vector3(6f, 3f, 4f), 160f).transform;
+			p.duration = 1.5f;
+		});
+		Obj("ShatterdomeInterface").Add<ShatterdomeInterface>(i =>
+		{
+			i.popupBackground = i.popupButton = i.popupText = i.titleText = i.designerButton = i.jaegerButtonStyle = i.loadingInfoStyle = Style("DialogPopupStyle");
+			i.cheatWindow = i.cheatTitle = i.cheatTextBox = i.cheatLink = Style("CodeText");
+			i.hammerIcon = Tex("hammer_icon");
+			i.exclamationIcon = Tex("exclamation");
+			i.facebookIcon = Tex("facebook_icon");
+			i.selectTexture = Tex("outline_select");
+			i.clearTexture = Tex("outline_clear");
+			i.tickIcon = Tex("tick_icon");
+			i.loadIcon = Tex("loading_icon");
+			i.shatterdome = hub;
+			i.robotCollider = robot;
+			i.doorCollider = doorCollider;
+			i.camera = camera;
+			i.jaegerText = Text3D("JaegerText", hub, new Vector3(0f, 6f, 0f)).renderer;
+			i.doorText = Text3D("DoorText", hub, new Vector3(9f, 6f, -4f)).renderer;
+			i.car = Obj("Car", null, hub).Posed(new Vector3(-12f, 0f, -8f)).transform;
+			i.targetTransform = Obj("CarStop", null, hub).Posed(new Vector3(12f, 0f, -8f)).transform;
+			i.hoverSound = Sound("hover");
+			i.clickSound = Sound("click");
+			i.carAudio = Sound("car", 3f);
+			i.ambient = Sound("hangar_ambient", 60f);
+			i.ambientPlayer = Obj("Ambient", null, hub).Add<AudioPlayer>();
+			i.cameraControlObject = cam;
+			i.mainCameraScript = look;
+			i.startPan = startPan;
+			i.panToDoor = toDoor;
+		});
+		hub.Posed(Vector3.down * 9999f);
 	}
 
-	// What the way in from the simulator room's portal needs in a mission scene.
+	// The simulator room, away from the missions' ground: the walker the first-person camera follows (its walk clip
+	// moves the pelvis, the root motion moves the controller), the door and portal into mission 1, and the floor.
+	static void MysticalSpace()
+	{
+		GameObject room = Obj("MysticalSpace");
+		room.Add<EnableEditorPlay>(e => e.showLoadingScreen = false);
+		Obj("Floor", null, room).Posed(Vector3.down * 0.5f).Add<BoxCollider>(b => b.size = new Vector3(200f, 1f, 200f));
+
+		GameObject body = Obj("FirstPersonController", null, room);
+		CharacterController controller = body.Add<CharacterController>();
+		Obj("FirstPersonTarget", "FirstPersonTarget", body).Posed(Vector3.up * 0.8f);
+		Obj("Footsteps", null, body).Add<AudioPlayer>();
+		Transform pelvis = Obj("Pelvis", null, body).transform;
+		AnimationClip walk = new AnimationClip { name = "walk", length = 1f, wrapMode = WrapMode.Loop };
+		walk.SetCurve("Pelvis", typeof(Transform), "localPosition.z", AnimationCurve.Linear(0f, 0f, 1f, 6f));
+		Animation anim = body.Add<Animation>(a => a.clips.Add(walk));
+		MovementInput move = body.Add<MovementInput>();
+		body.Add<MovementController>(m => m.movementInput = move);
+		A_Movement movement = body.Add<A_Movement>(m =>
+		{
+			m.animator = anim;
+			m.movementAnimations = new[]
+			{
+				new A_Movement.AnimationAngle { animation = "stand", angle = -181f }, new A_Movement.AnimationAngle { animation = "walk", angle = 0f },
+				new A_Movement.AnimationAngle { animation = "stand", angle = 181f }
+			};
+		});
+		A_Focus focus = body.Add<A_Focus>(f => f.rootTransform = body.transform);
+		FocusInput looking = body.Add<FocusInput>();
+		body.Add<AI_Brain>();
+		body.Add<AI_BehaviourGroup>();
+		body.Add<BM_Move>(b => { b.movementInput = move; b.focusInput = looking; b.movementAction = movement; b.focusAction = focus; });
+		RMCComputer rmc = body.Add<RMCComputer>(r => { r.pelvis = pelvis; r.isManagedExternally = true; });
+		body.Add<CharacterControllerRMC>(c => { c.rootMotion = rmc; c.characterController = controller; });
+		body.Posed(Vector3.up);
+
+		Obj("Startup", null, room).Add<SimulatorRoomStartup>(s =>
+		{
+			s.firstPersonController = controller;
+			s.footstepShakerPrefab = Host.Asset(() =>
+			{
+				GameObject go = Obj("FootstepShaker");
+				AdditiveShakeCam shake = go.Add<AdditiveShakeCam>();
+				go.Add<FootStepShaker>(f =>
+				{
+					f.shakeCam = shake;
+					f.settings = new ShakeSettings { xAxisSettings = new ShakeAxisSettings(), yAxisSettings = new ShakeAxisSettings(), angleSettings = new ShakeAngleSettings() };
+				});
+				return go;
+			});
+		});
+
+		GameObject portal = Obj("Portal1", null, room);
+		portal.Add<SphereCollider>(c => c.radius = 2.5f);
+		GameObject surface = Obj("PortalMesh", null, portal);
+		surface.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Portal")));
+		MeshFilter mesh = surface.Add<MeshFilter>(f => f.sharedMesh = new Mesh { vertices = new[] { new Vector3(-2f, -2f, 0f), new Vector3(2f, -2f, 0f), new Vector3(2f, 2f, 0f), new Vector3(-2f, 2f, 0f) } });
+		PortalEntrance entrance = portal.Add<PortalEntrance>(p =>
+		{
+			p.mysticalSpace = room;
+			p.portalGeometry = mesh;
+			p.sceneName = "Mission1";
+			p.type = Missions.MissionType.Mission1;
+			p.arrowRenderers = new List<Renderer>();
+			p.portalDoneLoading = Sound("portal_done");
+			p.portalPassed = Sound("portal_passed");
+		});
+		portal.Posed(new Vector3(0f, 1.8f, 14f));
+		GameObject door = Obj("Door1", null, room);
+		door.Add<BoxCollider>(b => { b.center = new Vector3(0f, 2.5f, 0f); b.size = new Vector3(6f, 5f, 0.5f); });
+		AudioPlayer hum = door.Add<AudioPlayer>();
+		door.Add<DoorController>(d =>
+		{
+			d.entrance = entrance;
+			d.type = Missions.MissionType.Mission1;
+			d.missionCategoryText = Text3D("Category", door, new Vector3(0f, 6f, 0f));
+			d.missionSubTitleText = Text3D("Subtitle", door, new Vector3(0f, 5.5f, 0f));
+			d.missionTitleText = Text3D("Title", door, new Vector3(0f, 7f, 0f));
+			d.numberDigits = new TextMesh[0];
+			d.cross = Obj("Cross", null, door).Add<MeshRenderer>();
+			d.humPlayer = hum;
+			d.humSound = Sound("portal_hum", 4f);
+			d.crossSound = Sound("portal_cross");
+		});
+		door.Posed(new Vector3(0f, 0f, 8f));
+		room.Posed(Vector3.right * -1000f);
+	}
+
+	// The camera the missions and the simulator room share: its control with the first-person script and the
+	// script that places it when the player enters a mission.
+	static void GameComponents()
+	{
+		GameObject control = Obj("CameraControl", "CameraControl");
+		GameObject cam = Obj("Main Camera", "MainCamera", control);
+		Camera camera = cam.Add<Camera>();
+		cam.Add<GlitchEffect>();
+		cam.Add<PostRefract>();
+		control.Add<CameraControl>(c => c.mainCamera = camera);
+		control.Add<FirstPersonCameraControl>();
+		control.Add<ManageCameraScripts>(m => m.groundMask = 1);
+	}
+
+	// What the way in from the simulator room's portal needs in a mission scene: the content the scene bundle hands
+	// over (tagged SceneContainer), the portal exit with its camera under the spawn position, and the ground.
 	static void MissionEntry()
 	{
+		GameObject content = Obj("Mission1", "SceneContainer");
+		GameObject spawn = Obj("SpawnPosition", null, content);
+		spawn.Add<SpawnPosition>();
+		GameObject exit = Obj("PortalExit", "PortalExit", spawn);
+		exit.Add<PortalExit>();
+		Obj("ExitCamera", null, exit).Posed(Vector3.up).Add<Camera>();
+		spawn.Posed(Vector3.up);
+		Obj("Ground", null, content).Posed(Vector3.down * 0.5f).Add<BoxCollider>(b => b.size = new Vector3(400f, 1f, 400f));
 	}
 }

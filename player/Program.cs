@@ -5,14 +5,25 @@ using System.Linq;
 using UnityEngine;
 
 // The start: fills the engine stand-in's scene and bundle tables, loads build index 0, runs frames,
-// feeds input from a script and prints what the screen shows.
+// feeds input from a script and prints what the screen shows. The web mode (--web) plays the page: the stand-in server
+// on this machine (--host, --port; --empty-once PATH: its next reply for that address is empty) serves the page's
+// files and the game's endpoints.
 public static class Program
 {
+	public static string host = "127.0.0.1";
+	public static int port;
+	public static PageServer server;
+
 	public static int Main(string[] args)
 	{
 		List<string> rest = args.ToList();
-		bool designer = rest.Remove("designer");
-		Start(designer, Console.WriteLine);
+		bool designer = rest.Remove("designer"), web = rest.Remove("--web");
+		string empty = Option(rest, "--empty-once", null);
+		host = Option(rest, "--host", host);
+		port = int.Parse(Option(rest, "--port", "0"));
+		Start(designer, Console.WriteLine, web);
+		if (web)
+			server.emptyOnce = empty;
 		if (rest.Count == 0)
 			Host.Run(400);
 		else
@@ -20,11 +31,27 @@ public static class Program
 		return 0;
 	}
 
-	public static void Start(bool designer, Action<string> output)
+	static string Option(List<string> args, string name, string value)
+	{
+		int i = args.IndexOf(name);
+		if (i < 0)
+			return value;
+		value = args[i + 1];
+		args.RemoveRange(i, 2);
+		return value;
+	}
+
+	public static void Start(bool designer, Action<string> output, bool web = false)
 	{
 		Host.Reset();
 		Application.dataPath = Path.Combine(Build.root, "src");
-		Host.print = line => output("[" + Time.frameCount + "] " + line);
+		object gate = new object();
+		Host.print = line => { lock (gate) output("[" + Time.frameCount + "] " + line); };
+		if (web && server == null)
+			server = new PageServer(Application.dataPath, host, port) { log = line => Host.print("server: " + line) };
+		Application.isEditor = !web;
+		Application.platform = web ? RuntimePlatform.WindowsWebPlayer : RuntimePlatform.WindowsEditor;
+		Application.absoluteURL = web ? server.url : "";
 		Application.external = Host.print;
 		string last = "";
 		Host.shown = drawn =>

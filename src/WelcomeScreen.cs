@@ -43,12 +43,6 @@ public class WelcomeScreen : InterfaceScreen {
 		designsManager.designReadyToLoad.Unsubscribe(LoadDesign);
 	}
 	
-	void Update(){
-		if (newDesignBtn.wasClicked) {
-			designsManager.NewDesign();
-		}
-	}
-	
 	void OnGUI() {
 		GUI.DrawTexture(Master2D.Rectangle("WELCOME_SCREEN"), Localization.GetImage("images", "mainmenu_background"));
 
@@ -58,6 +52,10 @@ public class WelcomeScreen : InterfaceScreen {
 		frameTitle.Draw();
 		
 		newDesignBtn.Draw();
+		// Read right after Draw: a click left over from before this screen was deactivated would start a new design on return.
+		if (newDesignBtn.wasClicked) {
+			designsManager.NewDesign();
+		}
 		fullScreenBtn.Draw();
 		
 		// Saved designs, login and logout are greyed out in the desktop players.

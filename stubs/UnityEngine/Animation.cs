@@ -1,4 +1,4 @@
-// Stand-in for the engine's scripting API: Animation (clip states whose time runs each frame, no poses), Animator (parameters only).
+// Stand-in for the engine's scripting API: Animation (clip states whose time runs each frame, with clip events and position curves, no poses), Animator (parameters only).
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +11,61 @@ namespace UnityEngine
 	{
 		public float length;
 		public WrapMode wrapMode;
+		[NonSerialized] internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		[NonSerialized] internal readonly List<(string path, int axis, AnimationCurve curve)> curves = new List<(string, int, AnimationCurve)>();
+
+		public void AddEvent(AnimationEvent evt)
+		{
+			events.Add(evt);
+		}
+
+		// Only "localPosition.x/y/z" curves of a bone under the Animation's object.
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			curves.Add((relativePath, propertyName[propertyName.Length - 1] - 'x', curve));
+		}
+	}
+
+	public sealed class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+		public string stringParameter;
+	}
+
+	public struct Keyframe
+	{
+		public float time, value;
+
+		public Keyframe(float time, float value)
+		{
+			this.time = time;
+			this.value = value;
+		}
+	}
+
+	// Linear between keys (no tangents), held past the ends.
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys)
+		{
+			this.keys = keys;
+		}
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+		}
+
+		public float Evaluate(float time)
+		{
+			for (int i = 1; i < keys.Length; i++)
+				if (time < keys[i].time)
+					return Mathf.Lerp(keys[i - 1].value, keys[i].value, Mathf.InverseLerp(keys[i - 1].time, keys[i].time, time));
+			return keys.Length > 0 ? keys[keys.Length - 1].value : 0f;
+		}
 	}
 
 	public class AnimationState
@@ -141,6 +196,25 @@ namespace UnityEngine
 		{
 		}
 
+		// The clip's events passed since from go to the scripts on this object; its curves move their
+		// bone by the weighted change of the curve over the frame (the motion a root-motion script takes out).
+		void Sample(AnimationState s, float from)
+		{
+			float len = s.length, laps = Mathf.Floor(s.time / len) - Mathf.Floor(from / len);
+			foreach (AnimationEvent e in s.clip.events)
+				if (Mathf.Floor((s.time - e.time) / len) > Mathf.Floor((from - e.time) / len))
+					gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+			foreach ((string path, int axis, AnimationCurve curve) c in s.clip.curves)
+			{
+				Transform bone = transform.Find(c.path);
+				if (bone == null)
+					continue;
+				float d = c.curve.Evaluate(s.time - len * Mathf.Floor(s.time / len)) - c.curve.Evaluate(from - len * Mathf.Floor(from / len)) + laps * (c.curve.Evaluate(len) - c.curve.Evaluate(0f));
+				Vector3 p = bone.localPosition;
+				bone.localPosition = p + new Vector3(c.axis == 0 ? d : 0f, c.axis == 1 ? d : 0f, c.axis == 2 ? d : 0f) * s.weight;
+			}
+		}
+
 		internal static void Step(float deltaTime)
 		{
 			foreach (Animation a in live.ToArray())
@@ -151,7 +225,10 @@ namespace UnityEngine
 				{
 					if (!s.enabled)
 						continue;
+					float from = s.time;
 					s.time += deltaTime * s.speed;
+					if (s.weight > 0f && s.length > 0f)
+						a.Sample(s, from);
 					WrapMode mode = s.wrapMode == WrapMode.Default ? a.wrapMode : s.wrapMode;
 					if (mode == WrapMode.ClampForever)
 						s.time = Mathf.Clamp(s.time, 0f, s.length);

@@ -133,7 +133,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			IEnumerator routine = (IEnumerator)Host.Call(this, methodName, value, true);
+			// A method by that name that is no coroutine just runs, as in the engine.
+			IEnumerator routine = Host.Call(this, methodName, value, true) as IEnumerator;
 			return routine == null ? null : Host.StartCoroutine(this, routine, methodName);
 		}
 

@@ -174,7 +174,7 @@ namespace UnityEngine
 		static readonly List<Matrix4x4> scrolls = new List<Matrix4x4>();
 		static string nextName, focused;
 		static Rect focusRect;
-		internal static Vector3 pressedAt;
+		static Rect hot;
 		internal static string typed = "";
 
 		public static GUISkin skin
@@ -186,15 +186,16 @@ namespace UnityEngine
 		internal static void Frame(List<MonoBehaviour> scripts)
 		{
 			Host.drawn.Clear();
-			scripts.Sort((a, b) => Depth(a).CompareTo(Depth(b)));
+			scripts.Sort((a, b) => Depth(b).CompareTo(Depth(a)));
+			Pass(scripts, new Event(EventType.Repaint, KeyCode.None));
+			scripts.Reverse();
+			// As in the engine, the frame's input events come after its repaint.
 			foreach (Event e in Input.events.ToArray())
 			{
 				if (e.type == EventType.MouseDown)
-					pressedAt = Input.mousePosition;
+					hot = default;
 				Pass(scripts, e);
 			}
-			scripts.Reverse();
-			Pass(scripts, new Event(EventType.Repaint, KeyCode.None));
 			Event.current = null;
 			Host.shown?.Invoke(Host.drawn);
 		}
@@ -243,12 +244,14 @@ namespace UnityEngine
 		static bool Clicked(Rect position)
 		{
 			Event e = Event.current;
-			if (e == null || e.type != EventType.MouseUp || e.keyCode != KeyCode.Mouse0 || !enabled)
-				return false;
 			Rect screen = ToScreen(position);
 			Vector2 at = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			Vector2 from = new Vector2(pressedAt.x, Screen.height - pressedAt.y);
-			if (!screen.Contains(at) || !screen.Contains(from))
+			// The engine's hot control: a button clicks on release only if it was drawn under the press too.
+			if (e != null && e.type == EventType.MouseDown && e.keyCode == KeyCode.Mouse0 && enabled && screen.Contains(at))
+				hot = screen;
+			if (e == null || e.type != EventType.MouseUp || e.keyCode != KeyCode.Mouse0 || !enabled)
+				return false;
+			if (!screen.Contains(at) || hot != screen)
 				return false;
 			e.Use();
 			return true;
@@ -352,6 +355,12 @@ namespace UnityEngine
 				focused = name;
 				focusRect = screen;
 				hasFocus = true;
+			}
+			if (e != null && e.type == EventType.KeyDown && e.keyCode == KeyCode.Backspace && hasFocus && enabled && text.Length > 0)
+			{
+				text = text.Substring(0, text.Length - 1);
+				changed = true;
+				e.Use();
 			}
 			if (e != null && e.type == EventType.Repaint)
 			{

@@ -166,13 +166,17 @@ namespace UnityEngine
 			doomed.Clear();
 			foreach (Object o in dead)
 				DestroyNow(o);
-			KeyValuePair<string, AsyncOperation>[] due = loads.ToArray();
-			loads.Clear();
-			foreach (KeyValuePair<string, AsyncOperation> load in due)
+			// A level that a loading level's Awake asks for is loaded in the same pass, before the next frame.
+			while (loads.Count > 0)
 			{
-				bool additive = load.Key.StartsWith("+");
-				Load(additive ? load.Key.Substring(1) : load.Key, additive);
-				load.Value.isDone = true;
+				KeyValuePair<string, AsyncOperation>[] due = loads.ToArray();
+				loads.Clear();
+				foreach (KeyValuePair<string, AsyncOperation> load in due)
+				{
+					bool additive = load.Key.StartsWith("+");
+					Load(additive ? load.Key.Substring(1) : load.Key, additive);
+					load.Value.isDone = true;
+				}
 			}
 			Input.EndFrame();
 		}

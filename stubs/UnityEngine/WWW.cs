@@ -1,5 +1,6 @@
 // Stand-in for the engine's scripting API: WWW, WWWForm and AssetBundle. file:// and http:// addresses are fetched for
-// real (relative ones against Application.absoluteURL, or the data path where there is no page); asset bundles come from the host program's bundle table.
+// real (relative ones against Application.absoluteURL, or the data path where there is no page), an http reply by the next
+// frame (the engine waits for it then); asset bundles come from the host program's bundle table.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +37,7 @@ namespace UnityEngine
 		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
 		AssetBundle bundle;
 		bool finished;
+		readonly int frame = Time.frameCount;
 
 		public string url { get; private set; }
 
@@ -68,7 +70,7 @@ namespace UnityEngine
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
-			string name = Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath);
+			string name = Path.GetFileNameWithoutExtension(url.Split('?')[0]);
 			if (!Host.bundles.TryGetValue(name, out Func<Object> build))
 				return new WWW(url);
 			WWW www = new WWW(url, true);
@@ -87,7 +89,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!finished && request.IsCompleted)
+				if (!finished && Time.frameCount > frame)
 				{
 					finished = true;
 					try

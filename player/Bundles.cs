@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using static Build;
+using Part = RobotPartHandle.PartType;
+using Set = RobotComposer.SetType;
+
+// The asset bundles: the robot rig, the designer's part and decal tables (two sets to choose from), and the robot
+// parts and the chest launcher's chest (scene bundles "scene_<set>_<file>" whose scene holds a LoadContainer with the
+// part prefab). Public, so the designer's table can register them too.
+public static partial class GameScenes
+{
+	static readonly Part[] allParts = (Part[])Enum.GetValues(typeof(Part));
+	static readonly Set[] sets = { Set.striker, Set.gypsy };
+	static Material paint;
+
+	public static void Bundles()
+	{
+		Host.bundles[RobotLoader.RIG_FILE] = Rig;
+		Host.bundles["normal_partinfodata"] = PartTable;
+		Host.bundles["normal_decalsdata"] = DecalTable;
+		foreach (Set set in sets)
+			PartBundles(set, allParts);
+		PartBundles(Set.chestLauncher_game, Part.chest);
+	}
+
+	// The rig the parts hang on: shader settings and composer on the root, the bone root with a bone for every part
+	// type, the character shadow, and what the robot fights with (its animation too).
+	public static GameObject Rig()
+	{
+		GameObject rig = Obj(RobotLoader.RIG_FILE);
+		rig.Add<RobotShaderSettings>();
+		rig.Add<RobotComposer>();
+		GameObject root = Obj("Root", null, rig);
+		root.Add<BoneConnectionLookup>(b => b.links = allParts.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = Obj(p.ToString(), null, root).transform }).ToList());
+		Obj("CharacterShadow", "CharacterShadow", rig).Add<AutoCharacterShadow>();
+		RobotCombat(rig);
+		return rig;
+	}
+
+	// One scene bundle for each file of the set (RobotComposer's naming); its prefab has a painted piece for
+	// every part type the file holds, its decal switch on it.
+	public static void PartBundles(Set set, params Part[] parts)
+	{
+		paint = paint ?? new ProceduralMaterial { name = "robot_paint" };
+		paint.SetTexture("_OutlineColorCode", null);
+		foreach (IGrouping<string, Part> file in parts.GroupBy(p => RobotComposer.GetPartName(set, p)))
+		{
+			string scene = file.Key.Substring(BundleLoader.SCENE_PREFIX.Length);
+			Host.bundles[file.Key] = () => null;
+			Host.AddScene(scene, () =>
+			{
+				GameObject data = Obj(scene);
+				data.Add<BoneConnectionLookup>(b => b.links = file.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = Piece(p.ToString(), data).transform }).ToList());
+				data.SetActive(false);
+				Obj("LoadContainer", "LoadContainer").Add<LoadContainer>(c => c.AddData(data));
+			});
+		}
+	}
+
+	static GameObject Piece(string name, GameObject parent)
+	{
+		GameObject go = Obj(name, null, parent);
+		go.Add<MeshRenderer>(r => r.material = paint);
+		go.Add<SwitchDecal>();
+		return go;
+	}
+
+	static GameObject PartTable()
+	{
+		GameObject go = Obj("normal_partinfodata");
+		go.Add<PartInfoData>(d => d.entries = allParts.Select(p => new PartInfoData.Entry
+		{
+			type = p,
+			parts = sets.Select(s => new PartInfo { setType = s, nameKey = s.ToString(), icon = Tex(s.ToString()) }).ToList()
+		}).ToArray());
+		return go;
+	}
+
+	static GameObject DecalTable()
+	{
+		GameObject go = Obj("normal_decalsdata");
+		go.Add<DecalsData>(d => d.entries = allParts.Select(p => new DecalsData.DecalEntry { type = p, decals = new List<DecalItem> { new DecalItem { decalNum = 0, icon = Tex("decal_0") } } }).ToArray());
+		return go;
+	}
+}

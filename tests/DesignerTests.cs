@@ -1,0 +1,96 @@
+using System.Collections;
+using System.Collections.Generic;
+using Spaghetti;
+using UnityEngine;
+using Xunit;
+using Part = RobotPartHandle.PartType;
+using Set = RobotComposer.SetType;
+
+public class DesignerTests
+{
+	class Probe : InterfaceScreen
+	{
+		public void Send(string e, params NamedValue[] values)
+		{
+			SendEvent(e, values);
+		}
+
+		public void Switch(string e)
+		{
+			SendSwitchEvent(e);
+		}
+	}
+
+	[Fact]
+	public void ANewDesignReachesTheColoursTabAndIsSavedWithItsNewPartAndColour()
+	{
+		HubTests.Fresh();
+		Program.Start(true, line => { });
+		new Script("frames 150", "click Log in", "frames 80", "click New design", "frames 500", "click gypsy", "frames 60",
+			"click  2. Colours", "frames 20", "click COLORS_PICKER", "frames 5", "click Save", "frames 5", "click Slot 1", "frames 5").Run();
+		Assert.True(GameObject.Find("ColorsTab").GetComponent<FinalizeDesignScreen>().panel.IsActive());
+		Assert.False(GameObject.Find("WelcomeScreen").GetComponent<WelcomeScreen>().panel.IsActive());
+		Hashtable design = SessionManager.instance.designs["slot1"];
+		Assert.Equal("scene_gypsy_head", ((Hashtable)((Hashtable)design["parts"])["head"])["file"]);
+		Assert.NotEqual("3C4650FF", ((Hashtable)design["material"])["primary"]);
+	}
+
+	[Fact]
+	public void ScreenEventsFollowTheGraphsSlotsAndAnEventWithNoSlotThrows()
+	{
+		Host.Reset();
+		Probe start = new GameObject("A").AddComponent<Probe>(), tabs = new GameObject("S").AddComponent<Probe>();
+		Probe one = new GameObject("B").AddComponent<Probe>(), two = new GameObject("C").AddComponent<Probe>();
+		new GameObject("Graph").AddComponent<SpaghettiMachine>().LoadFromString("{\"panels\": [{\"id\": \"A\", \"type\": \"Start\", \"object\": \"A\", \"outputs\": [[\"Go\", \"S\"]]}, " +
+			"{\"id\": \"S\", \"type\": \"Switch\", \"object\": \"S\", \"outputs\": [[\"One\", \"B\"], [\"Two\", \"C\"]]}, " +
+			"{\"id\": \"B\", \"type\": \"Screen\", \"object\": \"B\"}, {\"id\": \"C\", \"type\": \"Screen\", \"object\": \"C\"}]}");
+		start.panel.Activate();
+		start.Send("Go", new NamedValue("default", "Two"));
+		Assert.False(start.panel.IsActive());
+		Assert.True(tabs.enabled);
+		Assert.Equal("Two", tabs.panel.GetVariable("default"));
+		tabs.Switch("One");
+		tabs.Switch("Two");
+		Assert.True(tabs.panel.IsActive());
+		Assert.False(one.panel.IsActive());
+		Assert.True(two.panel.IsActive());
+		Assert.Throws<KeyNotFoundException>(() => tabs.Switch("Three"));
+		Assert.False(two.panel.IsActive());
+	}
+
+	[Fact]
+	public void ProfanityMasksAListedWordAlsoInDigitsAndLeavesOthers()
+	{
+		HubTests.Fresh();
+		Program.Start(true, line => { });
+		Host.Run(3);
+		Profanity profanity = GameObject.Find("PosterTab").GetComponent<Profanity>();
+		Assert.Equal("**** BOT", profanity.FilterInput("DARN BOT"));
+		Assert.Equal("****** BOT", profanity.FilterInput("D4RN1T BOT"));
+		Assert.Equal("IRON GUARD", profanity.FilterInput("IRON GUARD"));
+	}
+
+	[Fact]
+	public void TheColourPickerHoldsAColourAsHueSaturationAndBrightness()
+	{
+		HSBAColor azure = new HSBAColor(new Color(0f, 0.5f, 1f, 1f));
+		Assert.Equal(210f / 360f, azure.hue, 4);
+		Assert.Equal(1f, azure.saturation, 4);
+		ColorPicker picker = new ColorPicker(null, null, null, null, null);
+		foreach (Color c in new[] { new Color(0.2f, 0.6f, 0.4f, 1f), Color.red, new Color(0.5f, 0.5f, 0.5f, 0.5f) })
+		{
+			picker.color = c;
+			Color back = picker.color;
+			Assert.Equal(new[] { c.r, c.g, c.b, c.a }, new[] { back.r, back.g, back.b, back.a }, (x, y) => Mathf.Abs(x - y) < 1e-4f);
+		}
+	}
+
+	[Fact]
+	public void PartBundlesAreNamedBySetAndFileFeetAndHandsSharingTheLowerLimbs()
+	{
+		Assert.Equal("scene_gypsy_head", RobotComposer.GetPartName(Set.gypsy, Part.head));
+		Assert.Equal("scene_striker_lowerLegs", RobotComposer.GetPartName(Set.striker, Part.footLeft));
+		Assert.Equal("scene_cherno_lowerArms", RobotComposer.GetPartName(Set.cherno, Part.handRight));
+		Assert.Equal("scene_chestLauncher_game_chest", RobotComposer.GetPartName(Set.chestLauncher_game, Part.chest));
+	}
+}

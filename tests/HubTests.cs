@@ -1,0 +1,93 @@
+using UnityEngine;
+using Xunit;
+
+public class HubTests
+{
+	// The game's own reset (as LevelReloader does it): no listeners or bundle handles left from an earlier run.
+	internal static void Fresh()
+	{
+		Application.dataPath = System.IO.Path.Combine(Build.root, "src");
+		GameEvents.Reset();
+		new GameObject("Reset").AddComponent<BundleLoader>().Cleanup();
+	}
+
+	[Fact]
+	public void TheHubsDoorLeadsToTheSimulatorRoomWhosePortalEntersMission1()
+	{
+		Fresh();
+		Program.Start(false, line => { });
+		BundleLoader.BundleHandle entered = null;
+		GameEvents.onPlayerEnteredScene.Subscribe((robot, scene) => entered = scene);
+		if (!ParameterGetter.ready)
+			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		new Script("click PLAY_GAME", "frames 300", "mouse 1200 100", "mouse 640 420", "key Mouse0").Run();
+		Assert.Contains(Host.drawn, c => c.text == "CANCEL");
+		new Script("click CANCEL", "click CHEAT_WINDOW_TYPE_AREA", "type WRONGCODE", "frames 2").Run();
+		Assert.Contains(Host.drawn, c => c.kind == "TextField" && c.text == "WRONGCODE");
+		Assert.DoesNotContain(Host.drawn, c => c.text == "CANCEL" || c.text == "tick_icon");
+		Assert.False(Cheats.usedCheat);
+
+		new Script("mouse 900 600", "mouse 380 280", "key Mouse0", "frames 150").Run();
+		Assert.Null(GameObject.Find("Shatterdome"));
+		Assert.NotNull(GameObject.Find("MysticalSpace"));
+		new Script("hold W 70", "frames 100", "hold W 60").Run();
+		Assert.Equal("Mission1", entered.sceneName);
+		Assert.Same(entered, LevelReloader.currentScene);
+		Assert.Null(GameObject.Find("MysticalSpace"));
+		Assert.Equal(Missions.MissionType.Mission1, CurrentMission.missionType);
+	}
+
+	[Fact]
+	public void BundleHandlesAreSharedByNameAndASceneBundleLoadsTheLevelNamedAfterIt()
+	{
+		Fresh();
+		Host.Reset();
+		Host.AddScene("Probe", () => new GameObject("Content") { tag = "SceneContainer" });
+		Host.bundles["scene_Probe"] = () => null;
+		Host.bundles["normal_probe"] = () => new GameObject("Prefab");
+		BundleLoader loader = new GameObject("Loader").AddComponent<BundleLoader>();
+		loader.LoadBundle("scene_Probe", out BundleLoader.BundleHandle scene, true);
+		loader.LoadBundle("normal_probe", out BundleLoader.BundleHandle normal);
+		loader.LoadBundle("scene_Probe", out BundleLoader.BundleHandle again, true);
+		Host.Run(120);
+		Assert.Same(scene, again);
+		Assert.Equal("Probe", scene.sceneName);
+		Assert.Equal("Content", scene.sceneContent.name);
+		Assert.Equal("Untagged", scene.sceneContent.tag);
+		Assert.Equal("Prefab", normal.prefab.name);
+
+		GameObject first = scene.sceneContent;
+		loader.Cleanup();
+		loader.LoadBundle("scene_Probe", out again, true);
+		loader.LoadBundle("normal_probe", out BundleLoader.BundleHandle fresh);
+		Host.Run(3);
+		Assert.Same(scene, again);
+		Assert.NotSame(first, scene.sceneContent);
+		Assert.NotSame(normal, fresh);
+	}
+
+	[Fact]
+	public void TheHighestCameraLayerWinsAndAFadingOneSharesWithTheLayersBelow()
+	{
+		Host.Reset();
+		CameraControl control = new GameObject("Camera", typeof(Camera)).AddComponent<CameraControl>();
+		CameraFixedPosition Fixed(Vector3 at)
+		{
+			CameraFixedPosition c = new GameObject("Fixed").AddComponent<CameraFixedPosition>();
+			c.position = at;
+			c.rotation = Quaternion.identity;
+			return c;
+		}
+		control.HardCut(Fixed(Vector3.right * 4f));
+		control.HardCut(Fixed(Vector3.up * 4f), 3);
+		Host.Run(3);
+		Assert.True(control.mainCamera.transform.position == Vector3.up * 4f);
+		control.CrossFade(null, 1f, 3);
+		Host.Run(25);
+		Vector3 half = control.mainCamera.transform.position;
+		Assert.InRange(half.x, 1.5f, 2.5f);
+		Assert.InRange(half.y, 1.5f, 2.5f);
+		Host.Run(30);
+		Assert.True(control.mainCamera.transform.position == Vector3.right * 4f);
+	}
+}
