@@ -119,6 +119,8 @@ public static class DesignerScenes
 		Localization localization = init.Add<Localization>(l => l.sheetIdentifiers = new[] { "Game", "Images", "Countries" });
 		init.Add<LevelInitialization>(l => l.initializers = new List<Initializer> { localization });
 		Obj("SessionManager").Add<SessionManager>(s => s.editorDesignsJson = Text("src/data/designer_designs.json"));
+		Obj("JSConsole").Add<JSConsole>();
+		Obj("GA_Tracking").Add<GA_CustomTracking>();
 
 		GameObject bundles = Obj("Bundles", "BundleLoader");
 		BundleLoader loader = bundles.Add<BundleLoader>();

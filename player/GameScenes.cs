@@ -67,6 +67,9 @@ public static partial class GameScenes
 			a.fullscreen_icon = Tex("fullscreen_icon");
 		});
 		Obj("AudioSettings").Add<AudioSettings>();
+		GameObject tracker = Obj("GA_SystemTracker");
+		tracker.Add<GA_CustomTrackingGame>();
+		tracker.Add<GA_CustomTrackingGameEvents>();
 		MenuHubComponents();
 	}
 }

@@ -49,7 +49,7 @@ public static partial class GameScenes
 			Arm(Weapon.PulseGauntlet, RobotComposer.SetType.striker, Part.lowerArmRight, false)
 		});
 		go.Add<KaijuLoader>(k => k.kaiju = new List<KaijuLoader.KaijuDescriptor>());
-		Obj("SessionManager").Add<SessionManagerGame>();
+		Obj("SessionManager").Add<SessionManagerGame>(s => s.editorDesignsJson = Text("src/data/designer_designs.json"));
 	}
 
 	static TextMesh Text3D(string name, GameObject parent, Vector3 position)
@@ -86,6 +86,7 @@ public static partial class GameScenes
 		});
 		Obj("ShatterdomeInterface").Add<ShatterdomeInterface>(i =>
 		{
+			i.buttonKeys = new System.Collections.Generic.List<string> { "ROBOT_SELECTION_JAEGER_1", "ROBOT_SELECTION_JAEGER_2", "ROBOT_SELECTION_JAEGER_3" };
 			i.popupBackground = i.popupButton = i.popupText = i.titleText = i.designerButton = i.jaegerButtonStyle = i.loadingInfoStyle = Style("DialogPopupStyle");
 			i.cheatWindow = i.cheatTitle = i.cheatTextBox = i.cheatLink = Style("CodeText");
 			i.hammerIcon = Tex("hammer_icon");

@@ -4,10 +4,10 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 
-// The start: fills the engine stand-in's scene and bundle tables, loads build index 0, runs frames,
-// feeds input from a script and prints what the screen shows. The web mode (--web) plays the page: the stand-in server
-// on this machine (--host, --port; --empty-once PATH: its next reply for that address is empty) serves the page's
-// files and the game's endpoints.
+// The start: fills the engine stand-in's scene and bundle tables, loads build index 0 (or the scene --level names, as the
+// editor plays the open scene), runs frames, feeds input from a script and prints what the screen shows. The web mode
+// (--web) plays the page: the stand-in server on this machine (--host, --port; --empty-once PATH: its next reply for that
+// address is empty) serves the page's files and the game's endpoints.
 public static class Program
 {
 	public static string host = "127.0.0.1";
@@ -18,10 +18,10 @@ public static class Program
 	{
 		List<string> rest = args.ToList();
 		bool designer = rest.Remove("designer"), web = rest.Remove("--web");
-		string empty = Option(rest, "--empty-once", null);
+		string empty = Option(rest, "--empty-once", null), level = Option(rest, "--level", null);
 		host = Option(rest, "--host", host);
 		port = int.Parse(Option(rest, "--port", "0"));
-		Start(designer, Console.WriteLine, web);
+		Start(designer, Console.WriteLine, web, level);
 		if (web)
 			server.emptyOnce = empty;
 		if (rest.Count == 0)
@@ -41,7 +41,7 @@ public static class Program
 		return value;
 	}
 
-	public static void Start(bool designer, Action<string> output, bool web = false)
+	public static void Start(bool designer, Action<string> output, bool web = false, string level = null)
 	{
 		Host.Reset();
 		Application.dataPath = Path.Combine(Build.root, "src");
@@ -65,6 +65,6 @@ public static class Program
 			DesignerScenes.Fill();
 		else
 			GameScenes.Fill();
-		Host.LoadLevel(0);
+		Host.LoadLevel(level == null ? 0 : Host.scenes.FindIndex(s => s.Key == level));
 	}
 }

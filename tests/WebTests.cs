@@ -32,14 +32,16 @@ public class WebTests
 	{
 		string file = Path.GetTempFileName();
 		File.WriteAllText(file, text);
-		return new WWW("file://" + file);
+		WWW read = new WWW("file://" + file);
+		File.Delete(file);
+		return read;
 	}
 
 	[Fact]
 	public void LoginThroughThePageLoadsTheUsersDesignsAndDoorsFromTheServer()
 	{
 		Program.Start(false, lines.Add, true);
-		new Script("frames 5", "send Parameters ReceiveParameters language=BASE", "frames 60", "send SessionManager OnLogin 4242", "frames 3").Run();
+		new Script("frames 5", "send SessionManager OnLogin 4242", "frames 3").Run();
 		SessionManager session = SessionManager.instance;
 		Assert.Equal("4242", session.userId);
 		Assert.Equal(SessionManager.Status.LOGGED_IN_DONE, session.status);
@@ -51,8 +53,9 @@ public class WebTests
 		Host.Run(2);
 		DoorUnlocks.finishedMissions[Missions.MissionType.Mission1] = false;
 		Program.Start(false, lines.Add, true);
-		new Script("frames 60", "send SessionManager OnLogin 4242", "frames 3").Run();
+		new Script("frames 5", "send SessionManager OnLogin 4242", "frames 3").Run();
 		Assert.True(DoorUnlocks.IsUnlocked(Missions.MissionType.Mission2));
+		DoorUnlocks.finishedMissions[Missions.MissionType.Mission1] = false;
 	}
 
 	[Fact]

@@ -95,7 +95,7 @@ public class PageServer
 		else if (module == "game" && data != null)
 			scores.Add(data);
 		else if (module == "talvavan_codes")
-			return Reply(codes.DeepClone());
+			return Reply(codes);
 		else if (save != null && save.Length > 4 && data != null)
 			designs[save[4]] = JsonNode.Parse(data)["data"]?.DeepClone();
 		else

@@ -78,6 +78,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index)
 		{
 			Load(scenes[index].Key, false);
+			LoadQueued();
 		}
 
 		internal static AsyncOperation QueueLoad(string name, bool additive)
@@ -166,7 +167,13 @@ namespace UnityEngine
 			doomed.Clear();
 			foreach (Object o in dead)
 				DestroyNow(o);
-			// A level that a loading level's Awake asks for is loaded in the same pass, before the next frame.
+			LoadQueued();
+			Input.EndFrame();
+		}
+
+		// A level that a loading level's Awake asks for is loaded in the same pass, before the next frame.
+		static void LoadQueued()
+		{
 			while (loads.Count > 0)
 			{
 				KeyValuePair<string, AsyncOperation>[] due = loads.ToArray();
@@ -178,7 +185,6 @@ namespace UnityEngine
 					load.Value.isDone = true;
 				}
 			}
-			Input.EndFrame();
 		}
 
 		static List<MonoBehaviour> Live()
