@@ -308,6 +308,9 @@ public static partial class GameScenes
 		body.Add<BM_Sprint>(b => { b.movementInput = move; b.focusInput = focus; b.moveAction = movement; b.focusAction = look; });
 		body.Add<BM_MoveCombat>(b => { b.movementInput = move; b.focusInput = focus; b.movementAction = movement; b.focusAction = look; b.enemyAwareness = awareness; b.combatInput = combat; });
 		body.Add<BM_Move>(b => { b.movementInput = move; b.focusInput = focus; b.movementAction = movement; b.focusAction = look; });
-		damage.modifiers = new DamageModifier[] { hitbox.Add<BlockModifier>(m => m.blockBiomechanics = new AI_Behaviour[] { guard }), hitbox.Add<SidestepModifier>(m => m.sidestepMechanic = step) };
+		NeuropartnerDamageModifier defence = hitbox.Add<NeuropartnerDamageModifier>();
+		damage.modifiers = new DamageModifier[] { hitbox.Add<BlockModifier>(m => m.blockBiomechanics = new AI_Behaviour[] { guard }), hitbox.Add<SidestepModifier>(m => m.sidestepMechanic = step), defence };
+		attack.modifiers = new DamageModifier[] { fist.Add<NeuropartnerAttackModifier>() };
+		root.Add<NeuropartnerStats>(n => { n.attackModifier = (NeuropartnerAttackModifier)attack.modifiers[0]; n.damageModifier = defence; n.specialMoveManager = specials; });
 	}
 }

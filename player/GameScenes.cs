@@ -17,6 +17,7 @@ public static partial class GameScenes
 		Host.AddScene("MainMenu", MainMenu);
 		Host.AddScene("_AdditiveMenuComponents", MenuComponents);
 		FillHub();
+		FillTools();
 	}
 
 	static void Splash()

@@ -31,7 +31,8 @@ public static partial class GameScenes
 	}
 
 	// What the menus share with the hub and the missions: the bundle loaders (the player's robot loads from the
-	// menu on) on the object tagged BundleLoader, and the session.
+	// menu on) on the object tagged BundleLoader, the session, the pause screen, the level reloader, the voice-overs
+	// and the developer keys.
 	static void MenuHubComponents()
 	{
 		GameObject go = Obj("BundleLoader", "BundleLoader");
@@ -50,6 +51,39 @@ public static partial class GameScenes
 		});
 		go.Add<KaijuLoader>(k => k.kaiju = new List<KaijuLoader.KaijuDescriptor>());
 		Obj("SessionManager").Add<SessionManagerGame>(s => s.editorDesignsJson = Text("src/data/designer_designs.json"));
+		Obj("PauseScreen", "PauseScreen").Add<PauseScreen>(p =>
+		{
+			p.bg = Tex("pause_background");
+			p.buttonW = Tex("key_w");
+			p.buttonS = Tex("key_s");
+			p.buttonA = Tex("key_a");
+			p.buttonD = Tex("key_d");
+			p.button1 = Tex("key_1");
+			p.button2 = Tex("key_2");
+			p.button3 = Tex("key_3");
+			p.mouse = Tex("mouse");
+			p.plus = Tex("plus");
+			p.exclamationIcon = Tex("exclamation");
+			p.titleStyle = Style("PauseTitleStyle");
+			p.smallTitleStyle = Style("PauseSmallTitleStyle");
+			p.buttonStyle = p.linkButtonStyle = Style("PauseMenuButtonStyle");
+			p.textStyle = Style("PauseTextStyle");
+			p.linkBandStyle = Style("LinksWindowStyle");
+			p.popupBackground = Style("DialogPopupStyle");
+			p.popupText = Style("DialogTextStyle");
+			p.clickSound = Sound("click");
+			p.hoverSound = Sound("hover");
+		});
+		Obj("LevelReloader", "LevelReloader").Add<LevelReloader>();
+		GameObject voice = Obj("VoiceOverEvents");
+		voice.Add<VoiceOverEvents>(v =>
+		{
+			v.player = voice.Add<AudioPlayer>();
+			v.voiceOverEntries = new List<VoiceOverEntry>();
+			foreach (VoiceOverType type in System.Enum.GetValues(typeof(VoiceOverType)))
+				v.voiceOverEntries.Add(new VoiceOverEntry { voiceOverType = type, audioAsset = Sound("vo_" + type.ToString().ToLower(), 5.5f) });
+		});
+		DevTools();
 	}
 
 	static TextMesh Text3D(string name, GameObject parent, Vector3 position)
@@ -224,6 +258,7 @@ public static partial class GameScenes
 	static void MissionEntry()
 	{
 		GameObject content = Obj("Mission1", "SceneContainer");
+		EditorPlay(content, Missions.MissionType.Mission1);
 		GameObject spawn = Obj("SpawnPosition", null, content);
 		spawn.Add<SpawnPosition>();
 		GameObject exit = Obj("PortalExit", "PortalExit", spawn);

@@ -163,6 +163,7 @@ public class PauseScreen : MonoBehaviour, MouseLock.MouseElement
             if (GUI.Button(Master2D.Rectangle("PAUSE_SIMULATION_BUTTON"), this.entered ? Localization.Translate("to_simulator_button").ToStickyUpper() : Localization.Translate("to_shatterdome_button").ToStickyUpper(), this.buttonStyle.guiStyle))
             {
                 AudioPlayer.Blast(this.clickSound);
+                this.SetPause(false);
                 Hierarchy.GetComponentWithTag<LevelReloader>("LevelReloader").Reload(this.entered ? "MysticalSpace" : "Shatterdome");
             }
 

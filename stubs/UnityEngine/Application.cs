@@ -152,7 +152,8 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int level = 3;
+		// The game's two levels: 0 good, 1 fast.
+		static int level;
 
 		public static int GetQualityLevel()
 		{
