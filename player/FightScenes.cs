@@ -223,11 +223,12 @@ public static partial class GameScenes
 		DamageCollider damage = hitbox.Add<DamageCollider>();
 		root.Add<HealthStatus>(h => h.damageColliders = new[] { damage });
 		GameObject fist = Obj("Fist", null, root);
-		fist.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 3f, 3f); b.size = new Vector3(3f, 4f, 4f); });
+		fist.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 3f, 4f); b.size = new Vector3(3f, 4f, 6f); });
 		AttackCollider attack = fist.Add<AttackCollider>(a => { a.owner = root.transform; a.ignoreColliders = new Collider[] { hull }; });
 		TargetInput targets = root.Add<TargetInput>();
 
 		CombatEvents events = root.Add<CombatEvents>();
+		Obj("CombatAwareness", null, root).Add<JaegerCombatAwareness>();
 		EnemyAwarenessInput awareness = root.Add<EnemyAwarenessInput>(a =>
 		{
 			a.entity = entity;

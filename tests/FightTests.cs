@@ -1,0 +1,156 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class FightTests
+{
+	class Choice : AI_Behaviour
+	{
+		public bool valid = true;
+		public int activations, deactivations;
+
+		public override bool IsValid()
+		{
+			return valid;
+		}
+
+		protected override void OnActivate()
+		{
+			activations++;
+		}
+
+		protected override void OnDeactivate()
+		{
+			deactivations++;
+		}
+	}
+
+	// A fresh world with the entity manager, and the robot (or kaiju) as its prefab is instantiated.
+	static GameObject Spawn(System.Func<GameObject> prefab)
+	{
+		Host.Reset();
+		GameEvents.Reset();
+		Application.dataPath = System.IO.Path.Combine(Build.root, "src");
+		new GameObject("EntityManager") { tag = "EntityManager" }.AddComponent<EntityManager>();
+		return (GameObject)Object.Instantiate(Host.Asset(prefab));
+	}
+
+	static GameObject Robot()
+	{
+		GameObject rig = Spawn(GameScenes.Rig);
+		Host.Run(3);
+		GameEvents.OnPlayerEnteredScene(new RobotHandle { gameObject = rig }, null);
+		Host.Step();
+		return rig;
+	}
+
+	static GameObject Child(GameObject parent)
+	{
+		GameObject go = new GameObject("Group");
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	[Fact]
+	public void APunchWithTheKaijuInReachTakesTheModifiedDamageAndOutOfReachItMisses()
+	{
+		Application.dataPath = System.IO.Path.Combine(Build.root, "src");
+		GameEvents.Reset();
+		new GameObject("Reset").AddComponent<BundleLoader>().Cleanup();
+		Program.Start(false, line => { }, false, "Mission1");
+		if (!ParameterGetter.ready)
+			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		new Script("frames 100").Run();
+		List<DamageInfo> misses = new List<DamageInfo>();
+		GameEvents.onMiss.Subscribe(misses.Add);
+		HealthStatus kaiju = GameObject.Find("Knifehead").GetComponent<HealthStatus>();
+		new Script("key LeftControl", "frames 40").Run();
+		Assert.Equal((1, 100f), (misses.Count, kaiju.health));
+		Transform robot = Hierarchy.GetComponentWithTag<LivingEntity>("Player").transform;
+		kaiju.transform.position = robot.position + robot.forward * 5f;
+		new Script("key LeftControl", "frames 30").Run();
+		Assert.Equal((1, 85f), (misses.Count, kaiju.health));
+	}
+
+	[Fact]
+	public void TheBrainRunsTheFirstValidBehaviourOfTheFirstValidGroup()
+	{
+		Host.Reset();
+		GameObject brain = new GameObject("Brain");
+		brain.AddComponent<AI_Brain>();
+		GameObject off = Child(brain), on = Child(brain);
+		off.AddComponent<AI_BehaviourGroup>().enabled = false;
+		Choice skipped = off.AddComponent<Choice>();
+		on.AddComponent<AI_BehaviourGroup>();
+		Choice invalid = on.AddComponent<Choice>();
+		invalid.valid = false;
+		Choice first = on.AddComponent<Choice>(), second = on.AddComponent<Choice>();
+		Host.Run(2);
+		Assert.True(first.isActive);
+		Assert.False(skipped.isActive || invalid.isActive || second.isActive);
+		first.valid = false;
+		Host.Step();
+		Assert.True(second.isActive);
+		Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { first.activations, first.deactivations, second.activations, second.deactivations });
+	}
+
+	[Fact]
+	public void ABlockStopsEveryHitAndASidestepOnlyBlockableOnes()
+	{
+		GameObject robot = Robot(), kaiju = (GameObject)Object.Instantiate(Host.Asset(GameScenes.Kaiju));
+		(HitResult, float) Hit(bool unblockable)
+		{
+			DamageInfo info = robot.GetComponentInChildren<DamageCollider>().TakeDamage(new DamageInfo(kaiju, DamageType.MELEE, 10f, isUnblockable: unblockable));
+			return (info.result, info.amount);
+		}
+		robot.GetComponentInChildren<CombatInput>().SetBlock(true);
+		GameEvents.DispatchCombatEventStart(new CombatEvent(kaiju.GetComponent<LivingEntity>(), robot.GetComponentInChildren<LivingEntity>()));
+		Host.Step();
+		Assert.Equal((HitResult.BLOCKED, 0f), Hit(true));
+		robot.GetComponentInChildren<CombatInput>().SetBlock(false);
+		robot.GetComponentInChildren<A_Sidestep>().Sidestep(1);
+		Host.Step();
+		Assert.Equal((HitResult.MISS, 0f), Hit(false));
+		Assert.Equal((HitResult.SUCCESS, 10f), Hit(true));
+	}
+
+	[Fact]
+	public void ModifiersScaleAndCancelDamageAndCriticalHitsStunOrKnockDown()
+	{
+		GameObject robot = Robot(), kaiju = (GameObject)Object.Instantiate(Host.Asset(GameScenes.Kaiju));
+		DamageCollider hitbox = kaiju.GetComponentInChildren<DamageCollider>();
+		GetHitInput hits = kaiju.GetComponent<GetHitInput>();
+		DamageInfo hit = hitbox.TakeDamage(new DamageInfo(robot.GetComponentInChildren<LivingEntity>().gameObject, DamageType.MELEE, 10f, isCritical: true));
+		Assert.Equal((HitResult.SUCCESS, 15f), (hit.result, hit.amount));
+		Assert.True(hits.wasStunned != hits.wasKnockedDown);
+		kaiju.GetComponent<KaijuKnifeheadDive>().Activate(new List<Entity> { robot.GetComponentInChildren<LivingEntity>() });
+		hit = hitbox.TakeDamage(new DamageInfo(robot, DamageType.MELEE, 10f, true));
+		Assert.Equal((HitResult.MISS, 0f, true), (hit.result, hit.amount, hit.isKnockdown));
+	}
+
+	[Fact]
+	public void ASpecialMoveIsRejectedUntilCharged()
+	{
+		GameObject robot = Robot();
+		List<string> events = new List<string>();
+		GameEvents.onPlayerSpecialMoveRejected.Subscribe(m => events.Add("rejected " + m.name));
+		GameEvents.onPlayerSpecialMoveStarted.Subscribe(m => events.Add("started " + m.name));
+		SpecialMoveManager specials = robot.GetComponentInChildren<SpecialMoveManager>();
+		specials.ActivateMove(0);
+		specials.InstantRechargeAll();
+		specials.ActivateMove(0);
+		Assert.Equal(new[] { "rejected headwrecker", "started headwrecker" }, events);
+		Assert.True(specials.moveActive);
+	}
+
+	[Fact]
+	public void DeathIsRaisedOnceAndHealthStopsAtZero()
+	{
+		HealthStatus health = Spawn(GameScenes.Kaiju).GetComponent<HealthStatus>();
+		int deaths = 0;
+		GameEvents.onDeath.Subscribe(info => deaths++);
+		foreach (float amount in new[] { 60f, 60f, 60f })
+			health.TakeDamage(new DamageInfo(health.gameObject, DamageType.MELEE, amount));
+		Assert.Equal((1, 0f, true), (deaths, health.health, health.dead));
+	}
+}
