@@ -23,17 +23,20 @@ public static partial class GameScenes
 		foreach (Set set in sets)
 			PartBundles(set, allParts);
 		PartBundles(Set.chestLauncher_game, Part.chest);
+		PartBundles(Set.sword_game, Part.lowerArmRight);
+		PartBundles(Set.incinerator_game, Part.lowerArmLeft);
+		Host.AddScene("FightTest", FightTest);
 	}
 
-	// The rig the parts hang on: shader settings and composer on the root, the bone root with a bone for every part
-	// type, the character shadow, and what the robot fights with (its animation too).
+	// The rig the parts hang on: shader settings, composer and the bone lookup with a bone for every part type on the
+	// root (the spawn moves the lookup's object, and the robot's handle, the camera and the HUD follow the root), the
+	// character shadow, and what the robot fights with (its animation too).
 	public static GameObject Rig()
 	{
 		GameObject rig = Obj(RobotLoader.RIG_FILE);
 		rig.Add<RobotShaderSettings>();
 		rig.Add<RobotComposer>();
-		GameObject root = Obj("Root", null, rig);
-		root.Add<BoneConnectionLookup>(b => b.links = allParts.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = Obj(p.ToString(), null, root).transform }).ToList());
+		rig.Add<BoneConnectionLookup>(b => b.links = allParts.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = Obj(p.ToString(), null, rig).transform }).ToList());
 		Obj("CharacterShadow", "CharacterShadow", rig).Add<AutoCharacterShadow>();
 		RobotCombat(rig);
 		return rig;
@@ -52,7 +55,7 @@ public static partial class GameScenes
 			Host.AddScene(scene, () =>
 			{
 				GameObject data = Obj(scene);
-				data.Add<BoneConnectionLookup>(b => b.links = file.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = Piece(p.ToString(), data).transform }).ToList());
+				data.Add<BoneConnectionLookup>(b => b.links = file.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = WeaponPart(set, Piece(p.ToString(), data)).transform }).ToList());
 				data.SetActive(false);
 				Obj("LoadContainer", "LoadContainer").Add<LoadContainer>(c => c.AddData(data));
 			});

@@ -1,10 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 using static Build;
+using Set = RobotComposer.SetType;
 
-// The fight: the level's navigation, the managers the AI needs, the kaiju, and the robot's combat parts.
+// The fight: the level's navigation, the managers the AI needs, the kaiju, the robot's combat parts and its weapons.
 public static partial class GameScenes
 {
+	const int hitboxLayer = 8;
+
+	// The navigation, the managers, and the refuges a panicking kaiju flees to.
 	static void Arena()
 	{
 		GameObject mesh = Obj("NavigationMesh");
@@ -15,9 +19,16 @@ public static partial class GameScenes
 		GameObject managers = Obj("Managers", "Managers");
 		managers.Add<TargetBuildingAssignmentManager>();
 		managers.Add<FlockCreator>();
-		Transform kaiju = Kaiju().transform;
-		kaiju.position = new Vector3(0f, 0f, 40f);
-		kaiju.rotation = Quaternion.Euler(0f, 180f, 0f);
+		foreach (float z in new[] { -60f, 60f })
+			Obj("Refuge", "Refuge").Posed(new Vector3(0f, 0f, z)).Add<NavigationPoint>();
+	}
+
+	// A test level: mission 1 with a Leatherback far ahead and a Sydney far behind, besides its Knifehead.
+	public static void FightTest()
+	{
+		Mission1();
+		Kaiju(Missions.Kaiju.Leatherback).Posed(new Vector3(0f, 0f, 90f), 180f);
+		Kaiju(Missions.Kaiju.Sydney).Posed(new Vector3(0f, 0f, -90f));
 	}
 
 	// A clip of the given length; a walk clip moves the Pelvis bone by step each second.
@@ -52,17 +63,26 @@ public static partial class GameScenes
 		};
 	}
 
-	// Mission 1's kaiju: its body (health, hitbox, claw, actions) with an AI brain that targets the player and a
-	// body brain that turns the inputs into actions.
+	// Mission 1's kaiju.
 	public static GameObject Kaiju()
 	{
-		GameObject root = Obj("Knifehead");
+		return Kaiju(Missions.Kaiju.Knifehead);
+	}
+
+	// A kaiju of the kind: its body (health, hitbox, claw, actions, the kind's special attack) with an AI brain that
+	// targets the player (and flees when a hit panics it) and a body brain that turns the inputs into actions.
+	public static GameObject Kaiju(Missions.Kaiju kind)
+	{
+		GameObject root = Obj(kind.ToString());
 		root.Add<Rigidbody>(r => r.isKinematic = true);
+		root.Add<DebugMovement>();
 		Transform pelvis = Obj("Pelvis", null, root).transform;
 		Renderer graphic = Obj("Mesh", null, root).Add<MeshRenderer>();
 		GameObject hitbox = Obj("Hitbox", null, root);
+		hitbox.layer = hitboxLayer;
 		BoxCollider hull = hitbox.Add<BoxCollider>(b => { b.center = new Vector3(0f, 4f, 0f); b.size = new Vector3(4f, 8f, 4f); });
 		DamageCollider damage = hitbox.Add<DamageCollider>();
+		hitbox.Add<TestKaijuPunchSound>(t => { t.myDamageCollider = damage; t.punchImpactSounds = new[] { Sound("punch_impact") }; });
 		GameObject claw = Obj("Claw", null, root);
 		claw.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 4f, 4f); b.size = new Vector3(4f, 8f, 8f); });
 		AttackCollider attack = claw.Add<AttackCollider>(a => { a.owner = root.transform; a.ignoreColliders = new Collider[] { hull }; });
@@ -70,8 +90,7 @@ public static partial class GameScenes
 		List<AnimationClip> clips = new List<AnimationClip>
 		{
 			Clip("attack", 0.6f).On(0.1f, "DispatchAttackStart"), Clip("attack_hit", 0.4f), Clip("attack_miss", 0.4f),
-			Clip("gethit", 0.5f), Clip("knockdown", 1f), Clip("standup", 1f), Clip("stunned", 1.5f), Clip("death", 2f),
-			Clip("dive", 1f, WrapMode.ClampForever), Clip("waterAttack", 1.2f, WrapMode.ClampForever).On(0.5f, "SpecialMove", "DoDiveHit")
+			Clip("gethit", 0.5f), Clip("knockdown", 1f), Clip("standup", 1f), Clip("stunned", 1.5f), Clip("death", 2f)
 		};
 		A_Movement.AnimationAngle[] walks = Walks(6f, clips);
 		Animation anim = root.Add<Animation>(a => a.clips = clips);
@@ -100,7 +119,8 @@ public static partial class GameScenes
 		EnemySpecialMoveInput specialInput = root.Add<EnemySpecialMoveInput>();
 		RangeDefinitions ranges = root.Add<RangeDefinitions>(r => r.rangeDefinitions = new List<RangeDefinitions.RangeDefinition>
 		{
-			new RangeDefinitions.RangeDefinition { rangeType = RangeDefinitions.RangeDefinitionType.melee, sweetRange = 6f, maxRange = 9f }
+			new RangeDefinitions.RangeDefinition { rangeType = RangeDefinitions.RangeDefinitionType.melee, sweetRange = 6f, maxRange = 9f },
+			new RangeDefinitions.RangeDefinition { rangeType = RangeDefinitions.RangeDefinitionType.safeDistance, sweetRange = 80f, maxRange = 100f }
 		});
 		TargetInput targets = root.Add<TargetInput>(t => t.enemyType = EntityType.Player);
 		A_Movement movement = root.Add<A_Movement>(m => { m.animator = anim; m.movementAnimations = walks; m.idleAnimation = "idle"; });
@@ -120,32 +140,81 @@ public static partial class GameScenes
 		A_GetHitStunned stunned = root.Add<A_GetHitStunned>(s => { s.animator = anim; s.stunnedAnimation = "stunned"; });
 		A_Death death = root.Add<A_Death>(d => d.properties = root.Add<AnimationProperties>(p => p.anim = anim));
 		EnemySpecialMoveManager specials = root.Add<EnemySpecialMoveManager>(m => m.targeting = targets);
-		KaijuKnifeheadDive dive = root.Add<KaijuKnifeheadDive>(d =>
+		List<DamageModifier> modifiers = new List<DamageModifier>();
+		A_EnemySpecialAttack special = null;
+		if (kind == Missions.Kaiju.Knifehead)
 		{
-			d.animator = anim;
-			d.range = new Range(4f, 40f);
-			d.maxDotAngle = 2f;
-			d.damageRange = new Range(0f, 10f);
-			d.specialMoveManager = specials;
-			d.focusAction = look;
-			d.graphic = graphic;
-			d.navigationEntity = nav;
-			d.pathing = new NavigationPathing { entity = nav };
-			d.ownEntity = entity;
-		});
-		specials.specialAttacks.Add(new EnemySpecialMoveManager.SpecialAttackBind { attack = dive, attackType = A_EnemySpecialAttack.AttackType.Slot_0 });
+			clips.Add(Clip("dive", 1f, WrapMode.ClampForever));
+			clips.Add(Clip("waterAttack", 1.2f, WrapMode.ClampForever).On(0.5f, "SpecialMove", "DoDiveHit"));
+			special = root.Add<KaijuKnifeheadDive>(d =>
+			{
+				d.animator = anim;
+				d.range = new Range(4f, 40f);
+				d.maxDotAngle = 2f;
+				d.damageRange = new Range(0f, 10f);
+				d.specialMoveManager = specials;
+				d.focusAction = look;
+				d.graphic = graphic;
+				d.navigationEntity = nav;
+				d.pathing = new NavigationPathing { entity = nav };
+				d.ownEntity = entity;
+				modifiers.Add(hitbox.Add<DivingModifier>(m => m.diveAction = d));
+			});
+		}
+		else if (kind == Missions.Kaiju.Leatherback)
+		{
+			// The electric sacks charge, then discharge a pulse that hits the player within 15.
+			clips.Add(Clip("special_electric", 3f, WrapMode.ClampForever).On(0.2f, "SpecialMove", "OnCharge").On(2.2f, "SpecialMove", "OnDischarge").On(2.3f, "SpecialMove", "DoHit"));
+			GameObject sacks = Obj("Sacks", null, root).Posed(Vector3.up * 6f);
+			ParticleSystem sparks = sacks.Add<ParticleSystem>();
+			special = root.Add<KaijuLeatherbackElectric>(e =>
+			{
+				e.animator = anim;
+				e.range = new Range(0f, 15f);
+				e.maxDotAngle = 2f;
+				e.kaijuSounds = SpecialSounds(root);
+				e.pulseEffect = sacks.Add<EnergyPulseAttackEffect>(p =>
+				{
+					p.sys1 = p.sys2 = p.sys3 = sparks;
+					p.sys1Max = 4f;
+					p.shockPlane = Host.Asset(ShockRing);
+					p.shockFlash = Host.Asset(() => Obj("ShockFlash"));
+					p.pulses = 3;
+					p.pulseInterval = 0.2f;
+					p.pulseSpawnPos = sacks.transform;
+					p.specialMoveElectric = e;
+				});
+			});
+		}
+		else if (kind == Missions.Kaiju.Sydney)
+		{
+			// The spit: goo balls from the mouth (G shoots them too), acid damage to the player within 30 ahead.
+			clips.Add(Clip("special_spit_start", 1f, WrapMode.ClampForever).On(0.1f, "SpecialMove", "OnSpitStart").On(0.9f, "SpecialMove", "DisableFocus"));
+			clips.Add(Clip("special_spit_goo", 2f, WrapMode.ClampForever).On(0.1f, "SpecialMove", "OnSpitGoo").On(0.6f, "SpecialMove", "DoHit").On(1.9f, "SpecialMove", "OnSpitEnd"));
+			special = root.Add<KaijuSydneySpit>(s =>
+			{
+				s.animator = anim;
+				s.range = new Range(0f, 30f);
+				s.maxDotAngle = 0.5f;
+				s.kaijuSounds = SpecialSounds(root);
+				s.specialMoveManager = specials;
+				s.focusAction = look;
+				s.shooter = Obj("Mouth", null, root).Posed(new Vector3(0f, 7f, 3f)).Add<ShootPhysicsBalls>(b => { b.ball = Host.Asset(GooBall); b.explosionPos = root.transform; });
+			});
+		}
+		if (special != null)
+			specials.specialAttacks.Add(new EnemySpecialMoveManager.SpecialAttackBind { attack = special, attackType = A_EnemySpecialAttack.AttackType.Slot_0 });
 		root.Add<RMCComputer>(r => { r.pelvis = pelvis; r.applyMotionToRootTransform = true; });
-		damage.modifiers = new DamageModifier[]
-		{
-			hitbox.Add<DivingModifier>(m => m.diveAction = dive),
-			hitbox.Add<DM_MultiplyForType>(m => { m.type = EntityType.Player; m.damageMultiplier = 1.5f; })
-		};
+		modifiers.Add(hitbox.Add<DM_MultiplyForType>(m => { m.type = EntityType.Player; m.damageMultiplier = 1.5f; }));
+		damage.modifiers = modifiers.ToArray();
+		PanicInput panic = root.Add<PanicInput>(p => p.damageColliders = new[] { damage });
 
 		GameObject ai = Obj("AI", null, root);
 		location.brain = ai.Add<AI_Brain>();
 		GameObject attackPlayer = Obj("AttackPlayer", null, ai);
 		attackPlayer.Add<AI_BG_AttackPlayer>();
 		NavigationPathing pathing = new NavigationPathing { entity = nav };
+		AI_B_Flee flee = attackPlayer.Add<AI_B_Flee>(b => b.panicInput = panic);
 		attackPlayer.Add<AI_B_EnemySpecialAttack>(b =>
 		{
 			b.combatTargeting = targeting;
@@ -154,7 +223,7 @@ public static partial class GameScenes
 			b.specialMoveManager = specials;
 			b.specialMoveInput = specialInput;
 			b.initialWait = 0f;
-			b.cooldownMin = b.cooldownMax = 20f;
+			b.cooldownMin = b.cooldownMax = kind == Missions.Kaiju.Knifehead ? 20f : 10f;
 		});
 		attackPlayer.Add<AI_B_AttackTarget>(b =>
 		{
@@ -165,7 +234,7 @@ public static partial class GameScenes
 			b.rangeDefinitions = ranges;
 			b.rangeType = RangeDefinitions.RangeDefinitionType.melee;
 		});
-		foreach (AI_B_MoveToTarget b in new AI_B_MoveToTarget[] { attackPlayer.Add<AI_B_MoveToClosest>(), attackPlayer.Add<AI_B_MoveToAttackRange>() })
+		foreach (AI_B_MoveToTarget b in new AI_B_MoveToTarget[] { flee, attackPlayer.Add<AI_B_MoveToClosest>(), attackPlayer.Add<AI_B_MoveToAttackRange>() })
 		{
 			b.pathingInfo = pathing;
 			b.movementInput = move;
@@ -175,6 +244,8 @@ public static partial class GameScenes
 			b.rangeDefinitions = ranges;
 			b.rangeType = RangeDefinitions.RangeDefinitionType.melee;
 		}
+		// It flees to a refuge within 80.
+		flee.rangeType = RangeDefinitions.RangeDefinitionType.safeDistance;
 
 		GameObject body = Obj("Body", null, root);
 		body.Add<AI_Brain>();
@@ -204,7 +275,12 @@ public static partial class GameScenes
 			Clip("block", 1f, WrapMode.Loop), Clip("sidestep_left", 0.5f).On(0.3f, "SetSidestepInterruptable"), Clip("sidestep_right", 0.5f).On(0.3f, "SetSidestepInterruptable"),
 			Clip("sprint_attack", 0.5f), Clip("sprint_attack_hit", 0.4f), Clip("gethit", 0.4f), Clip("gethit_blocked", 0.3f), Clip("knockdown", 1f),
 			Clip("standup", 1f), Clip("stunned", 1.2f), Clip("gethit_akm", 0.5f), Clip("death", 2f), Clip("sprint", 1f, WrapMode.Loop, Vector3.forward * 20f),
-			Clip("special_headwrecker", 1.5f, WrapMode.ClampForever).On(0.8f, "SpecialMove", "DoHit")
+			Clip("special_headwrecker", 1.5f, WrapMode.ClampForever).On(0.8f, "SpecialMove", "DoHit"),
+			Clip("special_OrbitalGuillotine", 1.5f, WrapMode.ClampForever).On(0.3f, "SpecialMove", "ExtendSword").On(0.7f, "SpecialMove", "DoHit").On(1.1f, "SpecialMove", "WithdrawSword"),
+			Clip("special_PulseGauntlet", 2f, WrapMode.ClampForever).On(0.2f, "SpecialMove", "Charge").On(1.2f, "SpecialMove", "Blast").On(1.25f, "SpecialMove", "DoHit").On(1.7f, "SpecialMove", "EndBlast"),
+			Clip("Special_AKMChestLauncher", 2.5f, WrapMode.ClampForever).On(0.3f, "SpecialMove", "OpenHatch").On(0.8f, "SpecialMove", "LaunchMissile")
+				.On(1.1f, "SpecialMove", "LaunchMissile").On(1.4f, "SpecialMove", "LaunchMissile").On(2f, "SpecialMove", "CloseHatch"),
+			Clip("Special_Incineration", 3f, WrapMode.ClampForever).On(0.5f, "SpecialMove", "StartEmit").On(2.5f, "SpecialMove", "EndEmit")
 		};
 		A_Movement.AnimationAngle[] walks = Walks(8f, clips);
 		Animation anim = root.Add<Animation>(a => a.clips = clips);
@@ -281,7 +357,34 @@ public static partial class GameScenes
 		root.Add<JaegerDashInput>(j => j.actionDash = dash);
 		SpecialMoveManager specials = root.Add<SpecialMoveManager>(m => { m.targetting = targets; m.movementAction = movement; });
 		root.Add<SpecialMoveCharger>(c => { c.specialMoveManager = specials; c.combatEvents = events; });
-		Obj("Headwrecker", null, root).Add<Headwrecker>(h => h.name = "headwrecker");
+		Obj("Headwrecker", null, root).Add<Headwrecker>(h => { h.name = "headwrecker"; h.icon = Tex("icon_headwrecker"); });
+		// The pulse gauntlet on the right fist (its beam, charge particles and light), not a part of its own.
+		GameObject gauntlet = Obj("PulseGauntlet", null, root).Posed(new Vector3(1.5f, 4f, 2f));
+		gauntlet.Add<ParticleSystem>();
+		gauntlet.Add<PulseGauntlet>(p =>
+		{
+			p.name = "pulsegauntlet";
+			p.icon = Tex("icon_pulsegauntlet");
+			p.slotNumber = 2; // after the head wrecker until the weapon manager numbers the slots
+			p.chargeFx = gauntlet;
+			p.light = gauntlet.Add<Light>();
+			p.beamPos = gauntlet.transform;
+			p.chargesettings = Shake(0.2f);
+			p.settings = Shake(1f);
+			p.beam = Host.Asset(() =>
+			{
+				GameObject beam = Obj("PlasmaBeam");
+				beam.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Particles/Additive")));
+				beam.Add<PLasmaBeam>(b => b.trans = beam.transform);
+				return beam;
+			});
+		});
+		// The developers' camera behind the robot, turning with it.
+		GameObject view = Obj("DebugCamera", null, root).Posed(new Vector3(0f, 10f, -20f));
+		view.Add<Camera>();
+		view.Add<DebugCamFollow>(d => d.target = root.transform);
+		root.Add<TestHealthBar>(t => { t.healthStatus = root.GetComponent<HealthStatus>(); t.enemyAwarenessInput = awareness; t.enabled = false; });
+		Obj("Controller", null, root).Add<CharacterController>().gameObject.layer = 2;
 		SprintAttackInput sprintInput = root.Add<SprintAttackInput>(s => { s.combatInput = combat; s.movementInput = move; s.movementAction = movement; });
 
 		GameObject controls = Obj("Controls", null, rig);
@@ -310,8 +413,97 @@ public static partial class GameScenes
 		body.Add<BM_MoveCombat>(b => { b.movementInput = move; b.focusInput = focus; b.movementAction = movement; b.focusAction = look; b.enemyAwareness = awareness; b.combatInput = combat; });
 		body.Add<BM_Move>(b => { b.movementInput = move; b.focusInput = focus; b.movementAction = movement; b.focusAction = look; });
 		NeuropartnerDamageModifier defence = hitbox.Add<NeuropartnerDamageModifier>();
-		damage.modifiers = new DamageModifier[] { hitbox.Add<BlockModifier>(m => m.blockBiomechanics = new AI_Behaviour[] { guard }), hitbox.Add<SidestepModifier>(m => m.sidestepMechanic = step), defence };
-		attack.modifiers = new DamageModifier[] { fist.Add<NeuropartnerAttackModifier>() };
+		CheatDamageModifier cheat = hitbox.Add<CheatDamageModifier>(c => { c.lessDamageMultiplier = 0.5f; c.hardcoreMultiplier = 2f; c.godModeMultiplier = 0f; });
+		damage.modifiers = new DamageModifier[] { hitbox.Add<BlockModifier>(m => m.blockBiomechanics = new AI_Behaviour[] { guard }), hitbox.Add<SidestepModifier>(m => m.sidestepMechanic = step), defence, cheat };
+		// The uber fists are switched off (at the code's 5 every punch would deal five times its damage).
+		attack.modifiers = new DamageModifier[] { fist.Add<NeuropartnerAttackModifier>(), fist.Add<TESTUberPowerModifier>(u => { u.multiplier = 1f; u.enabled = false; }) };
 		root.Add<NeuropartnerStats>(n => { n.attackModifier = (NeuropartnerAttackModifier)attack.modifiers[0]; n.damageModifier = defence; n.specialMoveManager = specials; });
+	}
+
+	// A kaiju's sounds for its special attack, on their own object (the attack's messages go to the kaiju's root).
+	static KaijuSounds SpecialSounds(GameObject root)
+	{
+		GameObject go = Obj("Sounds", null, root);
+		return go.Add<KaijuSounds>(k =>
+		{
+			k.specialMovePlayer = go.Add<AudioPlayer>();
+			k.specialMoveElectricCharge = new[] { Sound("electric_charge", 2f) };
+			k.specialMoveElectricDischarge = new[] { Sound("electric_discharge", 1f) };
+			k.specialMoveSpitStart = new[] { Sound("spit_start", 1f) };
+			k.specialMoveSpitGoo = new[] { Sound("spit_goo", 2f) };
+		});
+	}
+
+	static GameObject ShockRing()
+	{
+		GameObject go = Obj("ShockRing");
+		Renderer ring = go.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Particles/Additive")));
+		go.Add<ScaleAndFade>(s => { s.difRender = s.refRender = ring; s.scaleTime = 1f; s.fadeTime = 0.5f; s.minScale = 1f; });
+		return go;
+	}
+
+	static GameObject GooBall()
+	{
+		GameObject go = Obj("GooBall");
+		go.Add<Rigidbody>();
+		go.Add<PhysicsGooBall>(g => g.tRenderer = go.Add<TrailRenderer>());
+		return go;
+	}
+
+	static ShakeSettings Shake(float magnitude)
+	{
+		ShakeAxisSettings axis = new ShakeAxisSettings { magnitude = magnitude, phaseDuration = 0.1f, phases = 5f, fadeInPhases = 1f, fadeOutPhases = 2f };
+		return new ShakeSettings { xAxisSettings = axis, yAxisSettings = axis, angleSettings = new ShakeAngleSettings() };
+	}
+
+	// Called by the part bundles' scenes: the special move a weapon part carries, on its piece, named as the weapon
+	// manager's options name the moves.
+	static GameObject WeaponPart(Set set, GameObject piece)
+	{
+		if (set == Set.chestLauncher_game)
+		{
+			// The missiles fly from the hatch and hit what is on the hitbox layer.
+			GameObject hatch = Obj("Hatch", null, piece).Posed(new Vector3(0f, 6f, 1.5f));
+			piece.Add<ChestLauncher>(c =>
+			{
+				c.name = "chestlauncher";
+				c.icon = Tex("icon_chestlauncher");
+				c.tubes = new[] { hatch.transform };
+				c.chestAnimation = hatch.Add<Animation>(a => a.clips = new List<AnimationClip> { Clip("open", 0.3f), Clip("close", 0.3f) });
+				c.renderers = new Renderer[] { hatch.Add<MeshRenderer>(r => r.enabled = false) };
+				c.missile = Host.Asset(() =>
+				{
+					GameObject go = Obj("Missile");
+					go.Add<Missile>(m => { m.targetLayers = 1 << hitboxLayer; m.explosion = Host.Asset(() => Obj("Explosion")); m.explosionSounds = new[] { Sound("explosion", 1f) }; });
+					return go;
+				});
+			});
+		}
+		else if (set == Set.sword_game)
+			piece.Add<Guillotine>(g =>
+			{
+				g.name = "orbitalguillotine";
+				g.icon = Tex("icon_orbitalguillotine");
+				g.sword = Obj("Sword", null, piece);
+				g.extendedTransform = Obj("SwordExtended", null, piece).Posed(Vector3.forward * 6f).transform;
+				g.extendedTransform.localScale = new Vector3(1f, 1f, 8f);
+			});
+		else if (set == Set.incinerator_game)
+			piece.Add<Incinerator>(i =>
+			{
+				i.name = "incinerator";
+				i.icon = Tex("icon_incinerator");
+				i.particles = new[] { piece.Add<ParticleSystem>() };
+				i.lights = new[] { piece.Add<Light>(l => l.enabled = false) };
+				i.projectile = Host.Asset(() =>
+				{
+					GameObject go = Obj("Fire");
+					go.Add<SphereCollider>(c => { c.isTrigger = true; c.radius = 1f; });
+					go.Add<Rigidbody>(r => r.isKinematic = true);
+					go.Add<FireProjectile>();
+					return go;
+				});
+			});
+		return piece;
 	}
 }

@@ -11,10 +11,12 @@ public static partial class GameScenes
 	{
 		Host.AddScene("Shatterdome", Shatterdome);
 		Host.AddScene("MysticalSpace", MysticalSpace);
-		Host.AddScene("_AdditiveSimulatorHUD", () => { });
+		Host.AddScene("_AdditiveSimulatorHUD", SimulatorHUD);
 		Host.AddScene("_AdditiveGameComponents", GameComponents);
 		Host.AddScene("Mission1", Mission1);
 		Host.bundles["scene_Mission1"] = () => null;
+		Host.AddScene("EndGameRoom", EndGameRoom);
+		Host.bundles["scene_EndGameRoom"] = () => null;
 		Bundles();
 	}
 
@@ -47,7 +49,9 @@ public static partial class GameScenes
 		{
 			Arm(Weapon.HeadWrecker, RobotComposer.SetType.striker, Part.head, false),
 			Arm(Weapon.ChestLauncher, RobotComposer.SetType.chestLauncher_game, Part.chest, true),
-			Arm(Weapon.PulseGauntlet, RobotComposer.SetType.striker, Part.lowerArmRight, false)
+			Arm(Weapon.PulseGauntlet, RobotComposer.SetType.striker, Part.lowerArmRight, false),
+			Arm(Weapon.OrbitalGuillotine, RobotComposer.SetType.sword_game, Part.lowerArmRight, true),
+			Arm(Weapon.Incinerator, RobotComposer.SetType.incinerator_game, Part.lowerArmLeft, true)
 		});
 		go.Add<KaijuLoader>(k => k.kaiju = new List<KaijuLoader.KaijuDescriptor>());
 		Obj("SessionManager").Add<SessionManagerGame>(s => s.editorDesignsJson = Text("src/data/designer_designs.json"));
@@ -157,39 +161,15 @@ public static partial class GameScenes
 	{
 		GameObject room = Obj("MysticalSpace");
 		room.Add<EnableEditorPlay>(e => e.showLoadingScreen = false);
+		room.Add<MysticalSpaceCameraSettings>(s => s.levelSettings = LevelLook());
 		Obj("Floor", null, room).Posed(Vector3.down * 0.5f).Add<BoxCollider>(b => b.size = new Vector3(200f, 1f, 200f));
 
-		GameObject body = Obj("FirstPersonController", null, room);
-		CharacterController controller = body.Add<CharacterController>();
-		Obj("FirstPersonTarget", "FirstPersonTarget", body).Posed(Vector3.up * 0.8f);
+		GameObject body = Walker("FirstPersonController", null, room).Posed(Vector3.up);
 		Obj("Footsteps", null, body).Add<AudioPlayer>();
-		Transform pelvis = Obj("Pelvis", null, body).transform;
-		AnimationClip walk = new AnimationClip { name = "walk", length = 1f, wrapMode = WrapMode.Loop };
-		walk.SetCurve("Pelvis", typeof(Transform), "localPosition.z", AnimationCurve.Linear(0f, 0f, 1f, 6f));
-		Animation anim = body.Add<Animation>(a => a.clips.Add(walk));
-		MovementInput move = body.Add<MovementInput>();
-		body.Add<MovementController>(m => m.movementInput = move);
-		A_Movement movement = body.Add<A_Movement>(m =>
-		{
-			m.animator = anim;
-			m.movementAnimations = new[]
-			{
-				new A_Movement.AnimationAngle { animation = "stand", angle = -181f }, new A_Movement.AnimationAngle { animation = "walk", angle = 0f },
-				new A_Movement.AnimationAngle { animation = "stand", angle = 181f }
-			};
-		});
-		A_Focus focus = body.Add<A_Focus>(f => f.rootTransform = body.transform);
-		FocusInput looking = body.Add<FocusInput>();
-		body.Add<AI_Brain>();
-		body.Add<AI_BehaviourGroup>();
-		body.Add<BM_Move>(b => { b.movementInput = move; b.focusInput = looking; b.movementAction = movement; b.focusAction = focus; });
-		RMCComputer rmc = body.Add<RMCComputer>(r => { r.pelvis = pelvis; r.isManagedExternally = true; });
-		body.Add<CharacterControllerRMC>(c => { c.rootMotion = rmc; c.characterController = controller; });
-		body.Posed(Vector3.up);
 
 		Obj("Startup", null, room).Add<SimulatorRoomStartup>(s =>
 		{
-			s.firstPersonController = controller;
+			s.firstPersonController = body.GetComponent<CharacterController>();
 			s.footstepShakerPrefab = Host.Asset(() =>
 			{
 				GameObject go = Obj("FootstepShaker");
@@ -203,24 +183,10 @@ public static partial class GameScenes
 			});
 		});
 
-		GameObject portal = Obj("Portal1", null, room);
-		portal.Add<SphereCollider>(c => c.radius = 2.5f);
-		GameObject surface = Obj("PortalMesh", null, portal);
-		surface.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Portal")));
-		MeshFilter mesh = surface.Add<MeshFilter>(f => f.sharedMesh = new Mesh { vertices = new[] { new Vector3(-2f, -2f, 0f), new Vector3(2f, -2f, 0f), new Vector3(2f, 2f, 0f), new Vector3(-2f, 2f, 0f) } });
-		PortalEntrance entrance = portal.Add<PortalEntrance>(p =>
-		{
-			p.mysticalSpace = room;
-			p.portalGeometry = mesh;
-			p.sceneName = "Mission1";
-			p.type = Missions.MissionType.Mission1;
-			p.arrowRenderers = new List<Renderer>();
-			p.portalDoneLoading = Sound("portal_done");
-			p.portalPassed = Sound("portal_passed");
-		});
-		portal.Posed(new Vector3(0f, 1.8f, 14f));
+		PortalEntrance entrance = Portal("Portal1", room, 2.5f, "Mission1").Posed(new Vector3(0f, 1.8f, 14f)).GetComponent<PortalEntrance>();
 		GameObject door = Obj("Door1", null, room);
 		door.Add<BoxCollider>(b => { b.center = new Vector3(0f, 2.5f, 0f); b.size = new Vector3(6f, 5f, 0.5f); });
+		door.Add<HideGUI>();
 		AudioPlayer hum = door.Add<AudioPlayer>();
 		door.Add<DoorController>(d =>
 		{
@@ -239,8 +205,60 @@ public static partial class GameScenes
 		room.Posed(Vector3.right * -1000f);
 	}
 
-	// The camera the missions and the simulator room share: its control with the first-person script and the
-	// script that places it when the player enters a mission.
+	// A walker the first-person camera follows (its walk clip moves the pelvis, the root motion moves the controller).
+	static GameObject Walker(string name, string tag, GameObject parent)
+	{
+		GameObject body = Obj(name, tag, parent);
+		CharacterController controller = body.Add<CharacterController>();
+		Obj("FirstPersonTarget", "FirstPersonTarget", body).Posed(Vector3.up * 0.8f);
+		Transform pelvis = Obj("Pelvis", null, body).transform;
+		Animation anim = body.Add<Animation>(a => a.clips.Add(Clip("walk", 1f, WrapMode.Loop, Vector3.forward * 6f)));
+		MovementInput move = body.Add<MovementInput>();
+		body.Add<MovementController>(m => m.movementInput = move);
+		A_Movement movement = body.Add<A_Movement>(m =>
+		{
+			m.animator = anim;
+			m.movementAnimations = new[]
+			{
+				new A_Movement.AnimationAngle { animation = "stand", angle = -181f }, new A_Movement.AnimationAngle { animation = "walk", angle = 0f },
+				new A_Movement.AnimationAngle { animation = "stand", angle = 181f }
+			};
+		});
+		A_Focus focus = body.Add<A_Focus>(f => f.rootTransform = body.transform);
+		FocusInput looking = body.Add<FocusInput>();
+		body.Add<AI_Brain>();
+		body.Add<AI_BehaviourGroup>();
+		body.Add<BM_Move>(b => { b.movementInput = move; b.focusInput = looking; b.movementAction = movement; b.focusAction = focus; });
+		RMCComputer rmc = body.Add<RMCComputer>(r => { r.pelvis = pelvis; r.isManagedExternally = true; });
+		body.Add<CharacterControllerRMC>(c => { c.rootMotion = rmc; c.characterController = controller; });
+		return body;
+	}
+
+	// A portal that loads the named scene's bundle; from the simulator room (its parent) it enters the mission,
+	// without one it leads out of it.
+	static GameObject Portal(string name, GameObject room, float radius, string scene)
+	{
+		GameObject portal = Obj(name, null, room);
+		portal.Add<SphereCollider>(c => c.radius = radius);
+		GameObject surface = Obj("PortalMesh", null, portal);
+		surface.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Portal")));
+		MeshFilter mesh = surface.Add<MeshFilter>(f => f.sharedMesh = new Mesh { vertices = new[] { new Vector3(-2f, -2f, 0f), new Vector3(2f, -2f, 0f), new Vector3(2f, 2f, 0f), new Vector3(-2f, 2f, 0f) } });
+		portal.Add<PortalEntrance>(p =>
+		{
+			p.mysticalSpace = room;
+			p.portalGeometry = mesh;
+			p.sceneName = scene;
+			p.type = Missions.MissionType.Mission1;
+			p.arrowRenderers = new List<Renderer>();
+			p.portalDoneLoading = Sound("portal_done");
+			p.portalPassed = Sound("portal_passed");
+		});
+		return portal;
+	}
+
+	// The camera the missions and the simulator room share: its control with the first-person, third-person and
+	// fixed-position scripts, the scripts that place it when the player enters and leaves a mission, the image
+	// effects the level settings set, the minimap's centre; the letterbox and the cutscene manager.
 	static void GameComponents()
 	{
 		GameObject control = Obj("CameraControl", "CameraControl");
@@ -248,23 +266,38 @@ public static partial class GameScenes
 		Camera camera = cam.Add<Camera>();
 		cam.Add<GlitchEffect>();
 		cam.Add<PostRefract>();
+		cam.Add<Bloom>();
+		cam.Add<ColorCorrectionEffect>();
+		cam.Add<Camera3rdPersonRestricted>();
+		cam.Add<MiniMapCenter>();
+		cam.Add<CameraObstructionFader>();
 		control.Add<CameraControl>(c => c.mainCamera = camera);
 		control.Add<FirstPersonCameraControl>();
+		control.Add<CameraFixedPosition>();
 		control.Add<ManageCameraScripts>(m => m.groundMask = 1);
+		control.Add<ManageCameraScriptsOnExit>(m => m.groundMask = 1);
+		Obj("Letterbox", "Letterbox").Add<Letterbox>();
+		Obj("CutsceneManager", "CutsceneManager").Add<CutsceneManager>();
 	}
 
-	// What the way in from the simulator room's portal needs in a mission scene: the content the scene bundle hands
-	// over (tagged SceneContainer), the portal exit with its camera under the spawn position, and the ground.
-	static void MissionEntry()
+	// Where the player lands in a scene that a bundle hands over (tagged SceneContainer): the portal exit with its
+	// camera under the spawn position, and the ground.
+	static void Landing(GameObject content, float size)
 	{
-		GameObject content = Obj("Mission1", "SceneContainer");
-		EditorPlay(content, Missions.MissionType.Mission1);
 		GameObject spawn = Obj("SpawnPosition", null, content);
 		spawn.Add<SpawnPosition>();
 		GameObject exit = Obj("PortalExit", "PortalExit", spawn);
 		exit.Add<PortalExit>();
 		Obj("ExitCamera", null, exit).Posed(Vector3.up).Add<Camera>();
 		spawn.Posed(Vector3.up);
-		Obj("Ground", null, content).Posed(Vector3.down * 0.5f).Add<BoxCollider>(b => b.size = new Vector3(400f, 1f, 400f));
+		Obj("Ground", null, content).Posed(Vector3.down * 0.5f).Add<BoxCollider>(b => b.size = new Vector3(size, 1f, size));
+	}
+
+	// The way in from the simulator room's portal (or the editor's direct start) in a mission scene.
+	static void MissionEntry()
+	{
+		GameObject content = Obj("Mission1", "SceneContainer");
+		EditorPlay(content, Missions.MissionType.Mission1);
+		Landing(content, 400f);
 	}
 }

@@ -40,6 +40,7 @@ public class MonitorGameOverPhase : MonoBehaviour
         if (victimEntity == playerEntity)
         {
             GameEvents.OnPlayerDied(victimEntity);
+            playerDeadPhase.ActivatePhase(this);
         }
         // Both checks run for every death, so one victim can raise both events.
         if (buildingManager.IsCriticalBuilding(victimEntity))

@@ -63,7 +63,7 @@ public class FightTests
 		new Script("frames 100").Run();
 		List<DamageInfo> misses = new List<DamageInfo>();
 		GameEvents.onMiss.Subscribe(misses.Add);
-		HealthStatus kaiju = GameObject.Find("Knifehead").GetComponent<HealthStatus>();
+		HealthStatus kaiju = GameObject.Find("Knifehead(Clone)").GetComponent<HealthStatus>();
 		new Script("key LeftControl", "frames 40").Run();
 		Assert.Equal((1, 100f), (misses.Count, kaiju.health));
 		Transform robot = Hierarchy.GetComponentWithTag<LivingEntity>("Player").transform;
@@ -152,5 +152,58 @@ public class FightTests
 		foreach (float amount in new[] { 60f, 60f, 60f })
 			health.TakeDamage(new DamageInfo(health.gameObject, DamageType.MELEE, amount));
 		Assert.Equal((1, 0f, true), (deaths, health.health, health.dead));
+	}
+
+	[Fact]
+	public void AWeaponChosenForASlotIsCarriedAndItsSpecialMoveHits()
+	{
+		Application.dataPath = System.IO.Path.Combine(Build.root, "src");
+		GameEvents.Reset();
+		new GameObject("Reset").AddComponent<BundleLoader>().Cleanup();
+		Program.Start(false, line => { }, false, "Mission1");
+		new Script("frames 5", "send Parameters ReceiveParameters language=en", "frames 100").Run();
+		WeaponManager weapons = Hierarchy.GetComponentWithTag<WeaponManager>("BundleLoader");
+		weapons.SetWeapon(WeaponManager.WeaponSlot.slot1, weapons.options.Find(o => o.type == Missions.WeaponType.OrbitalGuillotine));
+		new Script("frames 20").Run();
+		Transform robot = Hierarchy.GetComponentWithTag<LivingEntity>("Player").transform;
+		SpecialMoveManager specials = robot.GetComponentInChildren<SpecialMoveManager>();
+		Assert.Equal(new[] { "orbitalguillotine", "chestlauncher", "pulsegauntlet" }, System.Linq.Enumerable.Select(specials.specialMoves, m => m.name));
+		HealthStatus kaiju = ((GameObject)Object.Instantiate(Host.Asset(GameScenes.Kaiju), robot.position + robot.forward * 6f, robot.rotation)).GetComponent<HealthStatus>();
+		specials.InstantRechargeAll();
+		specials.ActivateMove(0);
+		new Script("frames 60").Run();
+		Assert.Equal(100f - 25f * 1.5f, kaiju.health);
+	}
+
+	[Fact]
+	public void TheLeatherbacksPulseHitsThePlayerOnlyWithinItsRange()
+	{
+		GameObject robot = Robot();
+		Transform kaiju = ((GameObject)Object.Instantiate(Host.Asset(() => GameScenes.Kaiju(Missions.Kaiju.Leatherback)), Vector3.zero, Quaternion.Euler(0f, 180f, 0f))).transform;
+		kaiju.GetComponent<BrainLocation>().brain.enabled = false;
+		HealthStatus health = robot.GetComponentInChildren<HealthStatus>();
+		foreach (float distance in new[] { 10f, 20f })
+		{
+			kaiju.position = health.transform.position + Vector3.forward * distance;
+			kaiju.GetComponent<EnemySpecialMoveManager>().Activate(A_EnemySpecialAttack.AttackType.Slot_0);
+			Host.Run(200);
+		}
+		Assert.Equal(80f, health.health);
+	}
+
+	[Fact]
+	public void ACriticalHitCanPanicTheKaijuIntoFleeingToARefugeBehindIt()
+	{
+		GameObject robot = Robot(), mesh = new GameObject("Mesh");
+		mesh.AddComponent<NavigationMesh>();
+		mesh.AddComponent<NavigationPolygon>().transform.localScale = Vector3.one * 200f;
+		new GameObject("Refuge") { tag = "Refuge" }.AddComponent<NavigationPoint>().transform.position = Vector3.forward * -50f;
+		GameObject kaiju = (GameObject)Object.Instantiate(Host.Asset(GameScenes.Kaiju));
+		kaiju.GetComponent<PanicInput>().panicChance = 1f;
+		Host.Step();
+		kaiju.GetComponentInChildren<DamageCollider>().TakeDamage(new DamageInfo(robot.GetComponentInChildren<LivingEntity>().gameObject, DamageType.MELEE, 10f, isCritical: true));
+		Host.Run(250);
+		Assert.True(kaiju.GetComponentInChildren<AI_B_Flee>().isActive);
+		Assert.True(kaiju.transform.position.z < -5f);
 	}
 }
