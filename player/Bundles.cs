@@ -28,17 +28,18 @@ public static partial class GameScenes
 		Host.AddScene("FightTest", FightTest);
 	}
 
-	// The rig the parts hang on: shader settings, composer and the bone lookup with a bone for every part type on the
-	// root (the spawn moves the lookup's object, and the robot's handle, the camera and the HUD follow the root), the
-	// character shadow, and what the robot fights with (its animation too).
+	// The rig the parts hang on: shader settings, composer and the bone lookup on the root (the spawn moves the lookup's
+	// object, and the robot's handle, the camera and the HUD follow the root), a bone for every part type under the
+	// animated body (a part's special move plays on the animation above it), the character shadow, and what the robot
+	// fights with.
 	public static GameObject Rig()
 	{
-		GameObject rig = Obj(RobotLoader.RIG_FILE);
+		GameObject rig = Obj(RobotLoader.RIG_FILE, "Player"), body = Obj("Jaeger", "SpecialMoveManager", rig);
 		rig.Add<RobotShaderSettings>();
 		rig.Add<RobotComposer>();
-		rig.Add<BoneConnectionLookup>(b => b.links = allParts.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = Obj(p.ToString(), null, rig).transform }).ToList());
+		rig.Add<BoneConnectionLookup>(b => b.links = allParts.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = Obj(p.ToString(), null, body).transform }).ToList());
 		Obj("CharacterShadow", "CharacterShadow", rig).Add<AutoCharacterShadow>();
-		RobotCombat(rig);
+		RobotCombat(rig, body);
 		return rig;
 	}
 
@@ -66,6 +67,7 @@ public static partial class GameScenes
 	{
 		GameObject go = Obj(name, null, parent);
 		go.Add<MeshRenderer>(r => r.material = paint);
+		go.Add<MeshFilter>(f => f.sharedMesh = new Mesh());
 		go.Add<SwitchDecal>();
 		return go;
 	}

@@ -262,11 +262,11 @@ public static partial class GameScenes
 		return root;
 	}
 
-	// Called by the robot rig's builder: what the player's robot moves and fights with (its animation, clips with
-	// their events, root motion, inputs, actions, brain), on the object the spawn places (the bone lookup's).
-	static void RobotCombat(GameObject rig)
+	// Called by the robot rig's builder: what the player's robot moves and fights with. On the rig's root (the object
+	// the spawn places) the entity, its navigation, the character controller that the root motion moves, the input with
+	// its controllers and the brain; on the animated body the animation, the receivers of its clips' events and the rest.
+	static void RobotCombat(GameObject rig, GameObject root)
 	{
-		GameObject root = rig.GetComponentInChildren<BoneConnectionLookup>().gameObject;
 		List<AnimationClip> clips = new List<AnimationClip>
 		{
 			Clip("punch_a", 0.4f).On(0.05f, "DispatchAttackStart"), Clip("punch_a_hit", 0.3f).On(0.1f, "OpenComboWindow"), Clip("punch_a_miss", 0.3f),
@@ -284,23 +284,25 @@ public static partial class GameScenes
 		};
 		A_Movement.AnimationAngle[] walks = Walks(8f, clips);
 		Animation anim = root.Add<Animation>(a => a.clips = clips);
-		root.Add<RMCComputer>(r => { r.pelvis = Obj("Pelvis", null, root).transform; r.applyMotionToRootTransform = true; });
+		RMCComputer motion = root.Add<RMCComputer>(r => { r.pelvis = Obj("Pelvis", null, root).transform; r.isManagedExternally = true; });
+		// The controller is the robot's body too: hits reach the hitbox under it (a second collider would take each twice).
+		CharacterController controller = rig.Add<CharacterController>(c => { c.center = new Vector3(0f, 3f, 0f); c.height = 6f; c.radius = 1f; });
+		rig.layer = 2;
+		rig.Add<CharacterControllerRMC>(c => { c.rootMotion = motion; c.characterController = controller; });
 		A_Movement movement = root.Add<A_Movement>(m => { m.animator = anim; m.movementAnimations = walks; m.idleAnimation = "idle"; m.sprintAnimation = "sprint"; });
-		LivingEntity entity = root.Add<LivingEntity>(e => { e._type = EntityType.Player; e.targetPoint = root.transform; });
-		root.Add<NavigationEntity>();
+		LivingEntity entity = rig.Add<LivingEntity>(e => { e._type = EntityType.Player; e.targetPoint = root.transform; });
+		rig.Add<NavigationEntity>();
 		rig.Add<PlayerInput>();
-		rig.tag = "Player";
 		MovementInput move = root.Add<MovementInput>();
-		A_Focus look = root.Add<A_Focus>(f => f.rootTransform = root.transform);
+		A_Focus look = root.Add<A_Focus>(f => f.rootTransform = rig.transform);
 		FocusInput focus = root.Add<FocusInput>();
 
 		GameObject hitbox = Obj("Hitbox", null, root);
-		BoxCollider hull = hitbox.Add<BoxCollider>(b => { b.center = new Vector3(0f, 3f, 0f); b.size = new Vector3(2f, 6f, 2f); });
 		DamageCollider damage = hitbox.Add<DamageCollider>();
 		root.Add<HealthStatus>(h => h.damageColliders = new[] { damage });
 		GameObject fist = Obj("Fist", null, root);
 		fist.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 3f, 4f); b.size = new Vector3(3f, 4f, 6f); });
-		AttackCollider attack = fist.Add<AttackCollider>(a => { a.owner = root.transform; a.ignoreColliders = new Collider[] { hull }; });
+		AttackCollider attack = fist.Add<AttackCollider>(a => { a.owner = rig.transform; a.ignoreColliders = new Collider[] { controller }; });
 		TargetInput targets = root.Add<TargetInput>();
 
 		CombatEvents events = root.Add<CombatEvents>();
@@ -321,7 +323,7 @@ public static partial class GameScenes
 		}
 		A_Combat fight = root.Add<A_Combat>(c =>
 		{
-			c.owner = root.transform;
+			c.owner = rig.transform;
 			c.combatEvents = events;
 			c.enemyAwareness = awareness;
 			c.animator = anim;
@@ -342,7 +344,7 @@ public static partial class GameScenes
 		A_SprintAttack sprintAttack = root.Add<A_SprintAttack>(a =>
 		{
 			a.animator = anim;
-			a.owner = root.transform;
+			a.owner = rig.transform;
 			a.attackCollider = attack;
 			a.combatEvents = events;
 			a.attackSequence = new A_SprintAttack.AttackAnimationSet { damageDescription = new DamageDescription { type = DamageType.SPRINT, damageAmount = 15f, isKnockdown = true }, startAnimation = "sprint_attack", hitAnimation = "sprint_attack_hit" };
@@ -384,7 +386,6 @@ public static partial class GameScenes
 		view.Add<Camera>();
 		view.Add<DebugCamFollow>(d => d.target = root.transform);
 		root.Add<TestHealthBar>(t => { t.healthStatus = root.GetComponent<HealthStatus>(); t.enemyAwarenessInput = awareness; t.enabled = false; });
-		Obj("Controller", null, root).Add<CharacterController>().gameObject.layer = 2;
 		SprintAttackInput sprintInput = root.Add<SprintAttackInput>(s => { s.combatInput = combat; s.movementInput = move; s.movementAction = movement; });
 
 		GameObject controls = Obj("Controls", null, rig);
@@ -394,10 +395,10 @@ public static partial class GameScenes
 		controls.Add<SpecialMoveController>(c => c.specialMoveInput = specialInput);
 		controls.Add<SprintAttackController>(c => c.sprintAttackInput = sprintInput);
 
-		GameObject body = Obj("Body", null, root);
+		GameObject body = Obj("Body", null, rig);
 		body.Add<AI_Brain>();
 		body.Add<AI_BehaviourGroup>();
-		body.Add<BM_Death>(b => { b.health = entity.GetComponent<HealthStatus>(); b.death = death; });
+		body.Add<BM_Death>(b => { b.health = root.GetComponent<HealthStatus>(); b.death = death; });
 		body.Add<BM_SpecialMove_Execute>(b => { b.specialMoveManager = specials; b.specialMoveInput = specialInput; b.focusInput = focus; b.focusAction = look; });
 		body.Add<BM_SpecialMove_Activate>(b => { b.specialMoveManager = specials; b.specialMoveInput = specialInput; });
 		body.Add<BM_TakeHitKnockdown>(b => { b.hitInput = hits; b.knockdownAction = knockdown; });

@@ -202,7 +202,53 @@ public static partial class GameScenes
 			d.crossSound = Sound("portal_cross");
 		});
 		door.Posed(new Vector3(0f, 0f, 8f));
+		WeaponPanel(room);
 		room.Posed(Vector3.right * -1000f);
+	}
+
+	// The power-move panel over the door: title, subtitle, help and a name for each weapon slot, and the slots' buttons
+	// (their weapon's picture, a frame, the weapon's name) on their own layer, aimed at with the view's centre; a click
+	// gives the slot the next weapon.
+	static void WeaponPanel(GameObject room)
+	{
+		GameObject panel = Obj("WeaponSelection", null, room).Posed(new Vector3(0f, 9.5f, 7.5f), 180f);
+		Shader font = Shader.Find("Text");
+		List<LocalizedTextMesh> names = new List<LocalizedTextMesh>();
+		foreach (WeaponManager.WeaponSlot slot in System.Enum.GetValues(typeof(WeaponManager.WeaponSlot)))
+		{
+			float x = 1.5f - 1.5f * (int)slot;
+			names.Add(Text3D("SlotName", panel, new Vector3(x, 0.9f, 0f)).GetComponent<LocalizedTextMesh>());
+			GameObject button = Obj("Slot", null, panel).Posed(new Vector3(x, 0f, 0f));
+			button.layer = 9;
+			button.Add<BoxCollider>(b => b.size = new Vector3(1.2f, 1.2f, 0.1f));
+			button.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Button")));
+			button.Add<SlotNumber>(n => n.slot = slot);
+			button.Add<ButtonHighlight>(h =>
+			{
+				h.normalTexture = Tex("slot_normal");
+				h.hoverTexture = Tex("slot_hover");
+				h.selectedTexture = Tex("slot_selected");
+				h.borderRenderer = Obj("Frame", null, button).Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Button")));
+				h.darkenWhenNormal = new List<Renderer>();
+				h.hoverSound = Sound("hover");
+				h.clickSound = Sound("click");
+			});
+			GameObject label = Obj("WeaponName", null, button).Posed(Vector3.down * 0.8f);
+			label.Add<MeshRenderer>(r => r.material = new Material(font));
+			label.Add<Wrapped3DText>(w => w.style = "GlobeText");
+		}
+		panel.Add<WeaponSelection>(w =>
+		{
+			w.titleText = Text3D("Title", panel, Vector3.up * 2f).GetComponent<LocalizedTextMesh>();
+			w.subtitleText = Text3D("Subtitle", panel, Vector3.up * 1.6f).GetComponent<LocalizedTextMesh>();
+			w.helpText = Text3D("Help", panel, Vector3.down * 1.4f).GetComponent<LocalizedTextMesh>();
+			w.slotNames = names;
+			w.fontShader = font;
+			w.subtitleTextColor = Color.white;
+			w.shootLayer = 1 << 9;
+			w.clickSound = Sound("click");
+			w.lineTexture = Tex("line");
+		});
 	}
 
 	// A walker the first-person camera follows (its walk clip moves the pelvis, the root motion moves the controller).

@@ -15,15 +15,16 @@ public static partial class GameScenes
 		MissionPhases();
 	}
 
-	// The phases: the mission's begin starts the intro, which starts the wave; the wave's last death completes it and
-	// the victory scores the standing buildings and opens the exit portal. The player's death fails the mission.
+	// The phases: the mission's begin starts the intro, which starts the wave (and, a while later, the power moves'
+	// notice); the wave's last death completes it and the victory scores the standing buildings and opens the exit
+	// portal. The player's death fails the mission, so does the fall of the tower, or losing the escort the pier calls.
 	static void MissionPhases()
 	{
 		Scoring scoring = Obj("Scoring", "Scoring").Add<Scoring>();
 		MissionHUD(scoring);
 		TargetBuildingAssignmentManager buildings = Hierarchy.GetComponentWithTag<TargetBuildingAssignmentManager>("Managers");
 		buildings.levelTargetBuildings.Add(TargetBuilding(new Vector3(0f, 0f, -40f)));
-		Helicopters();
+		Warehouse(new Vector3(24f, 0f, -26f));
 		Walker("EndGameController", "EndGameController", null).Posed(new Vector3(0f, 1f, -10f)).layer = 2;
 		Obj("Music").Add<MissionMusic>(m => m.music = Sound("mission1_music", 120f));
 		Obj("CameraSettings").Add<CameraSettings>(c => c.levelSettings = LevelLook());
@@ -42,6 +43,11 @@ public static partial class GameScenes
 		attack.eventsOnStart.Add(wave.Add<TE_SendKaijuWaveStarted>());
 		attack.eventsOnStart.Add(wave.Add<TE_AssignTargetBuildings>(t => t.buildingAssignmentManager = buildings));
 		attack.eventsOnStart.Add(wave.Add<TE_SpawnPickups>());
+		Mission1_ActivateSpecialMoves specials = Phase<Mission1_ActivateSpecialMoves>(phases, "SpecialMoves");
+		specials.notificationKey_title = Missions.NotificationKey.notification_mission_objective;
+		specials.notificationKey_body = Missions.NotificationKey.notification_mission_1_obj2;
+		specials.notificationType = Notifications.NotificationType.Attention;
+		attack.eventsOnStart.Add(wave.Add<TE_StartPhasesOnTimer>(t => { t.waitDuration = 16f; t.phasesToStart = new LevelPhase[] { specials }; }));
 		Obj("HealthPickup", null, wave).Posed(new Vector3(30f, 1f, -50f)).Add<PickupSpawner>(s => s.pickupPrefab = Host.Asset(HealthPickup));
 		attack.wavesToStart.Add(wave.Add<AttackWave>(w =>
 		{
@@ -52,6 +58,7 @@ public static partial class GameScenes
 			w.eventsOnComplete.Add(wave.Add<TE_CompleteLevelPhase>(c => c.phasesToComplete.Add(attack)));
 		}));
 		intro.unlocks.Add(attack);
+		Helicopters(phases, attack);
 		WaitForFinalCutscenePhase victory = Phase<WaitForFinalCutscenePhase>(phases, "Victory");
 		victory.eventsOnActivate = new TriggeredEvent[]
 		{
@@ -67,13 +74,11 @@ public static partial class GameScenes
 			})
 		};
 		attack.unlocks.Add(victory);
-		PlayerDeadPhase dead = Phase<PlayerDeadPhase>(phases, "PlayerDead");
-		dead.bg = Tex("gameover_background");
-		dead.exclamationIcon = Tex("exclamation");
-		dead.clickSound = Sound("click");
-		dead.hoverSound = Sound("hover");
-		dead.failText = "mission_failed_player_died";
-		phases.Add<MonitorGameOverPhase>(m => m.playerDeadPhase = dead);
+		phases.Add<MonitorGameOverPhase>(m =>
+		{
+			m.playerDeadPhase = Failed<PlayerDeadPhase>(phases, "PlayerDead", "mission_failed_player_died");
+			m.buildingDestroyedPhase = Failed<BuildingDestroyedPhase>(phases, "BuildingDestroyed", "mission_failed_building_destroyed");
+		});
 		phases.Add<StartGameStateOnEvent>(s => s.state = intro);
 		phases.Add<MissionStructure_Mission1>(m =>
 		{
@@ -93,6 +98,18 @@ public static partial class GameScenes
 			p.eventsOnStart = new List<TriggeredEvent>();
 			p.eventsOnComplete = new List<TriggeredEvent>();
 		});
+	}
+
+	// A mission-failed screen and the reason it gives.
+	static T Failed<T>(GameObject phases, string name, string reason) where T : MissionFailedPhase
+	{
+		T p = Phase<T>(phases, name);
+		p.bg = Tex("gameover_background");
+		p.exclamationIcon = Tex("exclamation");
+		p.clickSound = Sound("click");
+		p.hoverSound = Sound("hover");
+		p.failText = reason;
+		return p;
 	}
 
 	// A cutscene of one shot from a fixed camera.
@@ -168,7 +185,8 @@ public static partial class GameScenes
 	}
 
 	// A target building: a living entity with its health, hull, navigation point, health bar, minimap marker while
-	// attacked, and its collapse, which waits at each health step.
+	// attacked, and its collapse, which waits at each health step and breaks pieces off its front (debris, the
+	// destruction mask painted where the ray from the damage point meets the front's mesh, the broken parts shown).
 	static GameObject TargetBuilding(Vector3 at)
 	{
 		GameObject tower = Obj("Tower").Posed(at);
@@ -179,14 +197,85 @@ public static partial class GameScenes
 		tower.Add<NavigationPoint>();
 		tower.Add<BuildingHealthBar>(b => { b.status = health; b.icon = Tex("building_icon"); });
 		tower.Add<BeingAttackedMarker>(m => { m.collider = hull; m._texture = Tex("marker_attacked"); });
-		AnimationClip collapse = Clip("collapse", 3f, WrapMode.ClampForever).On(0.1f, "WaitForDamage", "50").On(1.5f, "WaitForDamage", "0");
+		AnimationClip collapse = Clip("collapse", 3f, WrapMode.ClampForever).On(0.1f, "WaitForDamage", "50").On(0.5f, "DoDamage")
+			.On(1.5f, "WaitForDamage", "0").On(1.6f, "DoCollapseEffect").On(2f, "DoDamage").On(2.9f, "StopCollapseEffect");
 		Animation anim = tower.Add<Animation>(a => { a.clip = collapse; a.clips.Add(collapse); });
-		tower.Add<TargetBuildingDestruction>(t => { t.healthStatus = health; t.animation = anim; });
+		Material facade = new Material(Shader.Find("Building"));
+		facade.SetTexture(DestructionMask.MASK_PROPERTY, null);
+		Mesh front = new Mesh
+		{
+			vertices = new[] { new Vector3(-6f, 0f, -6f), new Vector3(-6f, 20f, -6f), new Vector3(6f, 20f, -6f), new Vector3(6f, 0f, -6f) },
+			normals = new[] { -Vector3.forward, -Vector3.forward, -Vector3.forward, -Vector3.forward },
+			uv = new Vector2[4],
+			colors = new[] { new Color(0f, 0f, 0f, 0f), new Color(0f, 0f, 0f, 1f), new Color(0f, 0f, 1f, 1f), new Color(0f, 0f, 1f, 0f) },
+			triangles = new[] { 0, 1, 2, 0, 2, 3 }
+		};
+		tower.Add<DestructionMask>(d =>
+		{
+			d.impactBrush = Tex("impact_brush");
+			d.caster = tower.Add<MeshTracker>();
+			d.filter = tower.Add<MeshFilter>(f => f.sharedMesh = front);
+			d.affectedRenderers = new Renderer[] { tower.Add<MeshRenderer>(r => r.material = facade) };
+			d.damagedParts = new[] { Obj("BrokenParts", null, tower) };
+		});
+		tower.Add<ImpactDebrisSpawner>(d =>
+		{
+			d.radius = 4f;
+			d.debrisAmount = 3;
+			d.debrisPieces = new[] { Host.Asset(Debris) };
+			d.impactEffect = Host.Asset(() => Obj("ImpactEffect"));
+			d.settings = Shake(0.3f);
+			d.camShake = tower.Add<AdditiveShakeCam>();
+			d.maxShakeDist = 100f;
+		});
+		GameObject dust = Obj("CollapseDust", null, tower);
+		dust.Add<ParticleSystem>();
+		tower.Add<TargetBuildingDestruction>(t =>
+		{
+			t.healthStatus = health;
+			t.animation = anim;
+			t.layerMask = 1;
+			t.damagePos = Obj("DamagePoint", null, tower).Posed(new Vector3(0f, 12f, -30f)).transform;
+			t.collapseEffect = dust;
+		});
 		return tower;
 	}
 
-	// Groups of helicopters flying the level's path one after another, each gone at its end.
-	static void Helicopters()
+	static GameObject Debris()
+	{
+		GameObject go = Obj("Debris");
+		go.Add<Rigidbody>();
+		return go;
+	}
+
+	// A city building by the tower that caves in when the robot walks into it.
+	static void Warehouse(Vector3 at)
+	{
+		GameObject shed = Obj("Warehouse").Posed(at);
+		shed.layer = 2;
+		shed.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 4f, 0f); b.size = new Vector3(10f, 8f, 10f); });
+		shed.Add<BuildingCollapse>(c =>
+		{
+			c.debrisSpawnRadius = 5f;
+			c.debrisAmount = 3;
+			c.debrisPieces = new[] { Host.Asset(Debris) };
+			c.impactEffect = Host.Asset(() => Obj("ImpactEffect"));
+			c.settings = Shake(0.5f);
+			c.camShake = shed.Add<AdditiveShakeCam>();
+			c.maxShakeDist = 100f;
+			c.effectPos = shed.transform;
+			c.building = shed.transform;
+			c.height = 8f;
+			c.rubble = Host.Asset(() => Obj("Rubble"));
+			c.interactionTags.Add("Player");
+		});
+	}
+
+	// Groups of helicopters flying the level's path one after another (each gone at its end, the next sent also when
+	// a chopper falls), and the escort, called in during the wave when something first walks onto the pier: two
+	// choppers, each with a piece of a robot on its cables, flying a curve from the pier over the bay; losing both
+	// fails the mission.
+	static void Helicopters(GameObject phases, AttackPhase wave)
 	{
 		GameObject paths = Obj("FlyingPositions", "FlyingPositions");
 		FlyingPositions.FlyingPath path = new FlyingPositions.FlyingPath();
@@ -204,6 +293,48 @@ public static partial class GameScenes
 				return group;
 			});
 		});
+		CurveObject route = Obj("ChopperRoute").Add<CurveObject>(c => c.curve = new Bezier(new Vector3(-55f, 5f, 65f), new Vector3(-20f, 5f, 85f), new Vector3(40f, 5f, 70f), new Vector3(80f, 5f, 90f)));
+		GameObject chopper = Host.Asset(Chopper);
+		ChoppersAndKaiju escort = Phase<ChoppersAndKaiju>(phases, "Choppers");
+		escort.objectiveAmount = 1;
+		foreach (float time in new[] { 0f, 3f })
+			escort.choppersToSpawn.Add(new ChoppersAndKaiju.ChopperSpawnData { chopperPrefab = chopper, trajectory = route, activationTime = time });
+		escort.unlockOnFailure.Add(Failed<ChoppersDestroyedPhase>(phases, "ChoppersDestroyed", "mission_failed_choppers_destroyed"));
+		GameObject pier = Obj("Pier").Posed(new Vector3(-50f, 0f, 60f));
+		pier.layer = 2;
+		pier.Add<BoxCollider>(b => { b.isTrigger = true; b.center = Vector3.up * 5f; b.size = new Vector3(20f, 10f, 20f); });
+		wave.waveEventsToStart.Add(pier.Add<TriggerEnterEvent>(t => t.eventsToTrigger = new TriggeredEvent[] { pier.Add<TriggerLevelPhase>(l => l.phasesToStart.Add(escort)) }));
+	}
+
+	// A chopper: a living target with its hull, health and navigation point, following its curve, its body (where it
+	// explodes, spinning from then on) and smoke, the cables its payload hangs on, its hit and crash clips.
+	public static GameObject Chopper()
+	{
+		GameObject go = Obj("Chopper");
+		go.Add<BoxCollider>(b => b.size = new Vector3(4f, 3f, 8f));
+		DamageCollider hull = go.Add<DamageCollider>();
+		go.Add<HealthStatus>(h => h.damageColliders = new[] { hull });
+		go.Add<LivingEntity>(e => { e._type = EntityType.Building; e.targetPoint = go.transform; });
+		go.Add<NavigationPoint>();
+		go.Add<FollowSpline>(f => { f.circle = false; f.speed = 2f; });
+		Marker(go, "marker_helicopter");
+		Animation anim = go.Add<Animation>(a => a.clips = new List<AnimationClip> { Clip("hit", 0.3f), Clip("crash", 2f, WrapMode.ClampForever).On(0.5f, "Explode") });
+		GameObject body = Obj("Body", null, go);
+		body.Add<Rotate>();
+		GameObject cables = Obj("Cables", null, go).Posed(Vector3.down * 4f);
+		go.Add<ChopperLogic>(c =>
+		{
+			c.coll = hull;
+			c.cables = cables.Add<HeliCables>();
+			c.spawnLocation = cables.transform;
+			c.explosionPos = body.transform;
+			c.explosionFX = Host.Asset(() => Obj("Explosion"));
+			c.animator = anim;
+			c.hitAnim = "hit";
+			c.crashAnim = "crash";
+			c.smokeTrails = new[] { body.Add<ParticleSystem>() };
+		});
+		return go;
 	}
 
 	// The wave's kaiju: the fight's, also after the buildings (its assigned one first, unless it holds a grudge

@@ -7,10 +7,11 @@ using UnityEngine;
 // The start: fills the engine stand-in's scene and bundle tables, loads build index 0 (or the scene --level names, as the
 // editor plays the open scene), runs frames, feeds input from a script and prints what the screen shows. The web mode
 // (--web) plays the page: the stand-in server on this machine (--host, --port; --empty-once PATH: its next reply for that
-// address is empty) serves the page's files and the game's endpoints.
+// address is empty; --server-data FILE: it starts from that file, if there is one, and keeps what is posted there) serves
+// the page's files and the game's endpoints.
 public static class Program
 {
-	public static string host = "127.0.0.1";
+	public static string host = "127.0.0.1", store;
 	public static int port;
 	public static PageServer server;
 
@@ -20,6 +21,7 @@ public static class Program
 		bool designer = rest.Remove("designer"), web = rest.Remove("--web");
 		string empty = Option(rest, "--empty-once", null), level = Option(rest, "--level", null);
 		host = Option(rest, "--host", host);
+		store = Option(rest, "--server-data", null);
 		port = int.Parse(Option(rest, "--port", "0"));
 		Start(designer, Console.WriteLine, web, level);
 		if (web)
@@ -48,7 +50,11 @@ public static class Program
 		object gate = new object();
 		Host.print = line => { lock (gate) output("[" + Time.frameCount + "] " + line); };
 		if (web && server == null)
-			server = new PageServer(Application.dataPath, host, port) { log = line => Host.print("server: " + line) };
+		{
+			server = new PageServer(Application.dataPath, host, port, store) { log = line => Host.print("server: " + line) };
+			if (store != null)
+				Host.print("server: " + store + ": unlocked " + server.state["unlocked"] + ", scores " + server.state["scores"].ToJsonString());
+		}
 		Application.isEditor = !web;
 		Application.platform = web ? RuntimePlatform.WindowsWebPlayer : RuntimePlatform.WindowsEditor;
 		Application.absoluteURL = web ? server.url : "";

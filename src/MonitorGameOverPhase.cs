@@ -8,7 +8,7 @@ public class MonitorGameOverPhase : MonoBehaviour
 {
     private Entity playerEntity;
     private TargetBuildingAssignmentManager buildingManager;
-    public LevelPhase playerDeadPhase;
+    public LevelPhase playerDeadPhase, buildingDestroyedPhase;
 
     private void Start()
     {
@@ -46,6 +46,8 @@ public class MonitorGameOverPhase : MonoBehaviour
         if (buildingManager.IsCriticalBuilding(victimEntity))
         {
             GameEvents.OnMissionBuildingDestroyed(victimEntity);
+            if (buildingManager.levelTargetBuildings.TrueForAll(b => b.GetComponentInChildren<HealthStatus>().dead))
+                buildingDestroyedPhase.ActivatePhase(this);
         }
     }
 }

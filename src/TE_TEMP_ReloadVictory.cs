@@ -91,6 +91,7 @@ public class TE_TEMP_ReloadVictory : TriggeredEvent
 		nono.ShowTimedMessage(Missions.GetNotificationKey(titleKey), Missions.GetNotificationKey(bodyKey), Notifications.NotificationType.Attention, 50000f);
 
 		yield return new WaitForSeconds(1.5f);
+		DoorUnlocks.SetMissionFinished(CurrentMission.missionType);
 		GameEvents.OnOpenExitPortal();
 
 		yield return entrance.Show();

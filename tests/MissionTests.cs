@@ -159,16 +159,19 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void ThePlayersDeathFailsTheMissionAndACriticalBuildingsDeathIsReportedAsDestroyed()
+	public void ThePlayersDeathFailsTheMissionAndSoDoesLosingEveryCriticalBuilding()
 	{
 		Fresh();
 		GameObject managers = new GameObject("Managers") { tag = "Managers" };
 		TargetBuildingAssignmentManager buildings = managers.AddComponent<TargetBuildingAssignmentManager>();
 		GameObject city = new GameObject("City");
-		HealthStatus tower = Living("Tower", EntityType.Building, city), shed = Living("Shed", EntityType.Building), player = Living("Robot", EntityType.Player);
-		buildings.levelTargetBuildings.Add(city);
-		PlaceholderLevelPhase dead = Phase<PlaceholderLevelPhase>("PlayerDead");
-		managers.AddComponent<MonitorGameOverPhase>().playerDeadPhase = dead;
+		HealthStatus tower = Living("Tower", EntityType.Building, city), hall = Living("Hall", EntityType.Building), shed = Living("Shed", EntityType.Building);
+		HealthStatus player = Living("Robot", EntityType.Player);
+		buildings.levelTargetBuildings.AddRange(new[] { city, hall.gameObject });
+		PlaceholderLevelPhase dead = Phase<PlaceholderLevelPhase>("PlayerDead"), fallen = Phase<PlaceholderLevelPhase>("BuildingDestroyed");
+		MonitorGameOverPhase monitor = managers.AddComponent<MonitorGameOverPhase>();
+		monitor.playerDeadPhase = dead;
+		monitor.buildingDestroyedPhase = fallen;
 		List<string> events = new List<string>();
 		GameEvents.onPlayerDied.Subscribe(e => events.Add("died " + e.name));
 		GameEvents.onMissionBuildingDestroyed.Subscribe(e => events.Add("destroyed " + e.name));
@@ -177,9 +180,64 @@ public class MissionTests
 		foreach (HealthStatus victim in new[] { shed, tower })
 			victim.TakeDamage(new DamageInfo(managers, DamageType.MELEE, 100f));
 		Assert.Equal(new[] { "destroyed Tower" }, events);
-		Assert.False(dead.running);
+		Assert.False(fallen.running || dead.running);
+		hall.TakeDamage(new DamageInfo(managers, DamageType.MELEE, 100f));
+		Assert.True(fallen.running && !dead.running);
 		player.TakeDamage(new DamageInfo(managers, DamageType.MELEE, 100f));
-		Assert.Equal(new[] { "destroyed Tower", "died Robot" }, events);
+		Assert.Equal(new[] { "destroyed Tower", "destroyed Hall", "died Robot" }, events);
 		Assert.True(dead.running);
+	}
+
+	[Fact]
+	public void Mission1sTowerBreaksAsItFallsAndItsLossEndsTheMission()
+	{
+		HubTests.Fresh();
+		Program.Start(false, line => { }, false, "Mission1");
+		if (!ParameterGetter.ready)
+			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		new Script("frames 20").Run();
+		HealthStatus tower = GameObject.Find("Tower").GetComponent<HealthStatus>();
+		tower.TakeDamage(new DamageInfo(tower.gameObject, DamageType.MELEE, 100f));
+		Assert.True(GameObject.Find("BuildingDestroyed").GetComponent<BuildingDestroyedPhase>().running);
+		new Script("frames 150").Run();
+		Assert.True(tower.GetComponent<DestructionMask>().hit);
+	}
+
+	[Fact]
+	public void TheKaijusHitsOnAChopperRaiseItsEventsAndLosingTheEscortFailsIt()
+	{
+		Fresh();
+		ChoppersAndKaiju escort = Phase<ChoppersAndKaiju>("Escort");
+		PlaceholderLevelPhase lost = Phase<PlaceholderLevelPhase>("Lost");
+		escort.unlockOnFailure.Add(lost);
+		escort.objectiveAmount = 1;
+		CurveObject route = new GameObject("Route").AddComponent<CurveObject>();
+		route.curve = new Bezier(Vector3.zero, Vector3.forward * 10f, Vector3.forward * 20f, Vector3.forward * 30f);
+		GameObject chopper = Host.Asset(GameScenes.Chopper);
+		for (int i = 0; i < 2; i++)
+			escort.choppersToSpawn.Add(new ChoppersAndKaiju.ChopperSpawnData { chopperPrefab = chopper, trajectory = route });
+		HealthStatus kaiju = Living("Kaiju", EntityType.Kaiju);
+		List<string> events = new List<string>();
+		GameEvents.onHelicopterUnderAttack.Subscribe(e => events.Add("attacked"));
+		GameEvents.onSingleHelicopterDestroyed.Subscribe(() => events.Add("down"));
+		GameEvents.onAllHelicoptersDestroyed.Subscribe(() => events.Add("all down"));
+		Host.Run(2);
+		escort.ActivatePhase(null);
+		Host.Run(260);
+		List<ChopperLogic> choppers = new List<ChopperLogic>();
+		foreach (Object o in Object.FindObjectsOfType(typeof(ChopperLogic)))
+			choppers.Add((ChopperLogic)o);
+		foreach (float damage in new[] { 60f, 60f })
+			choppers[0].GetComponent<DamageCollider>().TakeDamage(new DamageInfo(kaiju.gameObject, DamageType.MELEE, damage));
+		Host.Run(2);
+		Assert.Equal(new[] { "attacked", "down" }, events);
+		Host.Run(150);
+		Assert.True(choppers[0] == null && !escort.failed);
+		choppers[1].GetComponent<DamageCollider>().TakeDamage(new DamageInfo(kaiju.gameObject, DamageType.MELEE, 100f));
+		Host.Run(2);
+		Assert.Equal(new[] { "attacked", "down", "attacked", "all down" }, events);
+		Assert.True(escort.failed && lost.running);
+		Host.Run(30);
+		Assert.Equal(250f, choppers[1].GetComponentInChildren<Rotate>().Y_Rot);
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -38,7 +39,7 @@ public class WebTests
 	}
 
 	[Fact]
-	public void LoginThroughThePageLoadsTheUsersDesignsAndDoorsFromTheServer()
+	public void LoginThroughThePageLoadsTheUsersDesignsAndAFinishedMissionSavesItsDoorsAndScoreThere()
 	{
 		Program.Start(false, lines.Add, true);
 		new Script("frames 5", "send SessionManager OnLogin 4242", "frames 3").Run();
@@ -50,7 +51,10 @@ public class WebTests
 
 		DoorUnlocks.SetMissionFinished(Missions.MissionType.Mission1);
 		GameEvents.OnOpenExitPortal();
+		Build.Obj("Scoring", "Scoring").Add<Scoring>().score = 400;
+		GameEvents.OnPlayerExitScene(null, null);
 		Host.Run(2);
+		Assert.Equal(400, (int)Program.server.state["scores"].AsArray().Last()["score"]);
 		DoorUnlocks.finishedMissions[Missions.MissionType.Mission1] = false;
 		Program.Start(false, lines.Add, true);
 		new Script("frames 5", "send SessionManager OnLogin 4242", "frames 3").Run();

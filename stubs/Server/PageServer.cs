@@ -1,7 +1,7 @@
 // Stand-in for the game's web server behind the page: serves the data folder as the page's own files and answers the
-// game's endpoints (designs, profile, scores, cheat codes) from memory, in the signed shape the game's Web class reads.
+// game's endpoints (designs, profile, scores, cheat codes) from memory, in the signed shape the game's Web class reads;
+// with a store file it starts from that file and writes its state there after each post.
 using System;
-using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
@@ -24,19 +24,17 @@ public class PageServer
 	// A part of an address whose next request gets an empty reply.
 	public string emptyOnce;
 
-	// The signed-in user's state: designs by slot hash (null for an empty slot), finished missions as JSON text, posted
-	// scores, and the cheat table (code hash to cheat name).
-	public readonly JsonObject designs, codes;
-	public string unlocked;
-	public readonly List<string> scores = new List<string>();
+	// The signed-in user's state: designs by slot hash (null for an empty slot), finished missions as JSON text ("unlocked"),
+	// the cheat table (code hash to cheat name) and the posted scores.
+	public readonly JsonObject state;
+	readonly string store;
 
-	public PageServer(string root, string host, int port)
+	public PageServer(string root, string host, int port, string store = null)
 	{
 		this.root = root;
-		JsonNode seed = JsonNode.Parse(File.ReadAllText(Path.Combine(root, "data", "web-server.json")));
-		designs = seed["designs"].AsObject();
-		codes = seed["codes"].AsObject();
-		unlocked = (string)seed["unlocked"];
+		this.store = store;
+		state = JsonNode.Parse(File.ReadAllText(File.Exists(store) ? store : Path.Combine(root, "data", "web-server.json"))).AsObject();
+		state["scores"] ??= new JsonArray();
 		if (port == 0)
 		{
 			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
@@ -87,22 +85,24 @@ public class PageServer
 	byte[] Answer(string module, string[] save, string data, string path)
 	{
 		if (module == "jaeger_designs")
-			return Reply(new JsonObject { ["designs"] = new JsonArray(designs.Select(d => (JsonNode)new JsonObject { ["hash"] = d.Key, ["data"] = d.Value?.DeepClone() }).ToArray()) });
+			return Reply(new JsonObject { ["designs"] = new JsonArray(state["designs"].AsObject().Select(d => (JsonNode)new JsonObject { ["hash"] = d.Key, ["data"] = d.Value?.DeepClone() }).ToArray()) });
 		if (module == "user" && data == null)
-			return Reply(new JsonObject { ["unlocked"] = unlocked });
+			return Reply(new JsonObject { ["unlocked"] = state["unlocked"].DeepClone() });
 		if (module == "user")
-			unlocked = (string)JsonNode.Parse(data)["unlocked"];
+			state["unlocked"] = (string)JsonNode.Parse(data)["unlocked"];
 		else if (module == "game" && data != null)
-			scores.Add(data);
+			state["scores"].AsArray().Add(JsonNode.Parse(data));
 		else if (module == "talvavan_codes")
-			return Reply(codes);
+			return Reply(state["codes"]);
 		else if (save != null && save.Length > 4 && data != null)
-			designs[save[4]] = JsonNode.Parse(data)["data"]?.DeepClone();
+			state["designs"][save[4]] = JsonNode.Parse(data)["data"]?.DeepClone();
 		else
 		{
 			string file = Path.Combine(root, Uri.UnescapeDataString(path.TrimStart('/')));
 			return File.Exists(file) ? File.ReadAllBytes(file) : null;
 		}
+		if (store != null)
+			File.WriteAllText(store, state.ToJsonString());
 		return Reply(null);
 	}
 

@@ -56,9 +56,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-				if (go.m_transform.parent == null)
-					DestroyNow(go);
+			DestroyTrees(objects.FindAll(go => go.m_transform.parent == null));
 			objects.Clear();
 			behaviours.Clear();
 			routines.Clear();
@@ -71,6 +69,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Physics.Reset();
+			Random.Reset();
 			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 		}
@@ -98,9 +97,7 @@ namespace UnityEngine
 			int index = scenes.FindIndex(s => s.Key == name);
 			if (!additive)
 			{
-				foreach (GameObject go in objects.ToArray())
-					if (go.m_transform.parent == null && !go.dontDestroy)
-						DestroyNow(go);
+				DestroyTrees(objects.FindAll(go => go.m_transform.parent == null && !go.dontDestroy));
 				Application.loadedLevel = index;
 				Application.loadedLevelName = name;
 				Time.timeSinceLevelLoad = 0f;
@@ -327,24 +324,7 @@ namespace UnityEngine
 			if ((object)o == null || o.destroyed)
 				return;
 			if (o is GameObject go)
-			{
-				List<Component> all = new List<Component>();
-				Collect(go, all);
-				if (go.activeInHierarchy)
-					foreach (Component c in all)
-						if (c is Behaviour b && b.m_enabled && c.awoken && c.m_go.activeInHierarchy)
-							Message(c, "OnDisable", null);
-				foreach (Component c in all)
-					if (c.awoken)
-						Message(c, "OnDestroy", null);
-				foreach (Component c in all)
-				{
-					Forget(c);
-					c.m_go.destroyed = true;
-					objects.Remove(c.m_go);
-				}
-				go.m_transform.SetParentRaw(null);
-			}
+				DestroyTrees(new List<GameObject> { go });
 			else if (o is Transform)
 				Debug.LogError("Destroying the transform component is not allowed.");
 			else if (o is Component c)
@@ -358,6 +338,29 @@ namespace UnityEngine
 			}
 			else
 				o.destroyed = true;
+		}
+
+		// Every object of the trees is disabled, then destroyed, then forgotten: while one runs its OnDisable or
+		// OnDestroy, the others are still there to be found.
+		static void DestroyTrees(List<GameObject> roots)
+		{
+			List<Component> all = new List<Component>();
+			foreach (GameObject go in roots)
+				Collect(go, all);
+			foreach (Component c in all)
+				if (c is Behaviour b && b.m_enabled && c.awoken && !c.destroyed && c.m_go.activeInHierarchy)
+					Message(c, "OnDisable", null);
+			foreach (Component c in all)
+				if (c.awoken && !c.destroyed)
+					Message(c, "OnDestroy", null);
+			foreach (Component c in all)
+			{
+				Forget(c);
+				c.m_go.destroyed = true;
+				objects.Remove(c.m_go);
+			}
+			foreach (GameObject go in roots)
+				go.m_transform.SetParentRaw(null);
 		}
 
 		static void Collect(GameObject go, List<Component> all)

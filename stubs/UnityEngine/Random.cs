@@ -3,7 +3,13 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		static System.Random rng = new System.Random(0);
+
+		// A fixed seed at each start, so that runs repeat.
+		internal static void Reset()
+		{
+			rng = new System.Random(0);
+		}
 
 		// 0..1, both ends included.
 		public static float value { get { return (float)(rng.Next(0x1000001) / (double)0x1000000); } }

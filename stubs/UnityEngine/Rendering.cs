@@ -20,10 +20,23 @@ namespace UnityEngine
 			}
 		}
 
+		[NonSerialized] bool instanced;
+
+		// The renderer's own copy of its shared material, made on first use.
 		public Material material
 		{
-			get { return sharedMaterial; }
-			set { sharedMaterial = value; }
+			get
+			{
+				if (!instanced && sharedMaterial != null)
+					sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
+				instanced = true;
+				return sharedMaterial;
+			}
+			set
+			{
+				sharedMaterial = value;
+				instanced = true;
+			}
 		}
 
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
