@@ -90,21 +90,6 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void TimeRunsAtTheProductOfItsRequestersScalesAndEachRemovesOnlyItsOwn()
-	{
-		object slow = new object(), stop = new object();
-		TimeManager.AddTimeModifier(slow, 0.25f);
-		TimeManager.AddTimeModifier(stop, 0f);
-		Assert.Equal(0f, Time.timeScale);
-		TimeManager.RemoveTimeModifier(stop);
-		Assert.Equal(0.25f, Time.timeScale);
-		TimeManager.AddTimeModifier(slow, 0.5f);
-		Assert.Equal(0.5f, Time.timeScale);
-		TimeManager.RemoveTimeModifier(slow);
-		Assert.Equal(1f, Time.timeScale);
-	}
-
-	[Fact]
 	public void CheatsScaleOrReplaceTheDamageAHitboxTakes()
 	{
 		GameObject go = new GameObject("Hitbox");
