@@ -78,7 +78,7 @@ public static partial class GameScenes
 		go.Add<PartInfoData>(d => d.entries = allParts.Select(p => new PartInfoData.Entry
 		{
 			type = p,
-			parts = sets.Select(s => new PartInfo { setType = s, nameKey = s.ToString(), icon = Tex(s.ToString()) }).ToList()
+			parts = sets.Select(s => new PartInfo { setType = s, nameKey = s.ToString(), descriptionKey = s + "_info", icon = Tex(s.ToString()) }).ToList()
 		}).ToArray());
 		return go;
 	}
@@ -86,7 +86,7 @@ public static partial class GameScenes
 	static GameObject DecalTable()
 	{
 		GameObject go = Obj("normal_decalsdata");
-		go.Add<DecalsData>(d => d.entries = allParts.Select(p => new DecalsData.DecalEntry { type = p, decals = new List<DecalItem> { new DecalItem { decalNum = 0, icon = Tex("decal_0") } } }).ToArray());
+		go.Add<DecalsData>(d => d.entries = allParts.Select(p => new DecalsData.DecalEntry { type = p, decals = new List<DecalItem> { new DecalItem { decalNum = 0, nameKey = "decal_0", descriptionKey = "decal_0_info", icon = Tex("decal_0") } } }).ToArray());
 		return go;
 	}
 }
