@@ -193,7 +193,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

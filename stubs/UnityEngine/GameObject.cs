@@ -35,12 +35,6 @@ namespace UnityEngine
 			get { return m_active && (m_transform.parent == null || m_transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (m_active == value)

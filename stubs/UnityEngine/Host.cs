@@ -120,11 +120,6 @@ namespace UnityEngine
 			Input.MoveMouse(x, y);
 		}
 
-		public static void Scroll(float delta)
-		{
-			Input.scroll = delta;
-		}
-
 		public static void TypeText(string text)
 		{
 			GUI.typed += text;

@@ -18,7 +18,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static Vector3 mouse, lastMouse;
-		internal static float scroll;
 		internal static readonly List<Event> events = new List<Event>();
 
 		public static Vector3 mousePosition { get { return mouse; } }
@@ -50,7 +49,6 @@ namespace UnityEngine
 			up.Clear();
 			events.Clear();
 			lastMouse = mouse;
-			scroll = 0f;
 		}
 
 		internal static void Reset()
@@ -130,7 +128,7 @@ namespace UnityEngine
 				case "Vertical": return Pair(KeyCode.W, KeyCode.UpArrow, KeyCode.S, KeyCode.DownArrow);
 				case "Mouse X": return (mouse.x - lastMouse.x) * 0.1f;
 				case "Mouse Y": return (mouse.y - lastMouse.y) * 0.1f;
-				case "Mouse ScrollWheel": return scroll;
+				case "Mouse ScrollWheel": return 0f;
 			}
 			throw new UnityException("Input Axis " + axisName + " is not setup.");
 		}
