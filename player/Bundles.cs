@@ -25,6 +25,7 @@ public static partial class GameScenes
 		PartBundles(Set.chestLauncher_game, Part.chest);
 		PartBundles(Set.sword_game, Part.lowerArmRight);
 		PartBundles(Set.incinerator_game, Part.lowerArmLeft);
+		PartBundles(Set.blaster_game, Part.upperArmRight);
 		Host.AddScene("FightTest", FightTest);
 	}
 

@@ -276,6 +276,7 @@ public static partial class GameScenes
 			Clip("sprint_attack", 0.5f), Clip("sprint_attack_hit", 0.4f), Clip("gethit", 0.4f), Clip("gethit_blocked", 0.3f), Clip("knockdown", 1f),
 			Clip("standup", 1f), Clip("stunned", 1.2f), Clip("gethit_akm", 0.5f), Clip("death", 2f), Clip("sprint", 1f, WrapMode.Loop, Vector3.forward * 20f),
 			Clip("special_headwrecker", 1.5f, WrapMode.ClampForever).On(0.8f, "SpecialMove", "DoHit"),
+			Clip("special_StrobeSalvo", 2f, WrapMode.ClampForever).On(0.6f, "SpecialMove", "ShootStrobe").On(0.9f, "SpecialMove", "ShootStrobe").On(1.2f, "SpecialMove", "ShootStrobe"),
 			Clip("special_OrbitalGuillotine", 1.5f, WrapMode.ClampForever).On(0.3f, "SpecialMove", "ExtendSword").On(0.7f, "SpecialMove", "DoHit").On(1.1f, "SpecialMove", "WithdrawSword"),
 			Clip("special_PulseGauntlet", 2f, WrapMode.ClampForever).On(0.2f, "SpecialMove", "Charge").On(1.2f, "SpecialMove", "Blast").On(1.25f, "SpecialMove", "DoHit").On(1.7f, "SpecialMove", "EndBlast"),
 			Clip("Special_AKMChestLauncher", 2.5f, WrapMode.ClampForever).On(0.3f, "SpecialMove", "OpenHatch").On(0.8f, "SpecialMove", "LaunchMissile")
@@ -502,6 +503,20 @@ public static partial class GameScenes
 					go.Add<SphereCollider>(c => { c.isTrigger = true; c.radius = 1f; });
 					go.Add<Rigidbody>(r => r.isKinematic = true);
 					go.Add<FireProjectile>();
+					return go;
+				});
+			});
+		else if (set == Set.blaster_game)
+			// The strobe cannon on the right shoulder: each shot's bolt flies from it and hits what is on the hitbox layer.
+			piece.Add<StrobeSalvo>(s =>
+			{
+				s.name = "strobecannon";
+				s.icon = Tex("icon_strobecannon");
+				s.muzzleFlash = piece.Add<ParticleSystem>();
+				s.strobe = Host.Asset(() =>
+				{
+					GameObject go = Obj("Strobe");
+					go.Add<Strobe>(b => { b.targetLayers = 1 << hitboxLayer; b.explosion = Host.Asset(() => Obj("Explosion")); b.explosionSounds = new[] { Sound("explosion", 1f) }; });
 					return go;
 				});
 			});

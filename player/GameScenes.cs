@@ -48,7 +48,7 @@ public static partial class GameScenes
 	}
 
 	// The components every menu and hub scene shares: input, styles, the 2D layout, the start-up steps
-	// (localization, subtitles) and the sound, pause and full-screen buttons.
+	// (localization, subtitles) and the sound settings (the sound, pause and full-screen buttons are the HUDs').
 	static void MenuComponents()
 	{
 		Obj("Input", "Input").Add<MouseLock>();
@@ -60,13 +60,6 @@ public static partial class GameScenes
 		Localization localization = Obj("Localization", null, init).Add<Localization>(l => l.sheetIdentifiers = new[] { "Game", "Images", "Links", "Voice-commentary" });
 		Subtitles subtitles = Obj("Subtitles", "Subtitles", init).Add<Subtitles>(s => s.textStyle = Style("SubtitleStyle"));
 		init.Add<LevelInitialization>(l => l.initializers = new System.Collections.Generic.List<Initializer> { localization, subtitles });
-		Obj("AVButtons").Add<AVButtons>(a =>
-		{
-			a.icon_sound_on = Tex("icon_sound_on");
-			a.icon_sound_off = Tex("icon_sound_off");
-			a.pause_icon = Tex("pause_icon");
-			a.fullscreen_icon = Tex("fullscreen_icon");
-		});
 		Obj("AudioSettings").Add<AudioSettings>();
 		GameObject tracker = Obj("GA_SystemTracker");
 		tracker.Add<GA_CustomTrackingGame>();

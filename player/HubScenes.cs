@@ -4,7 +4,7 @@ using static Build;
 using Part = RobotPartHandle.PartType;
 using Weapon = Missions.WeaponType;
 
-// The hub (the hangar with the robot on display) and the simulator room with the portal into mission 1.
+// The hub (the hangar with the robot on display) and the simulator room with the missions' doors and portals.
 public static partial class GameScenes
 {
 	static void FillHub()
@@ -51,7 +51,8 @@ public static partial class GameScenes
 			Arm(Weapon.ChestLauncher, RobotComposer.SetType.chestLauncher_game, Part.chest, true),
 			Arm(Weapon.PulseGauntlet, RobotComposer.SetType.striker, Part.lowerArmRight, false),
 			Arm(Weapon.OrbitalGuillotine, RobotComposer.SetType.sword_game, Part.lowerArmRight, true),
-			Arm(Weapon.Incinerator, RobotComposer.SetType.incinerator_game, Part.lowerArmLeft, true)
+			Arm(Weapon.Incinerator, RobotComposer.SetType.incinerator_game, Part.lowerArmLeft, true),
+			Arm(Weapon.StrobeCannon, RobotComposer.SetType.blaster_game, Part.upperArmRight, true)
 		});
 		go.Add<KaijuLoader>(k => k.kaiju = new List<KaijuLoader.KaijuDescriptor>());
 		Obj("SessionManager").Add<SessionManagerGame>(s => s.editorDesignsJson = Text("src/data/designer_designs.json"));
@@ -156,7 +157,7 @@ public static partial class GameScenes
 	}
 
 	// The simulator room, away from the missions' ground: the walker the first-person camera follows (its walk clip
-	// moves the pelvis, the root motion moves the controller), the door and portal into mission 1, and the floor.
+	// moves the pelvis, the root motion moves the controller), a door and portal for each mission, and the floor.
 	static void MysticalSpace()
 	{
 		GameObject room = Obj("MysticalSpace");
@@ -183,32 +184,45 @@ public static partial class GameScenes
 			});
 		});
 
-		PortalEntrance entrance = Portal("Portal1", room, 2.5f, "Mission1").Posed(new Vector3(0f, 1.8f, 14f)).GetComponent<PortalEntrance>();
-		GameObject door = Obj("Door1", null, room);
+		foreach (Missions.MissionType type in System.Enum.GetValues(typeof(Missions.MissionType)))
+			Door(room, type);
+		WeaponPanel(room);
+		room.Posed(Vector3.right * -1000f);
+	}
+
+	// A mission's door (locked with its cross, or open) and the portal behind it that loads the mission's scene bundle:
+	// mission 1's straight ahead of the walker, the others fanned out at 30 and 60 degrees to its sides and farther
+	// off, so that the walk into mission 1's portal crosses no other door's plane.
+	static void Door(GameObject room, Missions.MissionType type)
+	{
+		int n = (int)type;
+		float yaw = (n % 2 == 1 ? 30f : -30f) * ((n + 1) / 2), distance = n == 0 ? 8f : 24f;
+		Quaternion turn = Quaternion.Euler(0f, yaw, 0f);
+		PortalEntrance entrance = Portal("Portal" + (n + 1), room, 2.5f, type.ToString()).Posed(turn * new Vector3(0f, 1.8f, distance + 6f), yaw).GetComponent<PortalEntrance>();
+		entrance.type = type;
+		GameObject door = Obj("Door" + (n + 1), null, room);
 		door.Add<BoxCollider>(b => { b.center = new Vector3(0f, 2.5f, 0f); b.size = new Vector3(6f, 5f, 0.5f); });
 		door.Add<HideGUI>();
 		AudioPlayer hum = door.Add<AudioPlayer>();
 		door.Add<DoorController>(d =>
 		{
 			d.entrance = entrance;
-			d.type = Missions.MissionType.Mission1;
+			d.type = type;
 			d.missionCategoryText = Text3D("Category", door, new Vector3(0f, 6f, 0f));
 			d.missionSubTitleText = Text3D("Subtitle", door, new Vector3(0f, 5.5f, 0f));
 			d.missionTitleText = Text3D("Title", door, new Vector3(0f, 7f, 0f));
 			d.numberDigits = new TextMesh[0];
-			d.cross = Obj("Cross", null, door).Add<MeshRenderer>();
+			d.cross = Obj("Cross", null, door).Posed(Vector3.up * 2.5f).Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Unlit/Transparent")) { mainTexture = Tex("cross") });
 			d.humPlayer = hum;
 			d.humSound = Sound("portal_hum", 4f);
 			d.crossSound = Sound("portal_cross");
 		});
-		door.Posed(new Vector3(0f, 0f, 8f));
-		WeaponPanel(room);
-		room.Posed(Vector3.right * -1000f);
+		door.Posed(turn * new Vector3(0f, 0f, distance), yaw);
 	}
 
-	// The power-move panel over the door: title, subtitle, help and a name for each weapon slot, and the slots' buttons
-	// (their weapon's picture, a frame, the weapon's name) on their own layer, aimed at with the view's centre; a click
-	// gives the slot the next weapon.
+	// The power-move panel over mission 1's door: title, subtitle, help and a name for each weapon slot, and the slots'
+	// buttons (their weapon's picture, a frame, the weapon's name) stacked on their own layer, each aimed at with the
+	// view's centre by looking up or down; a click gives the slot the next weapon.
 	static void WeaponPanel(GameObject room)
 	{
 		GameObject panel = Obj("WeaponSelection", null, room).Posed(new Vector3(0f, 9.5f, 7.5f), 180f);
@@ -216,9 +230,9 @@ public static partial class GameScenes
 		List<LocalizedTextMesh> names = new List<LocalizedTextMesh>();
 		foreach (WeaponManager.WeaponSlot slot in System.Enum.GetValues(typeof(WeaponManager.WeaponSlot)))
 		{
-			float x = 1.5f - 1.5f * (int)slot;
-			names.Add(Text3D("SlotName", panel, new Vector3(x, 0.9f, 0f)).GetComponent<LocalizedTextMesh>());
-			GameObject button = Obj("Slot", null, panel).Posed(new Vector3(x, 0f, 0f));
+			float y = 1.3f - 1.3f * (int)slot;
+			names.Add(Text3D("SlotName", panel, new Vector3(1.5f, y, 0f)).GetComponent<LocalizedTextMesh>());
+			GameObject button = Obj("Slot", null, panel).Posed(new Vector3(0f, y, 0f));
 			button.layer = 9;
 			button.Add<BoxCollider>(b => b.size = new Vector3(1.2f, 1.2f, 0.1f));
 			button.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Button")));
@@ -228,7 +242,7 @@ public static partial class GameScenes
 				h.normalTexture = Tex("slot_normal");
 				h.hoverTexture = Tex("slot_hover");
 				h.selectedTexture = Tex("slot_selected");
-				h.borderRenderer = Obj("Frame", null, button).Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Button")));
+				h.borderRenderer = Obj("Frame", null, button).Posed(Vector3.zero).Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Button")));
 				h.darkenWhenNormal = new List<Renderer>();
 				h.hoverSound = Sound("hover");
 				h.clickSound = Sound("click");
@@ -239,9 +253,9 @@ public static partial class GameScenes
 		}
 		panel.Add<WeaponSelection>(w =>
 		{
-			w.titleText = Text3D("Title", panel, Vector3.up * 2f).GetComponent<LocalizedTextMesh>();
-			w.subtitleText = Text3D("Subtitle", panel, Vector3.up * 1.6f).GetComponent<LocalizedTextMesh>();
-			w.helpText = Text3D("Help", panel, Vector3.down * 1.4f).GetComponent<LocalizedTextMesh>();
+			w.titleText = Text3D("Title", panel, Vector3.up * 2.9f).GetComponent<LocalizedTextMesh>();
+			w.subtitleText = Text3D("Subtitle", panel, Vector3.up * 2.4f).GetComponent<LocalizedTextMesh>();
+			w.helpText = Text3D("Help", panel, Vector3.down * 2.4f).GetComponent<LocalizedTextMesh>();
 			w.slotNames = names;
 			w.fontShader = font;
 			w.subtitleTextColor = Color.white;

@@ -62,7 +62,7 @@ public static class Program
 		string last = "";
 		Host.shown = drawn =>
 		{
-			string screen = string.Join("\n", drawn.Select(c => "  " + c.kind + " \"" + c.text + "\" (" + Mathf.RoundToInt(c.screen.x) + "," + Mathf.RoundToInt(c.screen.y) + " " + Mathf.RoundToInt(c.screen.width) + "x" + Mathf.RoundToInt(c.screen.height) + ")"));
+			string screen = string.Join("\n", drawn.Select(c => "  " + c.kind + " \"" + c.text + "\" (" + Mathf.RoundToInt(c.screen.x) + "," + Mathf.RoundToInt(c.screen.y) + " " + Mathf.RoundToInt(c.screen.width) + "x" + Mathf.RoundToInt(c.screen.height) + ")").Concat(World()));
 			if (screen != last)
 				Host.print("screen:\n" + (screen == "" ? "  (nothing)" : screen));
 			last = screen;
@@ -72,5 +72,26 @@ public static class Program
 		else
 			GameScenes.Fill();
 		Host.LoadLevel(level == null ? 0 : Host.scenes.FindIndex(s => s.Key == level));
+	}
+
+	// What the main camera shows of the world: the 3D texts and the meshes painted with a picture, in its view (no rect,
+	// as they move with the camera).
+	static IEnumerable<string> World()
+	{
+		Camera camera = Camera.main;
+		if (camera == null)
+			yield break;
+		foreach (Renderer r in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)))
+		{
+			Vector3 v = camera.WorldToViewportPoint(r.transform.position);
+			TextMesh text = r.GetComponent<TextMesh>();
+			Texture picture = r.sharedMaterial == null ? null : r.sharedMaterial.mainTexture;
+			if (!r.enabled || v.z <= 0f || v.x < 0f || v.x > 1f || v.y < 0f || v.y > 1f)
+				continue;
+			if (text != null && text.text != "")
+				yield return "  Text3D \"" + text.text + "\"";
+			else if (text == null && picture is Texture2D && picture.name != "")
+				yield return "  Mesh \"" + picture.name + "\"";
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,48 @@ public class HubTests
 		Assert.Same(entered, LevelReloader.currentScene);
 		Assert.Null(GameObject.Find("MysticalSpace"));
 		Assert.Equal(Missions.MissionType.Mission1, CurrentMission.missionType);
+	}
+
+	// From the start through the hangar's door into the simulator room.
+	internal static void IntoSimulatorRoom()
+	{
+		Fresh();
+		Program.Start(false, line => { });
+		if (!ParameterGetter.ready)
+			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		new Script("click PLAY_GAME", "frames 300", "mouse 900 600", "mouse 380 280", "key Mouse0", "frames 150").Run();
+	}
+
+	[Fact]
+	public void AMissionsDoorStaysLockedWithItsCrossUntilTheMissionBeforeIsFinished()
+	{
+		foreach (Missions.MissionType type in System.Enum.GetValues(typeof(Missions.MissionType)))
+			DoorUnlocks.finishedMissions[type] = false;
+		IntoSimulatorRoom();
+		DoorController Door(int n) => GameObject.Find("Door" + n).GetComponent<DoorController>();
+		Assert.True(Door(2).isLocked && Door(2).cross.enabled);
+		Assert.Equal("MISSION_LOCKED", Door(2).missionCategoryText.GetComponent<LocalizedTextMesh>().key);
+		Assert.False(Door(1).isLocked || Door(1).cross.enabled);
+
+		DoorUnlocks.SetMissionFinished(Missions.MissionType.Mission1);
+		Hierarchy.GetComponentWithTag<LevelReloader>("LevelReloader").Reload("MysticalSpace");
+		new Script("frames 100").Run();
+		Assert.False(Door(2).isLocked || Door(2).cross.enabled);
+		Assert.Equal("MISSION2_CATEGORY", Door(2).missionCategoryText.GetComponent<LocalizedTextMesh>().key);
+		Assert.True(Door(3).isLocked && Door(3).cross.enabled);
+	}
+
+	[Fact]
+	public void LookingUpOrDownBringsEachWeaponSlotUnderTheViewsCentreAndAClickGivesItTheNextWeapon()
+	{
+		PlayerPrefs.SetString("defaultSelection", "headwrecker,chestlauncher,pulsegauntlet");
+		IntoSimulatorRoom();
+		new Script("mouse 380 247", "frames 5", "key Mouse0", "frames 30", "mouse 380 249", "frames 5", "key Mouse0", "frames 30",
+			"mouse 380 253", "frames 5", "key Mouse0", "frames 30").Run();
+		WeaponManager weapons = Hierarchy.GetComponentWithTag<WeaponManager>("BundleLoader");
+		Assert.Equal(new[] { Missions.WeaponType.OrbitalGuillotine, Missions.WeaponType.Incinerator, Missions.WeaponType.StrobeCannon },
+			new[] { WeaponManager.WeaponSlot.slot1, WeaponManager.WeaponSlot.slot2, WeaponManager.WeaponSlot.slot3 }.Select(s => weapons.GetWeaponForSlot(s).type));
+		PlayerPrefs.SetString("defaultSelection", "headwrecker,chestlauncher,pulsegauntlet");
 	}
 
 	[Fact]

@@ -36,7 +36,7 @@ public class SettingsTests
 	[Fact]
 	public void TheSoundButtonMutesTheMusicAndTheEffectsAndTurnsThemBackOn()
 	{
-		Hangar();
+		HubTests.IntoSimulatorRoom();
 		AudioPlayer music = new GameObject("Music").AddComponent<AudioPlayer>(), effects = new GameObject("Effects").AddComponent<AudioPlayer>();
 		music.channel = Channel.Identifier.MUSIC;
 		new Script("mouse 1145 30", "key Mouse0", "frames 1").Run();
