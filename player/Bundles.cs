@@ -30,11 +30,11 @@ public static partial class GameScenes
 
 	// The rig the parts hang on: shader settings, composer and the bone lookup on the root (the spawn moves the lookup's
 	// object, and the robot's handle, the camera and the HUD follow the root), a bone for every part type under the
-	// animated body (a part's special move plays on the animation above it), the character shadow, and what the robot
-	// fights with.
+	// animated body, Graphics (a part's special move plays on the animation above it), the character shadow, and what
+	// the robot fights with.
 	public static GameObject Rig()
 	{
-		GameObject rig = Obj(RobotLoader.RIG_FILE, "Player"), body = Obj("Jaeger", "SpecialMoveManager", rig);
+		GameObject rig = Obj("Jaeger_New", "Player"), body = Obj("Graphics", "SpecialMoveManager", rig);
 		rig.Add<RobotShaderSettings>();
 		rig.Add<RobotComposer>();
 		rig.Add<BoneConnectionLookup>(b => b.links = allParts.Select(p => new BoneConnectionLookup.BoneLink { part = p, bone = Obj(p.ToString(), null, body).transform }).ToList());

@@ -306,7 +306,11 @@ public static partial class GameScenes
 		TargetInput targets = root.Add<TargetInput>();
 
 		CombatEvents events = root.Add<CombatEvents>();
-		Obj("CombatAwareness", null, root).Add<JaegerCombatAwareness>();
+		// The combat log and the stance (the animator's combat mode while a kaiju is near and in front), both on from the
+		// game's start.
+		GameObject stance = Obj("CombatAwareness", null, root);
+		stance.Add<JaegerCombatAwareness>();
+		stance.Add<JaegerAssumeCombatStance>(s => { s.gotoCombatStanceRange = new Range(0f, 20f); s.gotoPassiveStanceRange = new Range(0f, 30f); s.minimumDotForCombatStance = 0.3f; });
 		EnemyAwarenessInput awareness = root.Add<EnemyAwarenessInput>(a =>
 		{
 			a.entity = entity;
@@ -355,7 +359,7 @@ public static partial class GameScenes
 		A_GetHitStunned stunned = root.Add<A_GetHitStunned>(s => { s.animator = anim; s.stunnedAnimation = "stunned"; });
 		A_Blasted blasted = root.Add<A_Blasted>(b => b.animator = anim);
 		A_Death death = root.Add<A_Death>(d => d.properties = root.Add<AnimationProperties>(p => p.anim = anim));
-		A_Dash dash = root.Add<A_Dash>(d => d.parameterManager = root.Add<CharacterMecanimParameterManager>());
+		A_Dash dash = root.Add<A_Dash>(d => d.parameterManager = root.Add<CharacterMecanimParameterManager>(p => p.animator = root.Add<Animator>()));
 		root.Add<JaegerDashInput>(j => j.actionDash = dash);
 		SpecialMoveManager specials = root.Add<SpecialMoveManager>(m => { m.targetting = targets; m.movementAction = movement; });
 		root.Add<SpecialMoveCharger>(c => { c.specialMoveManager = specials; c.combatEvents = events; });
@@ -385,6 +389,21 @@ public static partial class GameScenes
 		GameObject view = Obj("DebugCamera", null, root).Posed(new Vector3(0f, 10f, -20f));
 		view.Add<Camera>();
 		view.Add<DebugCamFollow>(d => d.target = root.transform);
+		// The death camera: when the mission fails it pans out from behind the robot, looking down at it (the first camera
+		// script under the robot, so the special moves cut to it too).
+		GameObject deathView = Obj("DeathCamera", null, rig);
+		CameraPanToTarget pan = deathView.Add<CameraPanToTarget>(c =>
+		{
+			c.origin = Obj("From", null, deathView).Posed(new Vector3(0f, 8f, -12f), 0f, 20f).transform;
+			c.destination = Obj("To", null, deathView).Posed(new Vector3(0f, 20f, -30f), 0f, 30f).transform;
+			c.duration = 3f;
+		});
+		deathView.Add<StartDeathCamOnDeath>(d =>
+		{
+			d.healthStatus = root.GetComponent<HealthStatus>();
+			d.capatota = pan;
+			d.deathScene = deathView.Add<Cutscene>(c => c.shots = new List<CameraShot> { new CameraShot { cameraScript = pan, shotDuration = 3f } });
+		});
 		root.Add<TestHealthBar>(t => { t.healthStatus = root.GetComponent<HealthStatus>(); t.enemyAwarenessInput = awareness; t.enabled = false; });
 		SprintAttackInput sprintInput = root.Add<SprintAttackInput>(s => { s.combatInput = combat; s.movementInput = move; s.movementAction = movement; });
 

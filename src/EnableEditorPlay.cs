@@ -107,6 +107,7 @@ public class EnableEditorPlay : MonoBehaviour
 			{
 				GameEvents.OnBeginMission(CurrentMission.missionType);
 			}
+			loader.handle.gameObject.BroadcastMessage("OnGameStart", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	

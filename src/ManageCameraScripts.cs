@@ -205,6 +205,7 @@ public class ManageCameraScripts : MonoBehaviour
         yield return new WaitForSeconds(1.0f); //brief pause while camera transition 
 
 		GameEvents.OnBeginMission(CurrentMission.missionType);
+		robot.gameObject.BroadcastMessage("OnGameStart", SendMessageOptions.DontRequireReceiver);
         yield return null;
 		robot.gameObject.GetComponentInChildren<PlayerInput>().Enable(this);
 	}

@@ -72,6 +72,7 @@ public class MissionFailedPhase : LevelPhase, MouseLock.MouseElement
 	public override void OnActivate()
 	{
 		base.OnActivate ();
+		GameEvents.OnMissionFailed();
 		StartCoroutine("WaitAndStop");
 	}
 	

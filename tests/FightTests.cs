@@ -73,6 +73,26 @@ public class FightTests
 	}
 
 	[Fact]
+	public void FromTheMissionsStartTheRobotTakesItsCombatStanceWhileAKaijuIsNearAndInFront()
+	{
+		HubTests.Fresh();
+		Program.Start(false, line => { }, false, "Mission1");
+		if (!ParameterGetter.ready)
+			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		new Script("frames 20").Run();
+		Transform robot = Hierarchy.GetComponentWithTag<LivingEntity>("Player").transform, kaiju = GameObject.Find("Knifehead(Clone)").transform;
+		CharacterMecanimParameterManager stance = robot.GetComponentInChildren<CharacterMecanimParameterManager>();
+		List<bool> modes = new List<bool>();
+		foreach (float ahead in new[] { 50f, 10f, -10f })
+		{
+			kaiju.position = robot.position + robot.forward * ahead;
+			Host.Step();
+			modes.Add(stance.IsCombatMode());
+		}
+		Assert.Equal(new[] { false, true, false }, modes);
+	}
+
+	[Fact]
 	public void TheBrainRunsTheFirstValidBehaviourOfTheFirstValidGroup()
 	{
 		Host.Reset();

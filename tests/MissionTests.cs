@@ -204,6 +204,24 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void WhenMission1FailsTheRobotsInputGoesOffAndItsDeathCameraPlays()
+	{
+		HubTests.Fresh();
+		Program.Start(false, line => { }, false, "Mission1");
+		if (!ParameterGetter.ready)
+			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		new Script("frames 100").Run();
+		PlayerInput input = Hierarchy.GetComponentWithTag<PlayerInput>("Player");
+		MovementController walk = input.GetComponentInChildren<MovementController>();
+		Assert.True(input.isEnabled && walk.enabled);
+		HealthStatus robot = input.GetComponentInChildren<HealthStatus>();
+		robot.TakeDamage(new DamageInfo(robot.gameObject, DamageType.MELEE, 100f));
+		Assert.True(GameObject.Find("PlayerDead").GetComponent<PlayerDeadPhase>().running);
+		Assert.False(input.isEnabled || walk.enabled);
+		Assert.True(input.GetComponentInChildren<StartDeathCamOnDeath>().deathScene.playing);
+	}
+
+	[Fact]
 	public void TheKaijusHitsOnAChopperRaiseItsEventsAndLosingTheEscortFailsIt()
 	{
 		Fresh();
