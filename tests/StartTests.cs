@@ -33,6 +33,21 @@ public class StartTests
 	}
 
 	[Fact]
+	public void ThePartnerLogoAsksBeforeOpeningItsPageInsteadOfPlaying()
+	{
+		HubTests.Fresh();
+		List<string> lines = new List<string>();
+		Program.Start(false, lines.Add);
+		new Script("click qualcomm_logo", "frames 2").Run();
+		Assert.Contains(Host.drawn, c => c.text == "NO");
+		new Script("click NO", "frames 40").Run();
+		Assert.DoesNotContain(Host.drawn, c => c.text == "NO");
+		new Script("click qualcomm_logo", "click YES", "frames 40").Run();
+		Assert.Contains(lines, l => l.Contains("OpenURL http"));
+		Assert.NotNull(Object.FindObjectOfType(typeof(MainMenu)));
+	}
+
+	[Fact]
 	public void LevelInitializationCountsEachStepAsAnEqualShareOnceAFrameHasPassed()
 	{
 		Host.Reset();

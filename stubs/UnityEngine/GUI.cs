@@ -246,12 +246,16 @@ namespace UnityEngine
 			Event e = Event.current;
 			Rect screen = ToScreen(position);
 			Vector2 at = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			// The engine's hot control: a button clicks on release only if it was drawn under the press too.
-			if (e != null && e.type == EventType.MouseDown && e.keyCode == KeyCode.Mouse0 && enabled && screen.Contains(at))
-				hot = screen;
-			if (e == null || e.type != EventType.MouseUp || e.keyCode != KeyCode.Mouse0 || !enabled)
+			if (e == null || e.keyCode != KeyCode.Mouse0 || !enabled || !screen.Contains(at))
 				return false;
-			if (!screen.Contains(at) || hot != screen)
+			// The engine's hot control: the first button drawn under the press takes it and uses the event, and it
+			// clicks on release if it is still under the mouse.
+			if (e.type == EventType.MouseDown)
+			{
+				hot = screen;
+				e.Use();
+			}
+			if (e.type != EventType.MouseUp || hot != screen)
 				return false;
 			e.Use();
 			return true;

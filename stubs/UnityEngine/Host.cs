@@ -144,6 +144,8 @@ namespace UnityEngine
 			Each("Update");
 			Animation.Step(Time.deltaTime);
 			Resume(Frame);
+			// Objects made during the frame start before its LateUpdate, as in the engine.
+			RunStarts();
 			Each("LateUpdate");
 			GUI.Frame(Live().FindAll(b => b.started && Method(b.GetType(), "OnGUI", null) != null));
 			Resume(EndOfFrame);
