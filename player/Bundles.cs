@@ -63,11 +63,23 @@ public static partial class GameScenes
 		}
 	}
 
+	// Where each part type's piece sits on the body, in the part types' order: its mesh's bounds, which its mesh collider
+	// takes for the designer's mouse selection (the game's loader removes the colliders).
+	static readonly Vector3[] pieceAt =
+	{
+		new Vector3(-1.6f, 4.4f, 0f), new Vector3(1.6f, 4.4f, 0f), new Vector3(-1.6f, 3.2f, 0f), new Vector3(1.6f, 3.2f, 0f),
+		new Vector3(-0.6f, 2.4f, 0f), new Vector3(0.6f, 2.4f, 0f), new Vector3(-0.6f, 1.2f, 0f), new Vector3(0.6f, 1.2f, 0f),
+		new Vector3(0f, 4.2f, 0f), new Vector3(0f, 5.4f, 0f), new Vector3(-0.6f, 0.3f, 0f), new Vector3(0.6f, 0.3f, 0f),
+		new Vector3(-1.6f, 2.2f, 0f), new Vector3(1.6f, 2.2f, 0f)
+	};
+
 	static GameObject Piece(string name, GameObject parent)
 	{
 		GameObject go = Obj(name, null, parent);
+		Mesh mesh = new Mesh { bounds = new Bounds(pieceAt[(int)Enum.Parse<Part>(name)], Vector3.one) };
 		go.Add<MeshRenderer>(r => r.material = paint);
-		go.Add<MeshFilter>(f => f.sharedMesh = new Mesh());
+		go.Add<MeshFilter>(f => f.sharedMesh = mesh);
+		go.Add<MeshCollider>(c => c.sharedMesh = mesh);
 		go.Add<SwitchDecal>();
 		return go;
 	}
@@ -86,7 +98,7 @@ public static partial class GameScenes
 	static GameObject DecalTable()
 	{
 		GameObject go = Obj("normal_decalsdata");
-		go.Add<DecalsData>(d => d.entries = allParts.Select(p => new DecalsData.DecalEntry { type = p, decals = new List<DecalItem> { new DecalItem { decalNum = 0, nameKey = "decal_0", descriptionKey = "decal_0_info", icon = Tex("decal_0") } } }).ToArray());
+		go.Add<DecalsData>(d => d.entries = allParts.Select(p => new DecalsData.DecalEntry { type = p, decals = Enumerable.Range(0, 2).Select(i => new DecalItem { decalNum = i, nameKey = "decal_" + i, descriptionKey = "decal_" + i + "_info", icon = Tex("decal_" + i) }).ToList() }).ToArray());
 		return go;
 	}
 }

@@ -70,6 +70,7 @@ public static class DesignerScenes
 			g.cloneElementId = id + "_CLONE";
 			g.gridAreaElementId = id + "_AREA";
 			g.labelsStyle = text;
+			g.showLabels = false;
 			g.hoverSound = hover;
 			g.clickSound = click;
 			g.normalCellBackground = Tex("cell");

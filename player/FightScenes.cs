@@ -269,6 +269,7 @@ public static partial class GameScenes
 	{
 		List<AnimationClip> clips = new List<AnimationClip>
 		{
+			Clip("pose_guard", 1f, WrapMode.ClampForever), Clip("pose_victory", 1f, WrapMode.ClampForever), Clip("pose_launch", 1f, WrapMode.ClampForever),
 			Clip("punch_a", 0.4f).On(0.05f, "DispatchAttackStart"), Clip("punch_a_hit", 0.3f).On(0.1f, "OpenComboWindow"), Clip("punch_a_miss", 0.3f),
 			Clip("punch_b", 0.4f).On(0.05f, "DispatchAttackStart"), Clip("punch_b_hit", 0.3f), Clip("punch_b_miss", 0.3f),
 			Clip("charge_up", 1f, WrapMode.ClampForever), Clip("charge_punch", 0.5f).On(0.05f, "DispatchAttackStart"), Clip("charge_hit", 0.4f), Clip("charge_miss", 0.4f),

@@ -32,7 +32,6 @@ public class PosterRenderer : MonoBehaviour
 		SetLight(false);
 		if (blueprint.blueOn)
 			blueprint.DisableBlueprint();
-		poster = null;
 	}
 
 	public void Draw()
@@ -47,6 +46,7 @@ public class PosterRenderer : MonoBehaviour
 
 	void Show(PosterItem next)
 	{
+		bool changed = next != poster;
 		SetLight(false);
 		poster = next;
 		SetLight(true);
@@ -67,7 +67,8 @@ public class PosterRenderer : MonoBehaviour
 		else if (blueprint.blueOn)
 			blueprint.DisableBlueprint();
 
-		onPosterChanged(poster);
+		if (changed)
+			onPosterChanged(poster);
 	}
 
 	void SetLight(bool on)

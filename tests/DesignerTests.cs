@@ -36,6 +36,33 @@ public class DesignerTests
 	}
 
 	[Fact]
+	public void AClickOnTheRobotsArmSelectsItSoTheGridChangesTheArmAndNotTheHead()
+	{
+		HubTests.Fresh();
+		Program.Start(true, line => { });
+		new Script("frames 150", "click New design", "frames 500", "mouse 556 192", "key Mouse0", "frames 150", "click gypsy", "frames 60").Run();
+		RobotHandle robot = GameObject.Find("RobotInterface").GetComponent<CustomizerRobotInterface>().handle;
+		Assert.Equal(Set.gypsy, robot.boneConnections.bones[Part.lowerArmLeft].GetComponentInChildren<RobotPart>().setType);
+		Assert.Equal(Set.striker, robot.boneConnections.bones[Part.head].GetComponentInChildren<RobotPart>().setType);
+	}
+
+	[Fact]
+	public void EachPosePlaysOnTheRobotAndTheChosenOneIsKeptAcrossATabChange()
+	{
+		HubTests.Fresh();
+		Program.Start(true, line => { });
+		new Script("frames 150", "click New design", "frames 500", "click  3. Poster", "frames 60").Run();
+		Animation anim = GameObject.Find("RobotInterface").GetComponent<CustomizerRobotInterface>().handle.gameObject.GetComponentInChildren<Animation>();
+		Assert.True(anim.IsPlaying("pose_guard"));
+		new Script("click SHARE_POSE_NEXT", "frames 5").Run();
+		Assert.True(anim.IsPlaying("pose_victory"));
+		new Script("click SHARE_POSE_NEXT", "frames 5", "click  2. Colours", "frames 20").Run();
+		Assert.True(anim.IsPlaying("idle"));
+		new Script("click  3. Poster", "frames 60").Run();
+		Assert.True(anim.IsPlaying("pose_launch"));
+	}
+
+	[Fact]
 	public void ScreenEventsFollowTheGraphsSlotsAndAnEventWithNoSlotThrows()
 	{
 		Host.Reset();

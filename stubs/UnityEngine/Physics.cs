@@ -115,8 +115,22 @@ namespace UnityEngine
 		}
 	}
 
+	// The mesh's ray test is taken on its bounds.
 	public class MeshCollider : Collider
 	{
+		public Mesh sharedMesh;
+
+		internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+		{
+			distance = 0f;
+			normal = Vector3.zero;
+			if (sharedMesh == null)
+				return false;
+			Matrix4x4 w2l = transform.worldToLocalMatrix;
+			bool hit = Slab(w2l.MultiplyPoint3x4(ray.origin), w2l.MultiplyVector(ray.direction), sharedMesh.bounds.min, sharedMesh.bounds.max, out distance, out normal);
+			normal = transform.TransformDirection(normal);
+			return hit;
+		}
 	}
 
 	public class CharacterController : Collider
