@@ -54,12 +54,7 @@ public class FightTests
 	[Fact]
 	public void APunchWithTheKaijuInReachTakesTheModifiedDamageAndOutOfReachItMisses()
 	{
-		Application.dataPath = System.IO.Path.Combine(Build.root, "src");
-		GameEvents.Reset();
-		new GameObject("Reset").AddComponent<BundleLoader>().Cleanup();
-		Program.Start(false, line => { }, false, "Mission1");
-		if (!ParameterGetter.ready)
-			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		HubTests.Start("Mission1");
 		new Script("frames 100").Run();
 		List<DamageInfo> misses = new List<DamageInfo>();
 		GameEvents.onMiss.Subscribe(misses.Add);
@@ -75,10 +70,7 @@ public class FightTests
 	[Fact]
 	public void FromTheMissionsStartTheRobotTakesItsCombatStanceWhileAKaijuIsNearAndInFront()
 	{
-		HubTests.Fresh();
-		Program.Start(false, line => { }, false, "Mission1");
-		if (!ParameterGetter.ready)
-			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		HubTests.Start("Mission1");
 		new Script("frames 20").Run();
 		Transform robot = Hierarchy.GetComponentWithTag<LivingEntity>("Player").transform, kaiju = GameObject.Find("Knifehead(Clone)").transform;
 		CharacterMecanimParameterManager stance = robot.GetComponentInChildren<CharacterMecanimParameterManager>();

@@ -12,6 +12,15 @@ public class HubTests
 		new GameObject("Reset").AddComponent<BundleLoader>().Cleanup();
 	}
 
+	// The program started at a scene by name (the editor's play) or from the start, with the page's parameters sent.
+	internal static void Start(string level = null)
+	{
+		Fresh();
+		Program.Start(false, line => { }, false, level);
+		if (!ParameterGetter.ready)
+			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+	}
+
 	[Fact]
 	public void TheHubsDoorLeadsToTheSimulatorRoomWhosePortalEntersMission1()
 	{
@@ -41,10 +50,7 @@ public class HubTests
 	// From the start through the hangar's door into the simulator room.
 	internal static void IntoSimulatorRoom()
 	{
-		Fresh();
-		Program.Start(false, line => { });
-		if (!ParameterGetter.ready)
-			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		Start();
 		new Script("click PLAY_GAME", "frames 300", "mouse 900 600", "mouse 380 280", "key Mouse0", "frames 150").Run();
 	}
 

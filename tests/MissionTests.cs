@@ -45,10 +45,7 @@ public class MissionTests
 	[Fact]
 	public void Mission1BeginsWithTheIntroThenTheWaveAndTheLastKaijusDeathScoresTheBuildingsAndOpensTheExit()
 	{
-		HubTests.Fresh();
-		Program.Start(false, line => { }, false, "Mission1");
-		if (!ParameterGetter.ready)
-			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		HubTests.Start("Mission1");
 		List<string> events = new List<string>();
 		GameEvents.onBeginMission.Subscribe(m => events.Add("begin " + m));
 		GameEvents.onSurvivalWaveStarted.Subscribe(() => events.Add("wave"));
@@ -191,10 +188,7 @@ public class MissionTests
 	[Fact]
 	public void Mission1sTowerBreaksAsItFallsAndItsLossEndsTheMission()
 	{
-		HubTests.Fresh();
-		Program.Start(false, line => { }, false, "Mission1");
-		if (!ParameterGetter.ready)
-			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		HubTests.Start("Mission1");
 		new Script("frames 20").Run();
 		HealthStatus tower = GameObject.Find("Tower").GetComponent<HealthStatus>();
 		tower.TakeDamage(new DamageInfo(tower.gameObject, DamageType.MELEE, 100f));
@@ -206,10 +200,7 @@ public class MissionTests
 	[Fact]
 	public void WhenMission1FailsTheRobotsInputGoesOffAndItsDeathCameraPlays()
 	{
-		HubTests.Fresh();
-		Program.Start(false, line => { }, false, "Mission1");
-		if (!ParameterGetter.ready)
-			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		HubTests.Start("Mission1");
 		new Script("frames 100").Run();
 		PlayerInput input = Hierarchy.GetComponentWithTag<PlayerInput>("Player");
 		MovementController walk = input.GetComponentInChildren<MovementController>();

@@ -7,10 +7,7 @@ public class SettingsTests
 	// The hangar loaded as the level reloader loads it: it brings the shared menu scene with it.
 	static void Hangar()
 	{
-		HubTests.Fresh();
-		Program.Start(false, line => { }, false, "Shatterdome");
-		if (!ParameterGetter.ready)
-			new Script("frames 5", "send Parameters ReceiveParameters language=en").Run();
+		HubTests.Start("Shatterdome");
 		new Script("frames 40").Run();
 	}
 
