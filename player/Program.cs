@@ -84,10 +84,10 @@ public static class Program
 		foreach (Renderer r in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)))
 		{
 			Vector3 v = camera.WorldToViewportPoint(r.transform.position);
-			TextMesh text = r.GetComponent<TextMesh>();
-			Texture picture = r.sharedMaterial == null ? null : r.sharedMaterial.mainTexture;
 			if (!r.enabled || v.z <= 0f || v.x < 0f || v.x > 1f || v.y < 0f || v.y > 1f)
 				continue;
+			TextMesh text = r.GetComponent<TextMesh>();
+			Texture picture = r.sharedMaterial == null ? null : r.sharedMaterial.mainTexture;
 			if (text != null && text.text != "")
 				yield return "  Text3D \"" + text.text + "\"";
 			else if (text == null && picture is Texture2D && picture.name != "")

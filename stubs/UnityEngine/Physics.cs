@@ -63,6 +63,15 @@ namespace UnityEngine
 			return near >= 0f && near <= far && !float.IsInfinity(near);
 		}
 
+		// The slab test of a box in the collider's own space.
+		internal bool LocalSlab(Ray ray, Vector3 min, Vector3 max, out float distance, out Vector3 normal)
+		{
+			Matrix4x4 w2l = transform.worldToLocalMatrix;
+			bool hit = Slab(w2l.MultiplyPoint3x4(ray.origin), w2l.MultiplyVector(ray.direction), min, max, out distance, out normal);
+			normal = transform.TransformDirection(normal);
+			return hit;
+		}
+
 		internal static Bounds BoxBounds(Transform t, Vector3 center, Vector3 size)
 		{
 			Matrix4x4 m = t.localToWorldMatrix;
@@ -82,10 +91,7 @@ namespace UnityEngine
 
 		internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
 		{
-			Matrix4x4 w2l = transform.worldToLocalMatrix;
-			bool hit = Slab(w2l.MultiplyPoint3x4(ray.origin), w2l.MultiplyVector(ray.direction), center - size * 0.5f, center + size * 0.5f, out distance, out normal);
-			normal = transform.TransformDirection(normal);
-			return hit;
+			return LocalSlab(ray, center - size * 0.5f, center + size * 0.5f, out distance, out normal);
 		}
 	}
 
@@ -122,14 +128,9 @@ namespace UnityEngine
 
 		internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
 		{
-			distance = 0f;
-			normal = Vector3.zero;
 			if (sharedMesh == null)
-				return false;
-			Matrix4x4 w2l = transform.worldToLocalMatrix;
-			bool hit = Slab(w2l.MultiplyPoint3x4(ray.origin), w2l.MultiplyVector(ray.direction), sharedMesh.bounds.min, sharedMesh.bounds.max, out distance, out normal);
-			normal = transform.TransformDirection(normal);
-			return hit;
+				return base.Intersect(ray, out distance, out normal);
+			return LocalSlab(ray, sharedMesh.bounds.min, sharedMesh.bounds.max, out distance, out normal);
 		}
 	}
 
