@@ -312,6 +312,14 @@ public static partial class GameScenes
 			p.arrowRenderers = new List<Renderer>();
 			p.portalDoneLoading = Sound("portal_done");
 			p.portalPassed = Sound("portal_passed");
+			// Over the portal while the mission loads: the loading text, the mission's category and the percentage.
+			GameObject text = Obj("Text", null, portal).Posed(Vector3.up * 3f);
+			p.textTransform = text.transform;
+			p.loadingText = Text3D("Loading", text, Vector3.up);
+			p.categoryText = Text3D("Category", text, Vector3.up * 0.5f);
+			GameObject percentage = Obj("Percentage", null, text);
+			percentage.Add<MeshRenderer>(r => r.material = new Material(Shader.Find("Text")));
+			p.percentage = percentage.Add<TextMesh>();
 		});
 		return portal;
 	}

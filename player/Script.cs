@@ -75,7 +75,7 @@ public class Script
 	}
 
 	// Waits for the next frame that draws the control (by its text, or by the rect of the Element2D
-	// with that identifier), then presses and releases the mouse over it.
+	// with that identifier), moves the mouse onto it for a frame, then presses and releases it there.
 	public static void Click(string text)
 	{
 		for (int i = 0; i < 1000; i++)
@@ -84,6 +84,7 @@ public class Script
 			if (control != null)
 			{
 				Host.MoveMouse(control.screen.center.x, Screen.height - control.screen.center.y);
+				Host.Step();
 				Hold(KeyCode.Mouse0, 1);
 				return;
 			}

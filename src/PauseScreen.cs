@@ -187,7 +187,7 @@ public class PauseScreen : MonoBehaviour, MouseLock.MouseElement
             GUI.Label(Master2D.Rectangle("MOVES_STANDARD_ATTACK"), Localization.Translate("help_standard_attack").ToStickyUpper(), this.textStyle.guiStyle);
             GUI.Label(Master2D.Rectangle("MOVEMENT_WALK"), Localization.Translate("help_walk").ToStickyUpper(), this.textStyle.guiStyle);
             GUI.Label(Master2D.Rectangle("MOVEMENT_SIDESTEP_A"), Localization.Translate("help_left").ToStickyUpper(), this.textStyle.guiStyle);
-            GUI.Label(Master2D.Rectangle("MOVEMENT_SIDESTEP_D"), Localization.Translate("help_left").ToStickyUpper(), this.textStyle.guiStyle);
+            GUI.Label(Master2D.Rectangle("MOVEMENT_SIDESTEP_D"), Localization.Translate("help_right").ToStickyUpper(), this.textStyle.guiStyle);
             GUI.Label(Master2D.Rectangle("MOVEMENT_BLOCK"), Localization.Translate("help_block").ToStickyUpper(), this.textStyle.guiStyle);
 
             GUI.Label(Master2D.Rectangle("PAUSE_LINK_BAND"), string.Empty, this.linkBandStyle.guiStyle);

@@ -17,7 +17,7 @@ public class PoseOptions : MonoBehaviour {
 	public string[] poseAnims;
 	public string defaultAnim;
 
-	private Animation jeagerAnim;
+	private Animation jeagerAnim { get { return customizer.handle.gameObject.GetComponentInChildren<Animation>(); } }
 
 	private float alpha;
 	private int? currentPose;
@@ -28,13 +28,10 @@ public class PoseOptions : MonoBehaviour {
 
 	// Use this for initialization
 	IEnumerator Start () {
-		// Waits for the robot to exist, since the Animation lookup and every handler below depend
-		// on it.
+		// Waits for the robot to exist, since every handler below plays on it.
 		while (customizer.handle == null || !customizer.handle.isInstantiated) {
 			yield return null;
 		}
-		
-		jeagerAnim = customizer.handle.gameObject.GetComponentInChildren<Animation>();
 
 		// Leaving the share screen returns the robot to its idle animation.
 		shareScreen.onDeactivated += () => {

@@ -63,6 +63,17 @@ public class DesignerTests
 	}
 
 	[Fact]
+	public void APosePlaysOnTheRobotOfASecondDesignLoadedAfterTheFirstIsQuit()
+	{
+		HubTests.Fresh();
+		Program.Start(true, line => { });
+		new Script("frames 150", "click New design", "frames 500", "click tab_quit", "frames 5", "click Leave", "frames 30",
+			"click New design", "frames 500", "click  3. Poster", "frames 60", "click SHARE_POSE_NEXT", "frames 5").Run();
+		Animation anim = GameObject.Find("RobotInterface").GetComponent<CustomizerRobotInterface>().handle.gameObject.GetComponentInChildren<Animation>();
+		Assert.True(anim.IsPlaying("pose_victory"));
+	}
+
+	[Fact]
 	public void ScreenEventsFollowTheGraphsSlotsAndAnEventWithNoSlotThrows()
 	{
 		Host.Reset();
