@@ -391,8 +391,10 @@ public static partial class GameScenes
 		GameObject view = Obj("DebugCamera", null, root).Posed(new Vector3(0f, 10f, -20f));
 		view.Add<Camera>();
 		view.Add<DebugCamFollow>(d => d.target = root.transform);
-		// The death camera: when the mission fails it pans out from behind the robot, looking down at it (the first camera
-		// script under the robot, so the special moves cut to it too).
+		// The camera the special moves cut to (the first camera script under the robot): near, behind and to the side of
+		// the animated body, looking past its chest at what the move hits.
+		Obj("MoveCamera", null, rig).Add<CameraThirdPerson>(c => { c.target = root.transform; c.positionOffset = new Vector3(6f, 6f, -10f); c.aimOffset = new Vector3(0f, 4f, 4f); });
+		// The death camera: when the mission fails it pans out from behind the robot, looking down at it.
 		GameObject deathView = Obj("DeathCamera", null, rig);
 		CameraPanToTarget pan = deathView.Add<CameraPanToTarget>(c =>
 		{

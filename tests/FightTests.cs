@@ -188,6 +188,18 @@ public class FightTests
 	}
 
 	[Fact]
+	public void APowerMoveCutsToTheRobotsMoveCameraBesideItAndNotToTheDeathPan()
+	{
+		HubTests.Start("Mission1");
+		new Script("frames 100").Run();
+		SpecialMoveManager specials = Hierarchy.GetComponentWithTag<LivingEntity>("Player").GetComponentInChildren<SpecialMoveManager>();
+		specials.InstantRechargeAll();
+		new Script("key Alpha2", "frames 100").Run();
+		Vector3 offset = Camera.main.transform.position - specials.transform.position;
+		Assert.True(Vector3.Dot(specials.transform.right, offset) > 3f && offset.magnitude < 15f);
+	}
+
+	[Fact]
 	public void TheLeatherbacksPulseHitsThePlayerOnlyWithinItsRange()
 	{
 		GameObject robot = Robot();
