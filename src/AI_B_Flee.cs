@@ -30,8 +30,12 @@ public class AI_B_Flee : AI_B_MoveToTarget
 
 	public override void Behave()
 	{
-		// Value is read with no HasValue check, so an unreachable refuge point throws here.
+		// No travel direction means the refuge point is unreachable for now.
 		Vector3? pathingInfoDir = pathingInfo.GetTravelDirection( panicInput.refugePoint );
+		if ( ! pathingInfoDir.HasValue )
+		{
+			return;
+		}
 		Vector3 xzDir = Math.FlattenY( pathingInfoDir.Value );
 	
 		// Face in that direction
