@@ -32,11 +32,11 @@ public class A_Focus : MonoBehaviour
 		if (flattenY)
 			slerped.y = 0;
 		
-		rootTransform.forward = slerped;
-
 		// The sign shows which side the target is on, and values within THRESHOLD of zero count as
 		// facing it.
-		float dot = Vector3.Dot(rootTransform.right, slerped.normalized);
+		float dot = Vector3.Dot(rootTransform.right, direction.normalized);
+
+		rootTransform.forward = slerped;
 		
 		if (dot > THRESHOLD)
 		{
