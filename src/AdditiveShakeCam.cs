@@ -99,9 +99,9 @@ public class AdditiveShakeCam : AdditiveCameraScript
 		StartCoroutine(WaveAngle(shakeAngleSettings));
 		// Fade-out starts at phases minus fadeOutPhases, so with 10 phases and 3 fade-out phases
 		// it begins after 7 phase durations and ends with the wave.
-		StartCoroutine(Fade(xSettings.magnitude, 0.0f, xSettings.phases - xSettings.fadeOutPhases, xSettings.fadeOutPhases, xSettings));
-		StartCoroutine(Fade(ySettings.magnitude, 0.0f, ySettings.phases - ySettings.fadeOutPhases, ySettings.fadeOutPhases, ySettings));
-		StartCoroutine(Fade(shakeAngleSettings.magnitude, 0.0f, shakeAngleSettings.phases - shakeAngleSettings.fadeOutPhases, shakeAngleSettings.fadeOutPhases, shakeAngleSettings));
+		StartCoroutine(Fade(shakeSets.xAxisSettings.magnitude, 0.0f, xSettings.phases - xSettings.fadeOutPhases, xSettings.fadeOutPhases, xSettings));
+		StartCoroutine(Fade(shakeSets.yAxisSettings.magnitude, 0.0f, ySettings.phases - ySettings.fadeOutPhases, ySettings.fadeOutPhases, ySettings));
+		StartCoroutine(Fade(shakeSets.angleSettings.magnitude, 0.0f, shakeAngleSettings.phases - shakeAngleSettings.fadeOutPhases, shakeAngleSettings.fadeOutPhases, shakeAngleSettings));
 	}
 	
 	/// <summary>
@@ -110,9 +110,8 @@ public class AdditiveShakeCam : AdditiveCameraScript
 	public void DoContinuousShake(ShakeSettings shakeSets)
 	{
 		SetSettings(shakeSets);
-		// This swaps in the caller's angle settings object, so later angle fades and waves write
-		// into the caller's instance.
-		shakeAngleSettings = shakeSets.angleSettings;
+		// Stops every running coroutine first, so leftover fades or loops never affect this shake.
+		Reset();
 		StartCoroutine(Fade(0.0f, xSettings.magnitude, 0.0f, xSettings.fadeInPhases, xSettings));
 		StartCoroutine(Fade(0.0f, ySettings.magnitude, 0.0f, ySettings.fadeInPhases, ySettings));
 		StartCoroutine(Fade(0.0f, shakeAngleSettings.magnitude, 0.0f, shakeAngleSettings.fadeInPhases, shakeAngleSettings));
