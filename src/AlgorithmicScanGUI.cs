@@ -141,7 +141,7 @@ public class AlgorithmicScanGUI : MonoBehaviour, IFadable {
 			float offsetPerSec = Mathf.Lerp(minSpeed, maxSpeed, time) * Time.deltaTime;
 			// Kept in 0 to 1 so the offset never grows without bound; with a negative minSpeed the
 			// texture can move backward.
-			offset = (offset + offsetPerSec) % 1f;
+			if (Event.current.type == EventType.Repaint) offset = (offset + offsetPerSec) % 1f;
 			mat.SetTextureScale("_MainTex", new Vector2(tiling, 1f));
 			mat.SetTextureOffset("_MainTex", new Vector2(offset, 0));
 			AlgorithmicScanGUI.DrawFaded(rect, mat, leftFade, rightFade);

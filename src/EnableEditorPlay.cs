@@ -124,6 +124,7 @@ public class EnableEditorPlay : MonoBehaviour
 		GUI.DrawTexture(new Rect(center.x - loadingIcon.width/2, center.y - loadingIcon.height/2, loadingIcon.width, loadingIcon.height), loadingIcon);
 		
 		// Spins at 180 degrees a second.
-		angle += Time.deltaTime*rotationSpeed;
+		if(Event.current.type == EventType.Repaint)
+			angle += Time.deltaTime*rotationSpeed;
 	}
 }

@@ -58,7 +58,8 @@ public class MainMenu : MonoBehaviour, MouseLock.MouseElement
 		{
 			// Large negative depth draws the spinner above all other GUI.
 			GUI.depth = -10001;
-			angle += Time.deltaTime * 100.0f;
+			if (Event.current.type == EventType.Repaint)
+				angle += Time.deltaTime * 100.0f;
 			Rect loadingArea = new Rect
 			(
 				(Screen.width - loadingIcon.width) / 2.0f,

@@ -41,7 +41,8 @@ public class PilotGUI : MonoBehaviour, IFadable
 		{
 			// Each monitor sweeps the trace across its rect once every 1/speed seconds, then jumps
 			// to a random texture offset.
-			progress += Time.deltaTime * speed;
+			if(Event.current.type == EventType.Repaint)
+				progress += Time.deltaTime * speed;
 
 			if(progress > 1f)
 			{

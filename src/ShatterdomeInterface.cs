@@ -534,7 +534,8 @@ public class ShatterdomeInterface : MonoBehaviour, MouseLock.MouseElement
 		// GUI matrix is reset so later controls are not rotated.
 		if (handle != null && handle.progress < 1f) // loading
 		{
-			angle += Time.deltaTime * 100f;
+			if (Event.current.type == EventType.Repaint)
+				angle += Time.deltaTime * 100f;
 			
 			Rect r = Master2D.Rectangle("LOADING_ICON");
 			GUIUtility.RotateAroundPivot(angle, Math.Center(r));
