@@ -105,16 +105,26 @@ public class BundleLoader : MonoBehaviour
             if (bundle != null)
             {
                 bundle.Unload(true);
+                bundle = null;
             }
         }
 
         /// <summary>
-        /// Called when the count reaches zero. Unlike Dispose, it ignores persistent and leaves the
-        /// handle in the table.
+        /// Called when the count reaches zero or a disposed handle is dropped. Unlike Dispose, it
+        /// ignores persistent and leaves the handle in the table.
         /// </summary>
         internal void Destroy()
         {
-            bundle.Unload(true);
+            if (!disposed)
+            {
+                Dispose();
+            }
+
+            if (bundle != null)
+            {
+                bundle.Unload(true);
+                bundle = null;
+            }
         }
     }
 
@@ -132,6 +142,7 @@ public class BundleLoader : MonoBehaviour
 
         // A disposed handle is dropped so the bundle is loaded afresh under a new handle.
         if (loadedBundles.ContainsKey(name) && loadedBundles[name].disposed){
+            loadedBundles[name].Destroy();
             loadedBundles.Remove(name);
         }
 
@@ -174,8 +185,8 @@ public class BundleLoader : MonoBehaviour
     }
 
     /// <summary>
-    /// Disposes and forgets every non-persistent bundle. Persistent ones stay cached and are only
-    /// flagged, so their next LoadBundle loads the scene again.
+    /// Disposes and forgets every non-persistent bundle. Persistent ones stay cached; scene ones lose
+    /// their scene content and are flagged, so their next LoadBundle loads the scene again.
     /// </summary>
     public void Cleanup()
     {
@@ -189,8 +200,12 @@ public class BundleLoader : MonoBehaviour
                 bundle.Value.Dispose();
                 keysToRemove.Add(bundle.Key);
             }
-            else
+            else if (Path.GetFileName(bundle.Key).StartsWith(SCENE_PREFIX))
             {
+                if (bundle.Value.sceneContent != null)
+                {
+                    Destroy(bundle.Value.sceneContent);
+                }
                 bundle.Value.requiresReload = true; 
             }
         }
@@ -295,6 +310,7 @@ public class BundleLoader : MonoBehaviour
         // Throwing ends the coroutine and leaves the handle invalid.
         if (!string.IsNullOrEmpty(handle.download.error))
         {
+            loadedBundles.Remove(name);
             throw new Exception("scene bundle download error: " + handle.download.error);
         }
 
@@ -321,6 +337,7 @@ public class BundleLoader : MonoBehaviour
 
         if (!string.IsNullOrEmpty(handle.download.error))
         {
+            loadedBundles.Remove(name);
             throw new Exception("normal bundle download error: " + handle.download.error);
         }
 
