@@ -17,7 +17,7 @@ public class Buoyancy : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		ypos = ocean.waterHeight;
+		ypos = ocean ? ocean.waterHeight : 0f;
 		// Spreads mass over 17 x 17 = 289 sample points, times 100; a 289 mass gives 100 per
 		// point.
 		mag = rigidbody.mass / (ax * ay) * 100f;
@@ -54,6 +54,7 @@ public class Buoyancy : MonoBehaviour {
 				Vector3 np = new Vector3(worldPoint.x, ocean.GetWaterHeightAtLocation(worldPoint.x, worldPoint.z), worldPoint.z);
 				GizmosUtils.DebugUtils.DrawCircleXZ(np, 1f);
 				Debug.DrawLine(np,np - Vector3.up * 30f);
+				rigidbody.AddForceAtPosition(-Vector3.up * (mag * (worldPoint.y - np.y) + dampCoeff * pointYvelocity), worldPoint);
 			}
 			else
 			{
