@@ -183,7 +183,7 @@ public class Camera3rdPersonRestricted : CameraScript {
 		{
 			if (hardReset)
 			{
-				fwd = Vector3.Slerp(target.forward, fwd, 1.0f);
+				fwd = Vector3.Slerp(target.forward, fwd, 0.0f);
 				hardReset = false;
 			}
 			else
