@@ -167,10 +167,10 @@ public class CameraControl : MonoBehaviour {
 		
 		// Any unclaimed weight leaves the camera's current pose. At a total of 0.4, the result is
 		// 60% the current pose and 40% the blend.
-		pos = Vector3.Lerp(pos,combinedPos,totalWeight);
-		fwd = Vector3.Lerp(fwd,combinedFwd,totalWeight);
-		up = Vector3.Lerp(up,combinedUp,totalWeight);
-		fov = Mathf.Lerp(fov,combinedFOV,totalWeight);
+		pos = pos * (1f - totalWeight) + combinedPos;
+		fwd = fwd * (1f - totalWeight) + combinedFwd;
+		up = up * (1f - totalWeight) + combinedUp;
+		fov = fov * (1f - totalWeight) + combinedFOV;
 		
 		Vector3 offset = Vector3.zero;
 		float roll = 0f;
