@@ -121,6 +121,7 @@ public class CameraLayer {
 	
 	
 	IEnumerator FadeLayer(float w, float duration, bool useTimeScale){
+		fading = true;
 		float from = weight;
 		float to = w;
 		
@@ -132,6 +133,7 @@ public class CameraLayer {
 		}
 		
 		weight = w;
+		fading = false;
 		// Reaching zero weight clears the layer, so a later fade starts again from the empty case.
 		if(weight == 0){
 			ForceTo(null);
