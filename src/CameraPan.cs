@@ -77,7 +77,7 @@ public class CameraPan : MonoBehaviour
 	
 	private void OnDeactivate()
 	{
-		offset = Vector2.zero;
+		offset = new Vector2(0.5f, 0.5f);
 	}
 	
 	private void Update ()
