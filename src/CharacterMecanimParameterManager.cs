@@ -28,7 +28,7 @@ public class CharacterMecanimParameterManager : MecanimParameterManager
 
 	public int GetCurrentState(int layer)
 	{
-		return animator.GetCurrentAnimatorStateInfo(layer).nameHash;
+		return available ? animator.GetCurrentAnimatorStateInfo(layer).nameHash : 0;
 	}
 
 	public bool IsCurrentState(string state)
