@@ -49,9 +49,10 @@ public class CodeWindow : MonoBehaviour, IFadable {
             yield return null;
 
             float timePassed = Time.time - timeStamp;
-            // Letters come from the total time since start, and each frame adds that many more on
-            // top of count, so typing speeds up as time goes on.
+            // Letters come from the time since the last typed letter, and the stamp moves forward
+            // by the letters typed, so typing keeps a steady pace.
             int letters = Mathf.FloorToInt(timePassed / TIME_PER_LETTER);
+            timeStamp += letters * TIME_PER_LETTER;
 
             for (int i = 0; i < letters; i++) {
                 count++;
