@@ -307,9 +307,9 @@ public class CustomizerIntefaceSwitch : InterfaceSwitch
 			// barHidden is cleared before fading in so the bar is drawn during the fade; on the
 			// way out it is set only after the fade completes.
 			barHidden = false;
-			yield return StartCoroutine("FadeAll", 1f);
+			yield return FadeAll(1f);
 		}else{
-			yield return StartCoroutine("FadeAll", 0f);
+			yield return FadeAll(0f);
 			barHidden = true;
 		}
 		fading = false;
