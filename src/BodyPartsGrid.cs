@@ -193,7 +193,8 @@ public class BodyPartsGrid : OnGUIGrid
 	{
 		//hide selection
 		SwitchDecal decal = GetSwitchDecal(currentType);
-		decal.Deselect();
+		if(decal != null)
+			decal.Deselect();
 
 		PartInfo part = currentItem as PartInfo;
 		robotInterface.currentDesignSaved = false;
@@ -207,7 +208,8 @@ public class BodyPartsGrid : OnGUIGrid
 		//wait till the new part loads
 		yield return new WaitForSeconds(0.25f);
 		decal = GetSwitchDecal(currentType);
-		decal.SetAsSelected();
+		if(decal != null)
+			decal.SetAsSelected();
 		mouseSelect.SetPrevious(decal);
 		yield return new WaitForSeconds(0.15f);
 		events.BodyPartChanged();

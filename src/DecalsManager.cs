@@ -94,7 +94,7 @@ public class DecalsManager : MonoBehaviour
 		if(currentType == prevType && decalsGrid.currentDecal != null) //if this part was just swapped its time to change the decal
 		{
 			SwitchDecal decal = GetSwitchDecal(currentType);
-			if(decal.currentDecal != decalsGrid.currentDecal.decalNum) //if this decal isnt the prev one
+			if(decal != null && decal.currentDecal != decalsGrid.currentDecal.decalNum) //if this decal isnt the prev one
 			{
 				//we need to equip mine
 				decal.DoChangeDecal(decalsGrid.currentDecal.decalNum);
