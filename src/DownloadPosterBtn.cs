@@ -32,6 +32,7 @@ public class DownloadPosterBtn : PostButton {
 			if (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer) {
 				DirectoryInfo directory = Directory.CreateDirectory(Path.Combine(Application.dataPath, "../Posters"));
 				string fileName = string.Format("{0}_{1}.png", "DESIGN", DateTime.Now.ToString ("yyyy-MM-dd_hh-mm-ss"));
+				File.WriteAllBytes(Path.Combine(directory.FullName, fileName), bytes);
 				StartCoroutine(ShowPrompt(fileName));
 			} else {
 				var base64 = Convert.ToBase64String(bytes);
