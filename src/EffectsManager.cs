@@ -87,7 +87,7 @@ public class EffectsManager : MonoBehaviour
 		if(currentType == prevType && effectsGrid.currentEffect != null) //if this part was just swapped its time to change the decal
 		{
 			SwitchDecal decal = GetSwitchDecal(currentType);
-			if(decal.currentEffect != effectsGrid.currentEffect.effectNum) //if this decal isnt the prev one
+			if(decal != null && decal.currentEffect != effectsGrid.currentEffect.effectNum) //if this decal isnt the prev one
 			{
 				//we need to equip mine
 				decal.DoChangeEffect(effectsGrid.currentEffect.effectNum);
