@@ -38,6 +38,7 @@ public class EnableEditorPlay : MonoBehaviour
 	
 	IEnumerator StartLoadFromShatterdome()
 	{
+		enabled = false;
 		// Additive loads finish on the next frame, hence the wait before the camera lookup.
 		Application.LoadLevelAdditive("_AdditiveGameComponents");	
 		
