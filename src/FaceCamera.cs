@@ -7,17 +7,19 @@ public class FaceCamera : MonoBehaviour
 
 	static Quaternion rotation;
 	static bool hasCameraUpdateRoutine = false;
+	bool ownsCameraUpdate;
 
 	void Start ()
 	{
 		trans = transform;
 		cam = Camera.main.transform;
 
-		// The static flag lets only the first instance run the shared camera update; every
+		// The static flag lets only one instance at a time run the shared camera update; every
 		// instance copies the static rotation.
 		if(!hasCameraUpdateRoutine)
 		{
 			hasCameraUpdateRoutine = true;
+			ownsCameraUpdate = true;
 			StartCoroutine("UpdateCamera");
 		}
 
@@ -37,8 +39,24 @@ public class FaceCamera : MonoBehaviour
 	{
 		while(true)
 		{
+			if(!hasCameraUpdateRoutine)
+			{
+				hasCameraUpdateRoutine = true;
+				ownsCameraUpdate = true;
+				StartCoroutine("UpdateCamera");
+			}
 			trans.rotation = rotation;
 			yield return null;
+		}
+	}
+
+	void OnDisable()
+	{
+		if(ownsCameraUpdate)
+		{
+			ownsCameraUpdate = false;
+			hasCameraUpdateRoutine = false;
+			StopCoroutine("UpdateCamera");
 		}
 	}
 
