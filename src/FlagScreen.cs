@@ -82,7 +82,8 @@ public class FlagScreen : MonoBehaviour
 			bool active = currentCountry == kvp.Key;
 			// Mouse Y is flipped to GUI space and shifted by the scroll offset so hover matches
 			// the scrolled grid.
-			bool hover = elem.Contains( new Vector2( Input.mousePosition.x, Screen.height - Input.mousePosition.y + offset));
+			bool hover = elem.Contains( new Vector2( Input.mousePosition.x, Screen.height - Input.mousePosition.y + offset))
+				&& area.Contains( new Vector2( Input.mousePosition.x, Screen.height - Input.mousePosition.y));
 			
 			if( hover )
 			{
