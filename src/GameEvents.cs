@@ -312,5 +312,8 @@ public class GameEvents : MonoBehaviour {
 		onAllHelicoptersDestroyed.Clear();
 		onHelicopterUnderAttack.Clear();
 		onHelicopterFinishedPath.Clear();
+		onPlayerSpecialMoveStarted.Clear();
+		onPlayerSpecialMoveRejected.Clear();
+		onDamageDealt.Clear();
 	}
 }
