@@ -44,7 +44,7 @@ public class HealthBar : MonoBehaviour, HealthBarDrawer.IHealthBar
 
 	public void Draw()
 	{
-		GUI.color = Color.white;
+		Color c = GUI.color;
 
 		// Nothing is drawn until the player has entered the scene, since distance needs the player
 		// transform.
@@ -58,7 +58,6 @@ public class HealthBar : MonoBehaviour, HealthBarDrawer.IHealthBar
 		// less, so bars fade in as the player approaches; e.g. 125 units gives 0.5.
 		float fadeProgress = Mathf.InverseLerp(FADE_BEGIN_DIST, FADE_END_DIST, dist);
 
-		Color c = GUI.color;
 		// Multiplies by the drawer's alpha already set in GUI.color, so the whole HUD fade still
 		// applies.
 		GUI.color = new Color(1f, 1f, 1f, fadeProgress * GUI.color.a);
