@@ -19,6 +19,11 @@ public class HelicopterSpawner : MonoBehaviour {
 		SpawnHelicopterGroup();
 	}
 
+	void OnDestroy () {
+		GameEvents.onSingleHelicopterDestroyed.Unsubscribe(OnHelicopterDestroyed);
+		GameEvents.onHelicopterFinishedPath.Unsubscribe(OnHelicopterFinishedPath);
+	}
+
 	void OnHelicopterDestroyed()
 	{
 		Debug.Log("Destroyed");
