@@ -58,6 +58,15 @@ public class HypnotiseKaiju : MonoBehaviour
 	/// </summary>
 	void OnCombatantSpawned(LivingEntity entity)
 	{
+		if(isActive)
+		{
+			StopCoroutine("ControlEntity");
+			subject.GetComponentInChildren<CombatInput>().SetAttackType(AttackType.NONE);
+			brain.enabled = true;
+			brain = null;
+			intro.enabled = false;
+		}
+
 		subject = entity.gameObject;
 		intro = subject.GetComponentInChildren<BM_Introduction>();
 		// Started by name so OnPhaseCompleted can stop it with StopCoroutine by the same name.
