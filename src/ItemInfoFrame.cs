@@ -98,6 +98,13 @@ public class ItemInfoFrame : OnGUIElement
 		callerObject = caller;
 		gridItem = item;
 
+		if(animating || hiding)
+		{
+			StopCoroutine("DoHideInfo");
+			hiding = false;
+			animating = false;
+			visible = false;
+		}
 		StopCoroutine("DoShowInfo");
 		return StartCoroutine("DoShowInfo");
 	}
