@@ -37,15 +37,13 @@ public abstract class JSRequest<T> : Request<T>
 
 
 	// unique object generation
-	private static int lastId = -1;
 	private int _id = -1;
 	
 	public int id { 
 		get {
-			// Assigned lazily from a static counter on first read. Statics are per closed generic
-			// type, so each JSRequest<T> counts separately.
+			// Assigned lazily on first read from a counter shared by every JSRequest<T>.
 			if (_id < 0) { // allow reading derived id first
-				_id = ++ lastId;
+				_id = ++ JSRequestIds.lastId;
 			}
 			return _id;
 		}
@@ -135,4 +133,9 @@ public abstract class JSRequest<T> : Request<T>
 	protected virtual string GetEditorResponse() {
 		return string.Empty;
 	}
+}
+
+static class JSRequestIds
+{
+	public static int lastId = -1;
 }
