@@ -45,12 +45,14 @@ public class JeagerGUI : MonoBehaviour, IFadable
 			TextUtils.Label( Master2D.Rectangle( "JEAGER_LOADING_TEXT" ), Localization.Translate( "jeager_loading" ), textStyle );
 			
 			GL.PushMatrix();
+			Matrix4x4 guiMatrix = GUI.matrix;
 			
 			// Spins the loading icon at SPEED degrees per second around its rectangle centre.
 			GUIUtility.RotateAroundPivot( (Time.time*SPEED) %360, Master2D.Rectangle( "JEAGER_LOADING" ).center );
 			GUI.DrawTexture( Master2D.Rectangle( "JEAGER_LOADING" ), loadingIcon );
 			
 			GL.PopMatrix();
+			GUI.matrix = guiMatrix;
 			
 			TextUtils.Label( Master2D.Rectangle( "JEAGER_LOADING" ), Localization.Translate( "jeager_loading_progress", Mathf.FloorToInt(loader.progress*100).ToString() ), progressStyle );
 			
