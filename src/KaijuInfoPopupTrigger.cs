@@ -156,8 +156,10 @@ public class KaijuInfoPopupTrigger : MonoBehaviour {
         // Reacts only on changes. OnExit is always stopped so a pending shrink is cancelled on
         // refocus; OnEnter is stopped before restarting it.
         if (focus != focussed) {
-            if (focus)
+            if (focus) {
                 StopCoroutine("OnEnter");
+                StopCoroutine("Vanish");
+            }
             StopCoroutine("OnExit");
             StartCoroutine(focus ? "OnEnter" : "OnExit");
             focussed = focus;
