@@ -67,6 +67,8 @@ public class KaijuKnifeheadDive : A_EnemySpecialAttack
         // Deactivate restores visibility, navigation and focus, because an interrupted dive may
         // leave the enemy hidden and inactive.
         navigationEntity.isActive = true;
+        if (!graphic.enabled)
+            entityManager.Subscribe(ownEntity);
         graphic.enabled = true;
 		animator.Blend(ANIM_START, 0, 0.1f);
 		animator.Blend(ANIM_SURFACE, 0, 0.1f);
@@ -119,7 +121,7 @@ public class KaijuKnifeheadDive : A_EnemySpecialAttack
 		animator.CrossFade(ANIM_SURFACE);
 		graphic.enabled = true;
 		navigationEntity.isActive = true;
-		// Re-registered only after surfacing; Deactivate does not re-subscribe it.
+		// Re-registered after surfacing; Deactivate re-subscribes it if interrupted while submerged.
 		entityManager.Subscribe(ownEntity);
 
 		while (animator.isPlaying && animator[ANIM_SURFACE].normalizedTime < 1.0f)
