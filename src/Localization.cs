@@ -186,8 +186,14 @@ public class Localization : Initializer
         	foreach (string fileIdentifier in sheetIdentifiers)
         	{
 				// Drops the first seven characters of the index entry to get the file name; a
-				// missing entry makes the cast yield null and Substring throw.
-				string filename = ((string)json[fileIdentifier]).Substring(7);
+				// missing entry is logged and the sheet keeps falling back to the mirror.
+				string entryName = json[fileIdentifier] as string;
+				if (entryName == null)
+				{
+					Debug.LogError("No index entry for sheet " + fileIdentifier);
+					continue;
+				}
+				string filename = entryName.Substring(7);
             	string fileURL = string.Concat(path, filename);
             	WWW download = new WWW(fileURL);
             	yield return download;
