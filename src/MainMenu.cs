@@ -23,6 +23,7 @@ public class MainMenu : MonoBehaviour, MouseLock.MouseElement
 
 
 	private bool loading = true;
+	private bool exiting = false;
 
 	IEnumerator Start()
 	{
@@ -96,8 +97,12 @@ public class MainMenu : MonoBehaviour, MouseLock.MouseElement
 			if (GUI.Button(Master2D.Rectangle("PLAY_GAME"), Localization.Translate("play_game").ToStickyUpper(), buttonStyle.guiStyle) ||
 				GUI.Button(new Rect(0, 0, Screen.width, Screen.height), string.Empty, GUIStyle.none))
 			{
-				AudioPlayer.Blast(clickSound);
-				StartCoroutine("FadeAndExit");
+				if (!exiting)
+				{
+					exiting = true;
+					AudioPlayer.Blast(clickSound);
+					StartCoroutine("FadeAndExit");
+				}
 			}
 		}
 	}
@@ -107,8 +112,8 @@ public class MainMenu : MonoBehaviour, MouseLock.MouseElement
 		music.Stop();
 		yield return FaderOnGUI.FadeOut(0.5f);
 
-		// Input stops only after the fade, so more clicks in that half second can start
-		// FadeAndExit again.
+		// Input stops only after the fade; the exiting flag keeps more clicks in that half
+		// second from starting FadeAndExit again.
 		isActive = false;
 
 		// disable myself (stop from getting input)
