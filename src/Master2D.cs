@@ -209,8 +209,8 @@ public class Master2D : MonoBehaviour
 		{
 			GameObject[] elements = GameObject.FindGameObjectsWithTag("Element2D");
 			
-			// This pass only warns; the next loop still calls GetComponent on the same objects and
-			// reads identifier from a possible null.
+			// This pass only warns; the next loop skips objects that lack the script and registers
+			// the rest.
 			foreach (GameObject element in elements)
 			{
 				Element2D e2 = element.GetComponent<Element2D>();
@@ -223,6 +223,10 @@ public class Master2D : MonoBehaviour
 			foreach (GameObject element in elements)
 			{
 				Element2D e2 = element.GetComponent<Element2D>();
+                if (e2 == null)
+                {
+                    continue;
+                }
                 if (namesToElement.ContainsKey(e2.identifier))
                 {
                     Debug.LogError("Duplicate identifier '" + e2.identifier + "' detected", e2.gameObject);
@@ -740,6 +744,8 @@ public class Master2D : MonoBehaviour
         foreach (GameObject go in gos)
         {
             Element2D e2d = go.GetComponent<Element2D>();
+            if (e2d == null)
+                continue;
             // Only root elements are notified; nested elements are expected to be updated by their
             // parent.
             if (e2d.transform.parent == null || 
