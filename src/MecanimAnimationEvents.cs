@@ -166,7 +166,7 @@ public class MecanimAnimationEvents : MonoBehaviour
 
     private void EvaluateClip(MecanimClip mc)
     {
-        if (!this.playStates.ContainsKey(mc.clip))
+        if (mc.clip == null || !this.playStates.ContainsKey(mc.clip))
             return;
         ClipState state = this.playStates[mc.clip];
 
