@@ -130,14 +130,14 @@ public class MeshTracker : MonoBehaviour {
 					Vector2 uv2_ = uv[triangles[tBase+2]] - uv0;
 					// barycenter.x weighs vertex 2 and barycenter.y weighs vertex 1, matching v0
 					// and v1 above.
-					hit.uv = uv0 + hit.barycenter.x * uv1 + hit.barycenter.y * uv2_;
+					hit.uv = uv0 + hit.barycenter.x * uv2_ + hit.barycenter.y * uv1;
 					
 					//BarycenterUV2 is now the primary UV, as we will use it for our LightMapping and texture atlas on interactive lightmapped objects!
 					if(uv2 != null && uv2.Length > 0){
 						Vector2 uv2_0 = uv2[triangles[tBase]];
 						Vector2 uv2_1 = uv2[triangles[tBase+1]] - uv2_0;
 						Vector2 uv2_2 = uv2[triangles[tBase+2]] - uv2_0;
-						hit.uv2 = uv2_0 + hit.barycenter.x * uv2_1 + hit.barycenter.y * uv2_2;
+						hit.uv2 = uv2_0 + hit.barycenter.x * uv2_2 + hit.barycenter.y * uv2_1;
 					}
 					
 					// Assumes the mesh has vertex colours. DestructionMask reads its paint UV from
@@ -145,7 +145,7 @@ public class MeshTracker : MonoBehaviour {
 					Color c0 = cols[triangles[tBase]];
 					Color c1 = cols[triangles[tBase+1]] - c0;
 					Color c2 = cols[triangles[tBase+2]] - c0;
-					hit.vertexColor = c0 + hit.barycenter.x * c1 + hit.barycenter.y * c2;
+					hit.vertexColor = c0 + hit.barycenter.x * c2 + hit.barycenter.y * c1;
 					return true;
 				}
 			}
