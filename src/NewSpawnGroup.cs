@@ -76,9 +76,11 @@ public class NewSpawnGroup : MonoBehaviour
             }
             if (tempList.Count > 0)
             {
-                // Removes from the temporary list only, so the point stays in the free list and
-                // can be picked again before the refill.
-                return new SpawnPoint(tempList.PickRandomAndRemove());
+                // The chosen point is also removed from the free list so it is not given out
+                // again before the refill.
+                var picked = tempList.PickRandomAndRemove();
+                _freePoints.Remove(picked);
+                return new SpawnPoint(picked);
             }
         }
         // Fails when the group has no child points.
