@@ -58,6 +58,7 @@ public class Notifications : MonoBehaviour, IFadable
 	GUIStyle bodyStyle { get { return guiStyleList.lookup[bodyStyleString].guiStyle; } }
 
 	float innerAlpha = 0f;
+	int shownMessages = 0;
 
 	#region Showing Messages
 
@@ -123,6 +124,7 @@ public class Notifications : MonoBehaviour, IFadable
 
 	IEnumerator DoShowMessage(NotifierInput input)
 	{
+		int shown = ++shownMessages;
 		string title = input.title;
 		string message = input.message;
 
@@ -169,7 +171,9 @@ public class Notifications : MonoBehaviour, IFadable
 
 		yield return StartCoroutine(interruptFunction);
 
-		yield return StartCoroutine("FadeOut");
+		// A newer message has taken over the pop-up, so only the newest one fades it out.
+		if(shown == shownMessages)
+			yield return StartCoroutine("FadeOut");
 	}
 	#endregion
 
