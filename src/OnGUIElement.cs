@@ -145,11 +145,14 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="position">Target position.</param>
 	/// <param name="duration">Duration of the animation.</param>
 	public Coroutine AnimatePosTo(Vector2 position, float duration, EasingType easingType) {
-		// Stops by method name so that a new move replaces a running one instead of both fighting
+		// Stops the stored running move so that a new move replaces it instead of both fighting
 		// over the position.
-		StopCoroutine("DoAnimatePosTo");
-		return StartCoroutine(DoAnimatePosTo(position, duration, easingType));
+		if(posRoutine != null) StopCoroutine(posRoutine);
+		posRoutine = StartCoroutine(DoAnimatePosTo(position, duration, easingType));
+		return posRoutine;
 	}
+
+	private Coroutine posRoutine;
 	
 	private System.Collections.IEnumerator DoAnimatePosTo(Vector2 position, float duration, EasingType easingType){
 		// The start point is captured once, so the tween runs from where the element was when the
@@ -174,9 +177,12 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="position">Position.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine AnimateCenterTo(Vector2 position, float duration, EasingType easingType) {
-		StopCoroutine("DoAnimateCenterTo");
-		return StartCoroutine(DoAnimateCenterTo(position, duration, easingType));
+		if(centerRoutine != null) StopCoroutine(centerRoutine);
+		centerRoutine = StartCoroutine(DoAnimateCenterTo(position, duration, easingType));
+		return centerRoutine;
 	}
+
+	private Coroutine centerRoutine;
 	
 	private System.Collections.IEnumerator DoAnimateCenterTo(Vector2 position, float duration, EasingType easingType){
 		Vector2 initPos = rect.center;
@@ -196,9 +202,12 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="position">Position.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine AnimateToRelativePos(Vector2 position, float duration, EasingType easingType) {
-		StopCoroutine("DoAnimateToRelativePos");
-		return StartCoroutine(DoAnimateToRelativePos(position, duration, easingType));
+		if(relativePosRoutine != null) StopCoroutine(relativePosRoutine);
+		relativePosRoutine = StartCoroutine(DoAnimateToRelativePos(position, duration, easingType));
+		return relativePosRoutine;
 	}
+
+	private Coroutine relativePosRoutine;
 
 	private System.Collections.IEnumerator DoAnimateToRelativePos(Vector2 position, float duration, EasingType easingType){
 		// Interpolates in screen fractions, not pixels, so a resolution change during the tween
@@ -220,9 +229,12 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="position">Position.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine AnimateCenterToRelativePos(Vector2 position, float duration, EasingType easingType) {
-		StopCoroutine("DoAnimateCenterToRelativePos");
-		return StartCoroutine(DoAnimateCenterToRelativePos(position, duration, easingType));
+		if(relativeCenterRoutine != null) StopCoroutine(relativeCenterRoutine);
+		relativeCenterRoutine = StartCoroutine(DoAnimateCenterToRelativePos(position, duration, easingType));
+		return relativeCenterRoutine;
 	}
+
+	private Coroutine relativeCenterRoutine;
 
 	private System.Collections.IEnumerator DoAnimateCenterToRelativePos(Vector2 position, float duration, EasingType easingType){
 		Vector2 initPos = new Vector2(rect.center.x / Screen.width, rect.center.y / Screen.height);
@@ -264,9 +276,12 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="angle">Angle.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine Rotate(float angle, float duration, EasingType easingType) {
-		StopCoroutine("DoRotate");
-		return StartCoroutine(DoRotate(angle, duration, easingType));
+		if(rotateRoutine != null) StopCoroutine(rotateRoutine);
+		rotateRoutine = StartCoroutine(DoRotate(angle, duration, easingType));
+		return rotateRoutine;
 	}
+
+	private Coroutine rotateRoutine;
 	
 	private System.Collections.IEnumerator DoRotate(float angle, float duration, EasingType easingType){
 		float initAngle = rotation;
@@ -299,9 +314,12 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="height">Height.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine AnimateDimensions(float width, float height, float duration, EasingType easingType) {
-		StopCoroutine("DoAnimateDimenisions");
-		return StartCoroutine(DoAnimateDimensions(width, height, duration, easingType));
+		if(dimensionsRoutine != null) StopCoroutine(dimensionsRoutine);
+		dimensionsRoutine = StartCoroutine(DoAnimateDimensions(width, height, duration, easingType));
+		return dimensionsRoutine;
 	}
+
+	private Coroutine dimensionsRoutine;
 
 	private System.Collections.IEnumerator DoAnimateDimensions(float width, float height, float duration, EasingType easingType) {
 		float initW = rect.width;

@@ -143,6 +143,11 @@ namespace UnityEngine
 			Host.StopCoroutines(this, methodName);
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			Host.StopCoroutine(routine);
+		}
+
 		public void StopAllCoroutines()
 		{
 			Host.StopCoroutines(this, null);

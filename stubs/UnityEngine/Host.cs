@@ -655,6 +655,12 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void StopCoroutine(Coroutine c)
+		{
+			c.done = true;
+			routines.Remove(c);
+		}
+
 		internal static void StopCoroutines(MonoBehaviour owner, string name)
 		{
 			foreach (Coroutine c in routines.ToArray())
