@@ -193,7 +193,7 @@ public class OnGUIGrid : OnGUIElement {
 					}
 					
 					// Cells are drawn only when they fit inside the visible area; the 3 px and 2
-					// px margins absorb the +2 px scroll step and rounding.
+					// px margins absorb the cell spacing and rounding.
 					if(cellRect.x + 3 >= gridRect.x && cellRect.xMax - 2 <= gridRect.x + gridRect.width) {
 						GUI.DrawTexture(Master2D.Rectangle(elementId, x, y), cellBackground);
 						DrawItem(elementId, x, y, itemIndex);
@@ -254,13 +254,13 @@ public class OnGUIGrid : OnGUIElement {
 	/// what else.
 	/// </summary>
 	private System.Collections.IEnumerator ScrollLeft() {
-		// Scrolling moves the whole grid by one cell plus 2 px; the visible area's x is the home
+		// Scrolling moves the whole grid by one cell pitch; the visible area's x is the home
 		// position used for wrapping.
 		float initXPos = Master2D.Rectangle(gridAreaElementId).x;
 		scrolling = true;
 		Timer t = new Timer(scrollAnimDuration);
 		Vector2 initPos = position;
-		float w = Master2D.Rectangle(elementId, 0, 0).width + 2; // + 2 for better alignment
+		float w = Master2D.Rectangle(elementId, 0, 0).width + shrinkCellPixels; // matches the cell pitch
 		Vector2 finalPos = new Vector2(initPos.x + w, initPos.y);
 		float gridWidth = Master2D.Rectangle(elementId).width;
 		Rect cloneRect = Master2D.Rectangle(cloneElementId);
@@ -306,7 +306,7 @@ public class OnGUIGrid : OnGUIElement {
 		scrolling = true;
 		Timer t = new Timer(scrollAnimDuration);
 		Vector2 initPos = position;
-		float w = Master2D.Rectangle(elementId, 0, 0).width + 2; // + 2 for better alignment
+		float w = Master2D.Rectangle(elementId, 0, 0).width + shrinkCellPixels; // matches the cell pitch
 		Vector2 finalPos = new Vector2(initPos.x - w, initPos.y);
 		float gridWidth = Master2D.Rectangle(elementId).width;
 		Rect cloneRect = Master2D.Rectangle(cloneElementId);
