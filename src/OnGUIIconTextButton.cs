@@ -160,7 +160,7 @@ public class OnGUIIconTextButton : OnGUIElement {
 		GUIUtility.RotateAroundPivot(rotation, Math.Center(backgroundRect));
 		bool hover = backgroundRect.Contains(TextUtils.guiMousePos);
 		if(hover && GUI.enabled) {
-			icon = hoverIcon;
+			icon = hoverIcon != null ? hoverIcon : idleIcon;
 			if(hoverBackground != null && !isClicked){
 				buttonBackground = hoverBackground;
 			}
