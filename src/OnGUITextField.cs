@@ -48,6 +48,7 @@ public class OnGUITextField : OnGUIElement
 		GUIUtility.RotateAroundPivot(rotation, Math.Center(linRect));
 		
 		GUI.skin = fieldStyle;
+		var eventType = Event.current.type;
 		text = GUI.TextField(operateRect, text, fieldStyle.textField);
 
 		// An edit that pushes the text past charLimit is rolled back to the previous text, so
@@ -69,7 +70,7 @@ public class OnGUITextField : OnGUIElement
 
 		// Clicking inside clears the placeholder; clicking elsewhere with empty text puts it back.
 		// prevText is synced so this is not treated as a user edit.
-		if(Event.current.type == EventType.MouseDown)
+		if(eventType == EventType.MouseDown)
 		{
 			if(operateRect.Contains( TextUtils.guiMousePos) )
 			{
