@@ -47,9 +47,9 @@ public class PaintCommand {
 		// by other commands.
 		this.undoData = (Color[])targetCols.Clone ();	//For simple calculations, we just make one undo-array for the whole target texture, thus, computations of undo/redos are pretty straigt-forward
 
-		float fullRotation = brushRotation;
+		float fullRotation = brushRotation * Mathf.Rad2Deg;
 		Vector2 center = Vector2.one * 0.5f;
-		// Quaternion.Euler takes degrees, so brushRotation is applied here as degrees.
+		// Quaternion.Euler takes degrees, so brushRotation is converted from radians to degrees.
 		Quaternion brushRot = Quaternion.Euler (0f, 0f, fullRotation);
 
 		for (int yB = 0; yB < brushRect.height; yB++)
