@@ -89,16 +89,15 @@ public class ParameterGetter : MonoBehaviour {
 	}
 
 	public void ReceiveParameters(string query) {
-		// Unescaping happens before splitting, so an encoded '&' or '=' inside a value splits it
-		// too. For example, "a=1&b=2" yields a and b.
-		query = WWW.UnEscapeURL(query);
+		// Splitting happens before unescaping, so an encoded '&' or '=' inside a value stays in
+		// it. For example, "a=1&b=2" yields a and b.
 		var variables = query.Split('&');
 		foreach (var v in variables) {
 			var nd = v.Split('=');
 			// Pieces without exactly one '=' are skipped.
 			if (nd.Length == 2) {
-				var name = nd[0].Trim();
-				var value = nd[1].Trim();
+				var name = WWW.UnEscapeURL(nd[0]).Trim();
+				var value = WWW.UnEscapeURL(nd[1]).Trim();
 				// A repeated name makes Add throw, which drops the rest and leaves ready false.
 				_parameters.Add(name, value);
 				Debug.Log(string.Format("[ParameterGetter] Received '{0}': '{1}'", name, value), this);
