@@ -588,7 +588,7 @@ public class PortalEntrance : MonoBehaviour {
 	
 	void LateUpdate () {
 		// Also skips the frame the player teleports, since CheckTeleport returns false then.
-		if(!CheckTeleport() || !portalRenderer.isVisible || targetCamera == null) {
+		if(targetCamera == null || !CheckTeleport() || !portalRenderer.isVisible) {
 			return;
 		}
 		
