@@ -41,7 +41,7 @@ public class PoseOptions : MonoBehaviour {
 		shareScreen.onActivated += () => {
 			// With no pose chosen yet, the pose comes from the grid's current poster, which may
 			// also disable the controls.
-			if (currentPose == null) {
+			if (currentPose == null || !active) {
 				SetPose(posterRenderer.postersGrid.currentPoster);
 			} else {
 				SetPose(currentPose.Value);
@@ -76,9 +76,9 @@ public class PoseOptions : MonoBehaviour {
 			SetPose(currentPose.Value);
 		}
 		
-		// Shows the pose as one-based, so index 2 of 5 reads "3 / 5". This assumes a pose has
-		// already been set.
-		string current = string.Format("{0} <b><color=white>{1}</color></b> / {2}", Localization.Translate("current_pose"), (currentPose.Value + 1).ToString(), poseAnims.Length.ToString());
+		// Shows the pose as one-based, so index 2 of 5 reads "3 / 5". Shows "-" while no pose
+		// has been set.
+		string current = string.Format("{0} <b><color=white>{1}</color></b> / {2}", Localization.Translate("current_pose"), currentPose.HasValue ? (currentPose.Value + 1).ToString() : "-", poseAnims.Length.ToString());
 
 		GUI.Label(Master2D.Rectangle("SHARE_POSE_CURRENT"), current, textStyle.guiStyle);
 
