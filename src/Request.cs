@@ -42,10 +42,9 @@ public abstract class Request<T>
 		Method process = DoHandle();
 		// Cancel is checked before each step, so DoHandle stops at its next yield.
 		while (state != RequestState.CANCELLED && process.MoveNext()) {
-			if (state == RequestState.PAUSED) {
+			yield return process.Current;
+			while (state == RequestState.PAUSED) {
 				yield return null;
-			} else {
-				yield return process.Current;
 			}
 		}
 		
