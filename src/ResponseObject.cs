@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class ResponseObject : MonoBehaviour {
+public class ResponseObject {
 
 	public enum ResponseCode {
 		SUCCESS = 1,
