@@ -77,7 +77,7 @@ public class SRTParser : Parser, ISubtitleParser
 		if (isWhiteSpace) ParseWhiteSpace();
 
 		// parse text
-		if (isEOL && isEOS) throw new InvalidOperationException("Subtitle block ended but the text line was empty");
+		if (isEOL || isEOS) throw new InvalidOperationException("Subtitle block ended but the text line was empty");
 
 		subBlock.SetText(ParseText());
 
