@@ -48,6 +48,7 @@ public class SessionManager : MonoBehaviour
 
 	private WWW                             request;
 	private Timer                           editorTimer;
+	private bool                            loginWasCancelled;
 
     protected virtual void Start()
     {
@@ -97,6 +98,7 @@ public class SessionManager : MonoBehaviour
 
 	IEnumerator _Login()
 	{
+		loginWasCancelled = false;
 		Application.ExternalCall("doLogin");
 
         // The editor has no hosting page, so login is faked with a fixed id and completes
@@ -104,7 +106,7 @@ public class SessionManager : MonoBehaviour
         if (Application.isEditor)
             OnLogin(EDITOR_USER_ID);
         else
-		    while (status != Status.LOGGED_IN_LOADING)
+		    while ((status == Status.LOGGED_OUT || status == Status.LOGGED_IN) && !loginWasCancelled)
 			    yield return null;
 	}
 
@@ -133,6 +135,7 @@ public class SessionManager : MonoBehaviour
 		// The page reports a cancelled login as a null or empty id; status stays unchanged.
 		if (string.IsNullOrEmpty(userId))
 		{
+			loginWasCancelled = true;
 			loginCancelled.Invoke();
 		}
 		else
