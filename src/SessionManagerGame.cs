@@ -30,6 +30,12 @@ public class SessionManagerGame : SessionManager
         loggedOut.Unsubscribe(OnGameLoggedOut);
     }
 
+    void OnDestroy()
+    {
+        base.OnDestroy();
+        OnGameLoggedOut();
+    }
+
     void OnGameLoggedIn()
     {
         // Score and unlock uploads are tied to the login state so nothing is sent while logged
@@ -49,6 +55,7 @@ public class SessionManagerGame : SessionManager
 
     private void OnOpenExitPortal()
     {
+        if (!isActiveAndEnabled) return;
         StartCoroutine("UploadDoorUnlocks");
     }
 
@@ -57,6 +64,7 @@ public class SessionManagerGame : SessionManager
     /// </summary>
     private void OnPlayerExitScene()
     {
+        if (!isActiveAndEnabled) return;
         StartCoroutine("UploadScore");
     }
 

@@ -114,6 +114,11 @@ namespace UnityEngine
 				Host.EnabledChanged(this);
 			}
 		}
+
+		public bool isActiveAndEnabled
+		{
+			get { return m_enabled && m_go.activeInHierarchy; }
+		}
 	}
 
 	public class MonoBehaviour : Behaviour
