@@ -111,10 +111,10 @@ public class ShareDesignScreen : InterfaceScreen {
 			// When showing, the frame is unhidden before fading in. When hiding, it is hidden only
 			// after the fade to 0 has finished.
 			frameHidden = false;
-			yield return StartCoroutine("FadeAll", 1f);
+			yield return FadeAll(1f);
 		} else {
 			toggleGUI = true;
-			yield return StartCoroutine("FadeAll", 0f);
+			yield return FadeAll(0f);
 			frameHidden = true;
 		}
 	}
