@@ -426,7 +426,7 @@ public class ShatterdomeInterface : MonoBehaviour, MouseLock.MouseElement
 		}
 		
 		// The placeholder text clears the first time the field gets focus.
-		if(GUI.GetNameOfFocusedControl() == "cheatfield" && cheatTextField == Localization.Translate("CHEAT_WINDOW_INITIAL_TEXTBOX"))
+		if(GUI.GetNameOfFocusedControl() == "cheatfield" && cheatTextField == Localization.Translate("CHEAT_WINDOW_INITIAL_TEXTBOX").ToUpper())
 		{
 			cheatTextField = string.Empty;
 		}
