@@ -50,6 +50,7 @@ public abstract class TargetedCameraScript : CameraScript {
 	public override void OnStartMoving(){
 		// The timer coroutine is started first; completed is reset right after, and WaitAndFinish
 		// is always at least one frame later.
+		this.StopCoroutine("WaitAndFinish");
 		this.StartCoroutine("WaitAndFinish");
 		completed = false;
 		// DontRequireReceiver lets the shot work with no listener above it.
