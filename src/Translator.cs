@@ -97,7 +97,7 @@ public class Translator
         return Coroutines.Run(_DownloadImages(fileDir));
     }
     /// <summary>
-    /// Slots already holding a texture or without a file name are skipped, so repeated calls fetch
+    /// Slots already holding a downloaded image or without a file name are skipped, so repeated calls fetch
     /// only what is missing.
     /// </summary>
     private IEnumerator _DownloadImages(string fileDir)
@@ -107,7 +107,7 @@ public class Translator
             ImageHolder holder = entry.Value;
             // inside the image holder there's both a filename and a texture
             // if the texture is already loaded there's no need to check files
-            if (holder.texture != null || string.IsNullOrEmpty(holder.filename)) continue;
+            if (holder.downloaded || string.IsNullOrEmpty(holder.filename)) continue;
 
             string url = string.Format("{0}{1}", fileDir, holder.filename);
             WWW www = new WWW(url);
@@ -118,6 +118,7 @@ public class Translator
                 // image without fetching it again.
                 Texture2D tex = GetTexture(entry.Key);
                 www.LoadImageIntoTexture(tex);
+                holder.downloaded = true;
                 Debug.Log(string.Format("[Localization] Downloaded image: {0}", www.url), tex);
             }
             else
@@ -235,5 +236,6 @@ public class Translator
     {
         public string filename;
         public Texture2D texture;
+        public bool downloaded;
     }
 }
