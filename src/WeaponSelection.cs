@@ -101,8 +101,15 @@ public class WeaponSelection : MonoBehaviour
         OnWeaponSetupChanged();
 	}
 
+	private void OnDestroy()
+	{
+		GameEvents.onWeaponSetupChanged.Unsubscribe(OnWeaponSetupChanged);
+	}
+
 	private void OnWeaponSetupChanged()
 	{
+		if (manager == null) return;
+
 		foreach (var slot in GetComponentsInChildren<SlotNumber>())
 		{
             slot.renderer.material.mainTexture = manager.GetWeaponForSlot(slot.slot).image;
