@@ -38,6 +38,7 @@ public class WireframeOverlay : MonoBehaviour
 			newMeshFilter.mesh.colors32 = filter.sharedMesh.colors32;
 			newMeshFilter.mesh.tangents = filter.sharedMesh.tangents;
 			newMeshFilter.mesh.bounds = filter.sharedMesh.bounds;
+			newMeshFilter.mesh.subMeshCount = filter.sharedMesh.subMeshCount;
 			
 			//create line-grid
 			for(int i = 0; i < newMeshFilter.mesh.subMeshCount; i++)
