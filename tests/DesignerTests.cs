@@ -63,6 +63,25 @@ public class DesignerTests
 	}
 
 	[Fact]
+	public void APosterWithAFixedPoseShowsTheDefaultAnimationAndKeepsItWhenThePosterTabIsReopened()
+	{
+		HubTests.Fresh();
+		List<string> lines = new List<string>();
+		Program.Start(true, lines.Add);
+		new Script("frames 150", "click New design", "frames 500").Run();
+		GameObject.Find("PosterTab").GetComponent<PostersLibrary>().posters[0].pose = -1;
+		new Script("click  3. Poster", "frames 60").Run();
+		Animation anim = GameObject.Find("RobotInterface").GetComponent<CustomizerRobotInterface>().handle.gameObject.GetComponentInChildren<Animation>();
+		Assert.True(anim.IsPlaying("idle"));
+		Assert.DoesNotContain(lines, l => l.Contains("InvalidOperationException"));
+		new Script("click poster_blueprint_icon", "frames 20").Run();
+		Assert.True(anim.IsPlaying("pose_victory"));
+		new Script("click poster_hangar_icon", "frames 5", "click  2. Colours", "frames 20", "click  3. Poster", "frames 60").Run();
+		Assert.True(anim.IsPlaying("idle"));
+		Assert.False(anim.IsPlaying("pose_victory"));
+	}
+
+	[Fact]
 	public void APosePlaysOnTheRobotOfASecondDesignLoadedAfterTheFirstIsQuit()
 	{
 		HubTests.Fresh();
@@ -71,6 +90,32 @@ public class DesignerTests
 			"click New design", "frames 500", "click  3. Poster", "frames 60", "click SHARE_POSE_NEXT", "frames 5").Run();
 		Animation anim = GameObject.Find("RobotInterface").GetComponent<CustomizerRobotInterface>().handle.gameObject.GetComponentInChildren<Animation>();
 		Assert.True(anim.IsPlaying("pose_victory"));
+	}
+
+	[Fact]
+	public void ADesktopPlayerWritesTheDownloadedPosterBesideTheDataFolder()
+	{
+		HubTests.Fresh();
+		Program.Start(true, line => { });
+		new Script("frames 150", "click New design", "frames 500", "click  3. Poster", "frames 60", "click poster_blueprint_icon", "frames 10").Run();
+		string data = Application.dataPath, dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+		Application.platform = RuntimePlatform.WindowsPlayer;
+		Application.dataPath = System.IO.Path.Combine(dir, "src");
+		try
+		{
+			new Script("click Download", "frames 5").Run();
+		}
+		finally
+		{
+			Application.platform = RuntimePlatform.WindowsEditor;
+			Application.dataPath = data;
+		}
+		string[] files = System.IO.Directory.GetFiles(System.IO.Path.Combine(dir, "Posters"), "DESIGN_*.png");
+		long size = files.Length == 1 ? new System.IO.FileInfo(files[0]).Length : 0;
+		System.IO.Directory.Delete(dir, true);
+		Assert.Contains(Host.drawn, c => c.text.StartsWith("POSTER SAVED AS: DESIGN_"));
+		Assert.Single(files);
+		Assert.True(size > 0);
 	}
 
 	[Fact]
@@ -130,5 +175,30 @@ public class DesignerTests
 		Assert.Equal("scene_striker_lowerLegs", RobotComposer.GetPartName(Set.striker, Part.footLeft));
 		Assert.Equal("scene_cherno_lowerArms", RobotComposer.GetPartName(Set.cherno, Part.handRight));
 		Assert.Equal("scene_chestLauncher_game_chest", RobotComposer.GetPartName(Set.chestLauncher_game, Part.chest));
+	}
+
+	[Fact]
+	public void TheInfoFrameShownAgainMidFadeStillHidesAndShownMidHideStays()
+	{
+		HubTests.Fresh();
+		Program.Start(true, line => { });
+		new Script("frames 150").Run();
+		ItemInfoFrame info = GameObject.Find("Customizer").GetComponent<ItemInfoFrame>();
+		Object grid = info;
+		info.ShowInfo(new GridItem { nameKey = "a" }, grid);
+		Host.Run(3);
+		info.ShowInfo(new GridItem { nameKey = "b" }, grid);
+		Host.Run(30);
+		info.HideInfo(grid);
+		Host.Run(30);
+		Assert.False(info.visible);
+		info.ShowInfo(new GridItem { nameKey = "a" }, grid);
+		Host.Run(30);
+		info.HideInfo(grid);
+		Host.Run(3);
+		info.ShowInfo(new GridItem { nameKey = "b" }, grid);
+		Host.Run(30);
+		Assert.True(info.visible);
+		Assert.Equal(1f, info.alpha);
 	}
 }

@@ -51,4 +51,18 @@ public class EventTests
 		e.Subscribe(() => after++);
 		Assert.Equal(0, after);
 	}
+
+	[Fact]
+	public void GameEventsResetDropsTheSpecialMoveAndDamageSubscribers()
+	{
+		int calls = 0;
+		GameEvents.onPlayerSpecialMoveStarted.Subscribe(m => calls++);
+		GameEvents.onPlayerSpecialMoveRejected.Subscribe(m => calls++);
+		GameEvents.onDamageDealt.Subscribe(d => calls++);
+		GameEvents.Reset();
+		GameEvents.OnPlayerSpecialMoveStarted(null);
+		GameEvents.OnPlayerSpecialMoveRejected(null);
+		GameEvents.onDamageDealt.Invoke(new DamageInfo());
+		Assert.Equal(0, calls);
+	}
 }

@@ -116,6 +116,17 @@ public class HubTests
 	}
 
 	[Fact]
+	public void TheSimulatorRoomsCodeWindowTypesOneLetterATenthOfASecond()
+	{
+		IntoSimulatorRoom();
+		int Typed() => Host.drawn.Where(c => c.kind == "Label" && c.screen == new Rect(20, 120, 300, 360)).Select(c => c.text.Length).FirstOrDefault();
+		new Script("frames 50").Run();
+		int before = Typed();
+		new Script("frames 100").Run();
+		Assert.InRange(Typed() - before, 19, 21);
+	}
+
+	[Fact]
 	public void TheHighestCameraLayerWinsAndAFadingOneSharesWithTheLayersBelow()
 	{
 		Host.Reset();
@@ -138,5 +149,36 @@ public class HubTests
 		Assert.InRange(half.y, 1.5f, 2.5f);
 		Host.Run(30);
 		Assert.True(control.mainCamera.transform.position == Vector3.right * 4f);
+
+		// A crossfade asked for while the layer still fades out waits for it, and then fades in.
+		control.HardCut(Fixed(Vector3.up * 4f), 3);
+		control.CrossFade(null, 1f, 3);
+		Host.Run(10);
+		control.CrossFade(Fixed(Vector3.forward * 4f), 0.2f, 3);
+		Host.Run(80);
+		Assert.True(control.mainCamera.transform.position == Vector3.forward * 4f);
+
+		// A lone layer fading in to where the camera already is leaves it there.
+		control.RemoveLayer(0);
+		control.RemoveLayer(3);
+		control.CrossFade(Fixed(Vector3.forward * 4f), 1f, 2);
+		Host.Run(25);
+		Assert.True(control.mainCamera.transform.position == Vector3.forward * 4f);
+	}
+
+	[Fact]
+	public void AFailedBundleDownloadIsTriedAgainByTheNextLoad()
+	{
+		Fresh();
+		Host.Reset();
+		BundleLoader loader = new GameObject("Loader").AddComponent<BundleLoader>();
+		loader.LoadBundle("normal_late", out BundleLoader.BundleHandle failed);
+		Host.Run(120);
+		Assert.False(failed.isValid);
+		Host.bundles["normal_late"] = () => new GameObject("Late");
+		loader.LoadBundle("normal_late", out BundleLoader.BundleHandle again);
+		Host.Run(120);
+		Assert.True(again.isValid);
+		Assert.Equal("Late", again.prefab.name);
 	}
 }

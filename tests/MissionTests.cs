@@ -67,6 +67,15 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void TheKaijusHealthBarFadesWithTheHudDuringTheIntro()
+	{
+		HubTests.Start("Mission1");
+		new Script("frames 60").Run();
+		Assert.True(Hierarchy.GetComponentWithTag<CutsceneManager>("CutsceneManager").inCutscene);
+		Assert.DoesNotContain(Host.drawn, c => c.kind == "Texture" && c.rect.width == 100f && c.rect.height == 8f);
+	}
+
+	[Fact]
 	public void CompletingAPhaseStopsItStartsWhatItUnlocksStopsWhatItDeactivatesAndFiresItsEventsOnce()
 	{
 		Fresh();
@@ -195,6 +204,36 @@ public class MissionTests
 		Assert.True(GameObject.Find("BuildingDestroyed").GetComponent<BuildingDestroyedPhase>().running);
 		new Script("frames 150").Run();
 		Assert.True(tower.GetComponent<DestructionMask>().hit);
+		// A ray onto the front a quarter up and three quarters across gets the mask UV of that spot.
+		MeshTracker.HitInfo hit;
+		Assert.True(tower.GetComponent<MeshTracker>().RaycastOnMesh(new Ray(tower.transform.TransformPoint(new Vector3(3f, 5f, -30f)), tower.transform.forward), tower.GetComponent<MeshFilter>(), out hit));
+		Assert.Equal((0.75, 0.25), (System.Math.Round(hit.vertexColor.b, 3), System.Math.Round(hit.vertexColor.a, 3)));
+	}
+
+	class Waiter : MonoBehaviour
+	{
+		public bool done;
+
+		public System.Collections.IEnumerator Wait(Coroutine c)
+		{
+			yield return c;
+			done = true;
+		}
+	}
+
+	[Fact]
+	public void ANewerNotificationOutlastsTheEarlierOnesTimeAndTheEarlierOnesCallerGoesOn()
+	{
+		HubTests.Start("Mission1");
+		new Script("frames 400").Run();
+		Notifications notes = GameObject.FindWithTag("HUD").GetComponentInChildren<Notifications>();
+		Waiter waiter = new GameObject("Waiter").AddComponent<Waiter>();
+		waiter.StartCoroutine(waiter.Wait(notes.ShowTimedMessage("FIRST", "FIRST BODY", Notifications.NotificationType.Generic, 1f, false)));
+		new Script("frames 20").Run();
+		notes.ShowTimedMessage("SECOND", "SECOND BODY", Notifications.NotificationType.Generic, 4f, false);
+		new Script("frames 100").Run();
+		Assert.True(waiter.done);
+		Assert.Contains(Host.drawn, c => c.text == "SECOND BODY");
 	}
 
 	[Fact]

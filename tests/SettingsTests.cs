@@ -84,6 +84,7 @@ public class SettingsTests
 		Assert.ThrowsAny<Exception>(() => new SRTParser("1\n00:00:01,000 -> 00:00:02,000\ntext\n", 4).NextBlock());
 		Assert.ThrowsAny<Exception>(() => new SRTParser("1\n00:00:02,000 --> 00:00:01,000\ntext\n", 4).NextBlock());
 		Assert.ThrowsAny<Exception>(() => new SRTParser("1\n00:00:01,000 --> 00:00:02,000\none\ntwo\nthree\n", 2).NextBlock());
+		Assert.ThrowsAny<Exception>(() => new SRTParser("1\n00:00:01,000 --> 00:00:02,000\n\n2\n00:00:03,000 --> 00:00:04,000\ntext\n", 4).NextBlock());
 	}
 
 	[Fact]

@@ -76,9 +76,15 @@ public class StartTests
 		Assert.Equal("Pose 2 of 3", t.Translate("POSE", "2", "3"));
 		Assert.Equal("__nothing", t.Translate("Nothing"));
 		Assert.Throws<System.Exception>(() => new Translator("{\"rows\": {}}", "broken"));
+		HubTests.Fresh();
 		Host.Reset();
-		new GameObject("Localization").AddComponent<Localization>();
+		Localization localization = new GameObject("Localization").AddComponent<Localization>();
 		Assert.Equal("__play_game", Localization.TranslateSheet("NoSuchSheet", "play_game"));
+		// A sheet that the index lacks leaves the others to load.
+		localization.sheetIdentifiers = new[] { "Missing", "Game" };
+		localization.StartCoroutine("RetreiveTranslator");
+		Host.Run(20);
+		Assert.Equal("Play game", Localization.Translate("play_game"));
 	}
 
 	[Fact]

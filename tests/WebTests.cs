@@ -29,6 +29,15 @@ public class WebTests
 		}
 	}
 
+	class Wait : Request<string>
+	{
+		protected override IEnumerator DoHandle()
+		{
+			yield return new WaitForSeconds(1f);
+			result = "waited";
+		}
+	}
+
 	static WWW Reply(string text)
 	{
 		string file = Path.GetTempFileName();
@@ -60,6 +69,20 @@ public class WebTests
 		new Script("frames 5", "send SessionManager OnLogin 4242", "frames 3").Run();
 		Assert.True(DoorUnlocks.IsUnlocked(Missions.MissionType.Mission2));
 		DoorUnlocks.finishedMissions[Missions.MissionType.Mission1] = false;
+	}
+
+	[Fact]
+	public void ASessionDestroyedWhileLoggedInLeavesThePageAndTheGameEvents()
+	{
+		Program.Start(false, lines.Add, true);
+		new Script("frames 5", "send SessionManager OnLogin 4242", "frames 3").Run();
+		Object.Destroy(SessionManager.instance.gameObject);
+		Host.Step();
+		Assert.Contains(lines, l => l.Contains("ExternalCall unregisterLoginCallback"));
+		int before = lines.Count;
+		GameEvents.OnOpenExitPortal();
+		Host.Run(2);
+		Assert.DoesNotContain(lines.Skip(before), l => l.Contains("couldn't be started"));
 	}
 
 	[Fact]
@@ -100,15 +123,16 @@ public class WebTests
 	}
 
 	[Fact]
-	public void ParameterGetterSplitsTheUnescapedQuery()
+	public void ParameterGetterUnescapesEachNameAndValueAfterSplitting()
 	{
 		Program.Start(false, lines.Add);
 		ParameterGetter page = new GameObject(ParameterGetter.GAMEOBJECT_NAME).AddComponent<ParameterGetter>();
 		page.ReceiveParameters("pg_a=1&pg_b=x%3Dy&pg_c=2%26pg_d%3D3&junk& pg_e = 5 ");
 		Assert.True(ParameterGetter.ready);
 		Assert.Equal("1", ParameterGetter.GetParameter("pg_a"));
-		Assert.Equal("none", ParameterGetter.GetParameter("pg_b", "none"));
-		Assert.Equal("3", ParameterGetter.GetParameter("pg_d"));
+		Assert.Equal("x=y", ParameterGetter.GetParameter("pg_b", "none"));
+		Assert.Equal("2&pg_d=3", ParameterGetter.GetParameter("pg_c"));
+		Assert.Equal("none", ParameterGetter.GetParameter("pg_d", "none"));
 		Assert.Equal("5", ParameterGetter.GetParameter("pg_e"));
 		Assert.Equal("", ParameterGetter.GetParameter("junk"));
 		Assert.Throws<System.ArgumentException>(() => page.ReceiveParameters("pg_f=6&pg_a=2"));
@@ -134,6 +158,23 @@ public class WebTests
 		Assert.Equal(RequestState.CANCELLED, cancelled.state);
 		Assert.Null(cancelled.result);
 		Assert.Equal(new[] { found.result, "parsed:" }, completed);
+	}
+
+	[Fact]
+	public void APausedRequestHoldsUntilUnpaused()
+	{
+		Program.Start(false, lines.Add);
+		Wait paused = new Wait();
+		paused.Start();
+		Host.Run(5);
+		paused.Pause();
+		Host.Run(100);
+		Assert.Equal(RequestState.PAUSED, paused.state);
+		Assert.Null(paused.result);
+		paused.Unpause();
+		Host.Run(5);
+		Assert.Equal(RequestState.DONE, paused.state);
+		Assert.Equal("waited", paused.result);
 	}
 
 	[Fact]
