@@ -57,15 +57,15 @@ public class A_Combat : MonoBehaviour
 	private ChargedAnimationSet currentChargedAnimationSet;
 	private DamageDescription currentDamageDescription;
 	
-	LimbLookup _bizkit;
+	LimbLookup _limbLookup;
 
-	private LimbLookup bizkit
+	private LimbLookup limbLookup
 	{
 		get
 		{
 			// Looked up once from the parents and cached; ?? only searches again while the cached
 			// value is null.
-			return _bizkit = _bizkit ?? Hierarchy.GetComponentInParents<LimbLookup>(transform);
+			return _limbLookup = _limbLookup ?? Hierarchy.GetComponentInParents<LimbLookup>(transform);
 		}
 	}
 	
@@ -138,7 +138,7 @@ public class A_Combat : MonoBehaviour
 	
 	public void SetDamagePosition(string damagePosition)
 	{
-		currentAttackLimb = bizkit.GetLimb(damagePosition);
+		currentAttackLimb = limbLookup.GetLimb(damagePosition);
 	}
 	
 	private Transform currentAttackLimb;

@@ -281,11 +281,11 @@ public class EnemyAwarenessInput : BaseInput {
 		if(autoTarget != null) {
 			Transform playerT = autoTarget.transform;
 			// Half a turn per second, so the three marker arcs spin around the target.
-			float tit = 0.5f * Time.timeSinceLevelLoad * 360f;
+			float spinAngle = 0.5f * Time.timeSinceLevelLoad * 360f;
 			Gizmos.color = Color.green;
-			GizmosUtils.DrawRangeAreaXZ(playerT.position, 20f, 30f, tit - 10f, tit + 10f);
-			GizmosUtils.DrawRangeAreaXZ(playerT.position, 20f, 30f, tit + 110f, tit + 130f);
-			GizmosUtils.DrawRangeAreaXZ(playerT.position, 20f, 30f, tit - 130f, tit - 110f);
+			GizmosUtils.DrawRangeAreaXZ(playerT.position, 20f, 30f, spinAngle - 10f, spinAngle + 10f);
+			GizmosUtils.DrawRangeAreaXZ(playerT.position, 20f, 30f, spinAngle + 110f, spinAngle + 130f);
+			GizmosUtils.DrawRangeAreaXZ(playerT.position, 20f, 30f, spinAngle - 130f, spinAngle - 110f);
 		}
 		
 		Gizmos.matrix = trans.localToWorldMatrix;

@@ -28,16 +28,16 @@ public class EntityManager : MonoBehaviour
 	/// </summary>
 	public bool Subscribe(Entity entity)
 	{
-		List<Entity> lileList;
-		if(!indexedEntities.TryGetValue(entity.type, out lileList))
+		List<Entity> entitiesOfType;
+		if(!indexedEntities.TryGetValue(entity.type, out entitiesOfType))
 		{
-			lileList = new List<Entity>();
-			indexedEntities.Add(entity.type, lileList);
+			entitiesOfType = new List<Entity>();
+			indexedEntities.Add(entity.type, entitiesOfType);
 		}
 		
-		bool isNotContained = !lileList.Contains(entity);
+		bool isNotContained = !entitiesOfType.Contains(entity);
 		if(isNotContained)
-			lileList.Add(entity);
+			entitiesOfType.Add(entity);
 		
 		return isNotContained;
 	}
@@ -47,9 +47,9 @@ public class EntityManager : MonoBehaviour
 	/// </summary>
 	public bool Unsubscribe(Entity entity)
 	{
-		List<Entity> lileList;
-		if(indexedEntities.TryGetValue(entity.type, out lileList))
-			return lileList.Remove(entity);
+		List<Entity> entitiesOfType;
+		if(indexedEntities.TryGetValue(entity.type, out entitiesOfType))
+			return entitiesOfType.Remove(entity);
 		
 		return false;
 	}
