@@ -43,14 +43,14 @@ public class A_GetHit : MonoBehaviour
 			// one wins.
 			if (ha.attackDir == damageInfo.attackDirection)
 			{
-				currentHitAnimation = (string)Arrays.PickRandom(ha.animations);
+				currentHitAnimation = Arrays.PickRandom(ha.animations);
 			}
 		}
 		
 		// Direction-specific reactions are tried first and the generic list is used if none match.
 		if (currentHitAnimation == null)
 		{
-			currentHitAnimation = (string)Arrays.PickRandom(hitAnimations);
+			currentHitAnimation = Arrays.PickRandom(hitAnimations);
 		}
 		
 		AnimationState anis = animator[currentHitAnimation];

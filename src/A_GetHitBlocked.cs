@@ -26,7 +26,7 @@ public class A_GetHitBlocked : MonoBehaviour
 	
 	private IEnumerator DoTakeHit()
 	{
-		currentHitAnimation = (string)Arrays.PickRandom(hitAnimations);
+		currentHitAnimation = Arrays.PickRandom(hitAnimations);
 		
 		AnimationState anis = animator[currentHitAnimation];
 		anis.normalizedTime = 0f;

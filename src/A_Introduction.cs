@@ -45,7 +45,7 @@ public class A_Introduction : MonoBehaviour
 	
 	private AudioPlayer StartSound()
 	{
-		AudioPlayer player = AudioPlayer.Blast((AudioAsset)Arrays.PickRandom(sounds), transform.position);
+		AudioPlayer player = AudioPlayer.Blast(Arrays.PickRandom(sounds), transform.position);
 		// Parented so the sound follows the character.
 		player.transform.parent = transform;
 		return player;

@@ -161,7 +161,7 @@ public class KaijuKnifeheadDive : A_EnemySpecialAttack
 
 	public void DoTaunt()
 	{
-		AudioAsset sound = (AudioAsset)Arrays.PickRandom(taunts);
+		AudioAsset sound = Arrays.PickRandom(taunts);
 		AudioPlayer.Blast(
 			   sound,
 			   transform.position);

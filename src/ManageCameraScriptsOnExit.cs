@@ -31,9 +31,9 @@ public class ManageCameraScriptsOnExit : MonoBehaviour {
 	void OnPlayerExitScene(RobotHandle h, BundleLoader.BundleHandle sceneHandle){
 		Transform t = Hierarchy.FindTagged (sceneHandle.sceneContent.transform, "PortalExit");
 		PortalExit p = t.GetComponentInChildren<PortalExit> ();
-		Camera c = p.GetComponentInChildren<Camera> () as Camera;
+		Camera c = p.GetComponentInChildren<Camera> ();
 		
-		FirstPersonCameraControl firstPersonCam = camControl.GetComponentInChildren<FirstPersonCameraControl>() as FirstPersonCameraControl;
+		FirstPersonCameraControl firstPersonCam = camControl.GetComponentInChildren<FirstPersonCameraControl>();
 		// Parenting makes the target's grandparent follow the main camera's new position and
 		// rotation before it is set loose at the end.
 		firstPersonCam.target.parent.parent = camControl.mainCamera.transform;

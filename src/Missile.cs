@@ -69,7 +69,7 @@ public class Missile : MonoBehaviour
 				dCollider.TakeDamage(new DamageInfo(owner, DamageType.BLAST, DAMAGE));
 		}
 		Instantiate(explosion, trans.position, trans.rotation);
-		AudioPlayer.Blast((AudioAsset)Arrays.PickRandom(explosionSounds), trans.position);
+		AudioPlayer.Blast(Arrays.PickRandom(explosionSounds), trans.position);
 		Destroy(gameObject);
 	}
 }

@@ -287,7 +287,7 @@ public class RobotComposer : MonoBehaviour
 		// new one downloads.
 		RemoveExistingParts(target, partType);
 
-		partHandle.partPrefab = partHandle.bundleHandle.prefab as GameObject;
+		partHandle.partPrefab = partHandle.bundleHandle.prefab;
 		// The full prefab is instantiated only to reach its bone lookup. The bone subtree is
 		// copied out and the temporary instance is destroyed.
 		GameObject gob = (GameObject)GameObject.Instantiate(partHandle.partPrefab);

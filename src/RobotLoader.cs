@@ -27,7 +27,7 @@ public class RobotLoader : MonoBehaviour
 		{
 			BundleLoader.BundleHandle bundle;
 			yield return loader.LoadBundle(RIG_FILE, out bundle);
-			rigPrefab = bundle.prefab as GameObject;
+			rigPrefab = bundle.prefab;
 		}
 
 		handle.rigPrefab = rigPrefab;

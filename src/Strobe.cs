@@ -83,7 +83,7 @@ public class Strobe : MonoBehaviour
 
 		Instantiate(explosion, trans.position, trans.rotation);
 
-		AudioPlayer.Blast((AudioAsset)Arrays.PickRandom(explosionSounds), trans.position);
+		AudioPlayer.Blast(Arrays.PickRandom(explosionSounds), trans.position);
 		Destroy(gameObject);
 	}
 }

@@ -17,7 +17,7 @@ public class TestKaijuPunchSound : MonoBehaviour
         // object's position.
         if (damageInfo.result == HitResult.SUCCESS)
 		{
-			AudioAsset asset = (AudioAsset)Arrays.PickRandom(punchImpactSounds);
+			AudioAsset asset = Arrays.PickRandom(punchImpactSounds);
 			AudioPlayer.Blast(asset, transform.position);
         }
 	}
