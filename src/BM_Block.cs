@@ -7,9 +7,7 @@ public class BM_Block : AI_Behaviour {
     /// Valid only while the block input is held; releasing it stops the block through OnDeactivate.
     /// </summary>
     public override bool IsValid () {
-        bool block = combatInput.block;
-
-        return block;
+        return combatInput.block;
     }
 
     protected override void OnActivate () {

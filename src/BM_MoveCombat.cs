@@ -15,9 +15,7 @@ public class BM_MoveCombat : AI_Behaviour {
     /// Valid only while enemies are in range; the combat input field is not read here.
     /// </summary>
     public override bool IsValid () {
-        bool enemiesInRange = enemyAwareness.enemiesInRange;
-
-        return enemiesInRange;
+        return enemyAwareness.enemiesInRange;
     }
 
     /// <summary>

@@ -161,8 +161,7 @@ public class BodyPartsGrid : OnGUIGrid
 		{
 			if(child.partType == type)
 			{
-				SwitchDecal decal = child.GetComponent<SwitchDecal>();
-				return decal;
+				return child.GetComponent<SwitchDecal>();
 			}
 		}
 		return null;

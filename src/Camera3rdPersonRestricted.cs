@@ -223,9 +223,7 @@ public class Camera3rdPersonRestricted : CameraScript {
       Vector3 from = target.position + CalculatePositionOffset(fwd, range);
         Vector3 to = target.position + focusOffset * Vector3.up; 
 		
-		Vector3 delta = to - from; 
-		
-		return delta; 
+		return to - from; 
 	}
 	
 	private Vector3 CalculateLookPosition(Vector3 fwd, Vector3 range)

@@ -52,8 +52,7 @@ public class DecalsManager : MonoBehaviour
 		{
 			if(child.partType == type)
 			{
-				SwitchDecal decal = child.GetComponent<SwitchDecal>();
-				return decal;
+				return child.GetComponent<SwitchDecal>();
 			}
 		}
 		return null;

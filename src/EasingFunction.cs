@@ -54,9 +54,7 @@ internal class Bez2D
             t = Mathf.Clamp(t, 0, 1);
         }
 
-        float result = yFromT(t);
-
-        return result;
+        return yFromT(t);
     }
     public float slopeFromT(float t)
     {
@@ -64,14 +62,12 @@ internal class Bez2D
     }
     public float xFromT(float t)
     {
-        float xResult = A * (t * t * t) + B * (t * t) + C * t + D;
-        return xResult;
+        return A * (t * t * t) + B * (t * t) + C * t + D;
 
     }
     public float yFromT(float t)
     {
-        float yResult = E * (t * t * t) + F * (t * t) + G * t + H;
-        return yResult;
+        return E * (t * t * t) + F * (t * t) + G * t + H;
     }
 }
 

@@ -57,8 +57,7 @@ public class EffectsManager : MonoBehaviour
 		{
 			if(child.partType == type)
 			{
-				SwitchDecal decal = child.GetComponent<SwitchDecal>();
-				return decal;
+				return child.GetComponent<SwitchDecal>();
 			}
 		}
 		return null;

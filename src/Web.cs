@@ -41,9 +41,7 @@ public static class Web {
         request.AddField("data", data);
         request.AddField("signature", signature);
         
-        WWW r = new WWW(url, request);
-        
-        return r;
+        return new WWW(url, request);
     }
 
     /// <summary>
