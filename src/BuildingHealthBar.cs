@@ -81,7 +81,7 @@ public class BuildingHealthBar : MonoBehaviour, HealthBarDrawer.IHealthBar {
 		// centred on the building.
 		Vector2 offset = Math.Center(Master2D.Rectangle("BUILDING_HEALTH")) - Math.Center(Master2D.Rectangle("BUILDING_HEALTHBAR"));
 		// Health is treated as a 0 to 100 value.
-		GUIUtils.DrawProgressBar(Math.SetCenter(Master2D.Rectangle("BUILDING_HEALTHBAR"), adjustedP + offset), status.health/100, foregroundColor, backgroundColor, GUIUtils.Direction.Vertical);
+		GUIUtils.DrawProgressBar(Math.SetCenter(Master2D.Rectangle("BUILDING_HEALTHBAR"), adjustedP + offset), status.health/HealthStatus.MAX_HEALTH, foregroundColor, backgroundColor, GUIUtils.Direction.Vertical);
 
 		Vector2 offset2 = Math.Center(Master2D.Rectangle("BUILDING_HEALTH")) - Math.Center(Master2D.Rectangle("BUILDING_HEALTH_ICON"));
 		GUI.DrawTexture(Math.SetCenter(Master2D.Rectangle("BUILDING_HEALTH_ICON"), adjustedP + offset2), icon);

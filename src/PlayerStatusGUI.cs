@@ -48,7 +48,7 @@ public class PlayerStatusGUI : MonoBehaviour, IFadable {
         TextUtils.Label(Master2D.Rectangle("STATUS_ENERGY_LABEL"), Localization.Translate("energy"), labelStyle.guiStyle);
         // Health is read as 0 to 100 and scaled to a bar fraction; before a player has entered the
         // scene the bar shows full.
-        GUIUtils.DrawProgressBar(Master2D.Rectangle("STATUS_ENERGY_BAR"), player == null ? 1f : player.health / 100f, progressForeground, progressBackground, GUIUtils.Direction.Horizontal);
+        GUIUtils.DrawProgressBar(Master2D.Rectangle("STATUS_ENERGY_BAR"), player == null ? 1f : player.health / HealthStatus.MAX_HEALTH, progressForeground, progressBackground, GUIUtils.Direction.Horizontal);
 	    TextUtils.Label(Master2D.Rectangle("STATUS_SCORE_LABEL"), Localization.Translate("score"), labelStyle.guiStyle);
         TextUtils.Label(Master2D.Rectangle("STATUS_SCORE_VALUE"), scoring.score.ToString(), scoreStyle.guiStyle);
 

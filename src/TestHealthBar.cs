@@ -28,7 +28,7 @@ public class TestHealthBar : MonoBehaviour
 		GUI.color = c;
 
 		// Health is treated as a 0–100 value; 50 fills half the 250-pixel bar.
-		r.width *= healthStatus.health / 100f;
+		r.width *= healthStatus.health / HealthStatus.MAX_HEALTH;
 
 		GUI.DrawTexture(r, Imaging.blankTexture);
 
@@ -53,7 +53,7 @@ public class TestHealthBar : MonoBehaviour
 
 			GUI.color = c;
 
-			float fill = healthStatus.health / 100f;
+			float fill = healthStatus.health / HealthStatus.MAX_HEALTH;
 			// The enemy bar drains from the left, keeping its right edge fixed: at fill 0.4, x
 			// moves right by 150.
 			r.x += r.width * (1 - fill);
