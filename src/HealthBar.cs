@@ -65,7 +65,7 @@ public class HealthBar : MonoBehaviour, HealthBarDrawer.IHealthBar
 		// Screen space has y up while GUI space has y down, hence the flip below.
 		Vector2 screenPos = cam.WorldToScreenPoint(pos);
 
-		GUIUtils.DrawProgressBar(Master2D.Rectangle("HEALTHBAR").SetCenter(new Vector2(screenPos.x, Screen.height - screenPos.y)), status.health / FADE_END_DIST, foregroundColor, backgroundColor, GUIUtils.Direction.Horizontal);
+		GUIUtils.DrawProgressBar(Master2D.Rectangle("HEALTHBAR").SetCenter(new Vector2(screenPos.x, Screen.height - screenPos.y)), status.health / HealthStatus.MAX_HEALTH, foregroundColor, backgroundColor, GUIUtils.Direction.Horizontal);
 
 		GUI.color = c;
 	}
