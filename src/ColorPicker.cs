@@ -85,7 +85,7 @@ public class ColorPicker
 
 						// Pixel rows run bottom-up, so brightness rises with row index and
 						// saturation with column.
-						pix[(int)(x * _satBri.width + y)] = temp.ToRGB();
+						pix[x * _satBri.width + y] = temp.ToRGB();
 					}
 				}
 				_satBri.SetPixels(pix);

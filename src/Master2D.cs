@@ -154,7 +154,7 @@ public class Master2D : MonoBehaviour
     {
         get
         {
-            return new Rect(0.0f, 0.0f, (float)Screen.width, (float)Screen.height);
+            return new Rect(0.0f, 0.0f, Screen.width, Screen.height);
         }
     }
 

@@ -37,7 +37,7 @@ public class ResponseObject {
 		// "code", "message" and "data" must exist; a missing code or message throws. Enum.ToObject
 		// accepts unlisted numbers, so 5 becomes (ResponseCode)5 rather than failing.
 		int codeType = int.Parse(obj["code"].ToString());
-		ResponseCode responseCode = (ResponseCode)(int)System.Enum.ToObject(typeof(ResponseCode), codeType);
+		ResponseCode responseCode = (ResponseCode)System.Enum.ToObject(typeof(ResponseCode), codeType);
 		
 		string message = obj["message"].ToString();
 		object data = obj["data"];
