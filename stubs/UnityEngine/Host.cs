@@ -666,10 +666,7 @@ namespace UnityEngine
 			foreach (Coroutine c in routines.ToArray())
 			{
 				if (c.owner == (object)owner && (name == null || c.methodName == name))
-				{
-					c.done = true;
-					routines.Remove(c);
-				}
+					StopCoroutine(c);
 			}
 		}
 	}
