@@ -147,12 +147,16 @@ public class OnGUIElement : MonoBehaviour {
 	public Coroutine AnimatePosTo(Vector2 position, float duration, EasingType easingType) {
 		// Stops the stored running move so that a new move replaces it instead of both fighting
 		// over the position.
-		if(posRoutine != null) StopCoroutine(posRoutine);
-		posRoutine = StartCoroutine(DoAnimatePosTo(position, duration, easingType));
-		return posRoutine;
+		return Replace(ref posRoutine, DoAnimatePosTo(position, duration, easingType));
 	}
 
 	private Coroutine posRoutine;
+
+	private Coroutine Replace(ref Coroutine running, System.Collections.IEnumerator routine) {
+		if(running != null) StopCoroutine(running);
+		running = StartCoroutine(routine);
+		return running;
+	}
 	
 	private System.Collections.IEnumerator DoAnimatePosTo(Vector2 position, float duration, EasingType easingType){
 		// The start point is captured once, so the tween runs from where the element was when the
@@ -177,9 +181,7 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="position">Position.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine AnimateCenterTo(Vector2 position, float duration, EasingType easingType) {
-		if(centerRoutine != null) StopCoroutine(centerRoutine);
-		centerRoutine = StartCoroutine(DoAnimateCenterTo(position, duration, easingType));
-		return centerRoutine;
+		return Replace(ref centerRoutine, DoAnimateCenterTo(position, duration, easingType));
 	}
 
 	private Coroutine centerRoutine;
@@ -202,9 +204,7 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="position">Position.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine AnimateToRelativePos(Vector2 position, float duration, EasingType easingType) {
-		if(relativePosRoutine != null) StopCoroutine(relativePosRoutine);
-		relativePosRoutine = StartCoroutine(DoAnimateToRelativePos(position, duration, easingType));
-		return relativePosRoutine;
+		return Replace(ref relativePosRoutine, DoAnimateToRelativePos(position, duration, easingType));
 	}
 
 	private Coroutine relativePosRoutine;
@@ -229,9 +229,7 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="position">Position.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine AnimateCenterToRelativePos(Vector2 position, float duration, EasingType easingType) {
-		if(relativeCenterRoutine != null) StopCoroutine(relativeCenterRoutine);
-		relativeCenterRoutine = StartCoroutine(DoAnimateCenterToRelativePos(position, duration, easingType));
-		return relativeCenterRoutine;
+		return Replace(ref relativeCenterRoutine, DoAnimateCenterToRelativePos(position, duration, easingType));
 	}
 
 	private Coroutine relativeCenterRoutine;
@@ -276,9 +274,7 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="angle">Angle.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine Rotate(float angle, float duration, EasingType easingType) {
-		if(rotateRoutine != null) StopCoroutine(rotateRoutine);
-		rotateRoutine = StartCoroutine(DoRotate(angle, duration, easingType));
-		return rotateRoutine;
+		return Replace(ref rotateRoutine, DoRotate(angle, duration, easingType));
 	}
 
 	private Coroutine rotateRoutine;
@@ -314,9 +310,7 @@ public class OnGUIElement : MonoBehaviour {
 	/// <param name="height">Height.</param>
 	/// <param name="duration">Duration.</param>
 	public Coroutine AnimateDimensions(float width, float height, float duration, EasingType easingType) {
-		if(dimensionsRoutine != null) StopCoroutine(dimensionsRoutine);
-		dimensionsRoutine = StartCoroutine(DoAnimateDimensions(width, height, duration, easingType));
-		return dimensionsRoutine;
+		return Replace(ref dimensionsRoutine, DoAnimateDimensions(width, height, duration, easingType));
 	}
 
 	private Coroutine dimensionsRoutine;
