@@ -14,15 +14,6 @@ public class FaceCamera : MonoBehaviour
 		trans = transform;
 		cam = Camera.main.transform;
 
-		// The static flag lets only one instance at a time run the shared camera update; every
-		// instance copies the static rotation.
-		if(!hasCameraUpdateRoutine)
-		{
-			hasCameraUpdateRoutine = true;
-			ownsCameraUpdate = true;
-			StartCoroutine("UpdateCamera");
-		}
-
 		StartCoroutine("RotateToCamera");
 	}	
 	
@@ -39,6 +30,8 @@ public class FaceCamera : MonoBehaviour
 	{
 		while(true)
 		{
+			// The static flag lets only one instance at a time run the shared camera update; every
+			// instance copies the static rotation.
 			if(!hasCameraUpdateRoutine)
 			{
 				hasCameraUpdateRoutine = true;
