@@ -43,14 +43,19 @@ public class HypnotiseKaiju : MonoBehaviour
 			subject.transform.position = curve.curve.Evaluate(1.0f);
 			subject.transform.forward = curve.curve.Derivative(1.0f);
 
-			CombatInput combat = subject.GetComponentInChildren<CombatInput>();
-			combat.SetAttackType(AttackType.NONE);
-
-			brain.enabled = true;
-			brain = null;
-
-			intro.enabled = false;
+			HandBackControl();
 		}
+	}
+
+	void HandBackControl()
+	{
+		CombatInput combat = subject.GetComponentInChildren<CombatInput>();
+		combat.SetAttackType(AttackType.NONE);
+
+		brain.enabled = true;
+		brain = null;
+
+		intro.enabled = false;
 	}
 	
 	/// <summary>
@@ -61,10 +66,7 @@ public class HypnotiseKaiju : MonoBehaviour
 		if(isActive)
 		{
 			StopCoroutine("ControlEntity");
-			subject.GetComponentInChildren<CombatInput>().SetAttackType(AttackType.NONE);
-			brain.enabled = true;
-			brain = null;
-			intro.enabled = false;
+			HandBackControl();
 		}
 
 		subject = entity.gameObject;
