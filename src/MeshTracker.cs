@@ -140,12 +140,13 @@ public class MeshTracker : MonoBehaviour {
 						hit.uv2 = uv2_0 + hit.barycenter.x * uv2_2 + hit.barycenter.y * uv2_1;
 					}
 					
-					// Assumes the mesh has vertex colours. DestructionMask reads its paint UV from
-					// them.
-					Color c0 = cols[triangles[tBase]];
-					Color c1 = cols[triangles[tBase+1]] - c0;
-					Color c2 = cols[triangles[tBase+2]] - c0;
-					hit.vertexColor = c0 + hit.barycenter.x * c2 + hit.barycenter.y * c1;
+					// DestructionMask reads its paint UV from the vertex colours.
+					if(cols != null && cols.Length > 0){
+						Color c0 = cols[triangles[tBase]];
+						Color c1 = cols[triangles[tBase+1]] - c0;
+						Color c2 = cols[triangles[tBase+2]] - c0;
+						hit.vertexColor = c0 + hit.barycenter.x * c2 + hit.barycenter.y * c1;
+					}
 					return true;
 				}
 			}

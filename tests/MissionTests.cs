@@ -206,8 +206,14 @@ public class MissionTests
 		Assert.True(tower.GetComponent<DestructionMask>().hit);
 		// A ray onto the front a quarter up and three quarters across gets the mask UV of that spot.
 		MeshTracker.HitInfo hit;
-		Assert.True(tower.GetComponent<MeshTracker>().RaycastOnMesh(new Ray(tower.transform.TransformPoint(new Vector3(3f, 5f, -30f)), tower.transform.forward), tower.GetComponent<MeshFilter>(), out hit));
+		Ray ray = new Ray(tower.transform.TransformPoint(new Vector3(3f, 5f, -30f)), tower.transform.forward);
+		MeshFilter filter = tower.GetComponent<MeshFilter>();
+		Assert.True(tower.GetComponent<MeshTracker>().RaycastOnMesh(ray, filter, out hit));
 		Assert.Equal((0.75, 0.25), (System.Math.Round(hit.vertexColor.b, 3), System.Math.Round(hit.vertexColor.a, 3)));
+		// The same mesh without vertex colours is hit all the same.
+		Mesh mesh = filter.sharedMesh;
+		filter.sharedMesh = new Mesh { vertices = mesh.vertices, normals = mesh.normals, uv = mesh.uv, triangles = mesh.triangles };
+		Assert.True(tower.GetComponent<MeshTracker>().RaycastOnMesh(ray, filter, out hit));
 	}
 
 	class Waiter : MonoBehaviour
