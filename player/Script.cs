@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 // An input script, one command a line, in place of a keyboard and mouse:
-// frames N | click TEXT | key NAME | hold NAME N | mouse X Y | type TEXT | send OBJECT METHOD [ARG]
+// frames N | click TEXT | key NAME | hold NAME[+NAME] N | mouse X Y | type TEXT | send OBJECT METHOD [ARG]
 // Mouse positions and printed rects are in screen pixels from the top left.
 public class Script
 {
@@ -32,11 +32,11 @@ public class Script
 					Click(arg);
 					break;
 				case "key":
-					Hold(Key(arg), 1);
+					Hold(1, Key(arg));
 					break;
 				case "hold":
 					string[] hold = arg.Split(' ');
-					Hold(Key(hold[0]), int.Parse(hold[1]));
+					Hold(int.Parse(hold[1]), Array.ConvertAll(hold[0].Split('+'), Key));
 					break;
 				case "mouse":
 					string[] xy = arg.Split(' ');
@@ -66,11 +66,13 @@ public class Script
 		return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
 	}
 
-	static void Hold(KeyCode key, int frames)
+	static void Hold(int frames, params KeyCode[] keys)
 	{
-		Host.Press(key);
+		foreach (KeyCode key in keys)
+			Host.Press(key);
 		Host.Run(frames);
-		Host.Release(key);
+		foreach (KeyCode key in keys)
+			Host.Release(key);
 		Host.Step();
 	}
 
@@ -85,7 +87,7 @@ public class Script
 			{
 				Host.MoveMouse(control.screen.center.x, Screen.height - control.screen.center.y);
 				Host.Step();
-				Hold(KeyCode.Mouse0, 1);
+				Hold(1, KeyCode.Mouse0);
 				return;
 			}
 			Host.Step();

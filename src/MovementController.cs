@@ -36,12 +36,11 @@ public class MovementController : BaseController {
         bool sprint = Input.GetButton ( "Sprint" );
 
         if ( !sprint ) {
-            // Raw input within about 32 degrees of forward (dot above 0.85) sprints at once;
-            // autoSprintWeight builds up over autoSprintDuration but does not change the result.
+            // Raw input within about 32 degrees of forward (dot above 0.85) sprints once it has
+            // been held for autoSprintDuration.
             float dot = Vector3.Dot ( movementVectorRaw.normalized, Vector3.forward );
 
             if ( dot > autoSprintDot ) {
-                sprint = true;
                 autoSprintWeight += Time.deltaTime / autoSprintDuration;
 
                 if ( autoSprintWeight >= 1 ) {

@@ -68,6 +68,28 @@ public class FightTests
 	}
 
 	[Fact]
+	public void HeldForwardTheRobotWalksForTwoSecondsBeforeItSprintsAndWithShiftItSprintsAtOnce()
+	{
+		HubTests.Start("Mission1");
+		new Script("frames 100").Run();
+		A_Movement movement = Hierarchy.GetComponentWithTag<LivingEntity>("Player").GetComponentInChildren<A_Movement>();
+		List<bool> sprints = new List<bool>();
+		Host.Press(KeyCode.W);
+		foreach (int frames in new[] { 90, 20 })
+		{
+			Host.Run(frames);
+			sprints.Add(movement.sprinting);
+		}
+		Host.Release(KeyCode.W);
+		Host.Run(5);
+		Host.Press(KeyCode.LeftShift);
+		Host.Press(KeyCode.W);
+		Host.Run(2);
+		sprints.Add(movement.sprinting);
+		Assert.Equal(new[] { false, true, true }, sprints);
+	}
+
+	[Fact]
 	public void FromTheMissionsStartTheRobotTakesItsCombatStanceWhileAKaijuIsNearAndInFront()
 	{
 		HubTests.Start("Mission1");
