@@ -135,6 +135,13 @@ public static partial class GameScenes
 		};
 	}
 
+	// The rank's label style and a blank icon for each rank, rank_icon_0 to rank_icon_4.
+	static void Rank(PlayerRankGUI r)
+	{
+		r.rankIcons = System.Array.ConvertAll(new[] { 0, 1, 2, 3, 4 }, rank => Tex("rank_icon_" + rank));
+		r.labelStyleName = "PauseSmallTitleStyle";
+	}
+
 	static void AV(AVButtons a)
 	{
 		a.icon_sound_on = Tex("icon_sound_on");
@@ -168,7 +175,7 @@ public static partial class GameScenes
 			m.notifications = notes;
 			m.playerStatusGUI = hud.Add<PlayerStatusGUI>(s => { s.scoring = scoring; s.labelStyleName = "PauseTextStyle"; s.scoreStyleName = "PauseSmallTitleStyle"; });
 			m.specialMoveGUI = hud.Add<SpecialMoveGUI>(s => { s.labelStyleName = "PauseTextStyle"; s.hudMaterial = new Material(Shader.Find("SpecialMoveIcon")); s.rejectedSound = Sound("rejected"); });
-			m.playerRankGUI = hud.Add<PlayerRankGUI>(r => { r.rankIcons = new[] { Tex("rank_icon") }; r.labelStyleName = "PauseSmallTitleStyle"; });
+			m.playerRankGUI = hud.Add<PlayerRankGUI>(Rank);
 			m.avButtons = hud.Add<AVButtons>(AV);
 			m.healthBarDrawer = Hierarchy.GetComponentWithTag<HealthBarDrawer>();
 			m.miniMapGUI = mini.Add<MiniMapGUI>(g =>
@@ -390,7 +397,7 @@ public static partial class GameScenes
 		{
 			m.codeWindow = hud.Add<CodeWindow>(c => c.textAssets = new[] { text });
 			m.globe = hud.Add<GlobeGUI>(g => { g.textAsset = text; g.globe = new Mesh { bounds = new Bounds(Vector3.zero, Vector3.one) }; g.mat = new Material(shader); });
-			m.playerRankGUI = hud.Add<PlayerRankGUI>(r => { r.rankIcons = new[] { Tex("rank_icon") }; r.labelStyleName = "PauseSmallTitleStyle"; });
+			m.playerRankGUI = hud.Add<PlayerRankGUI>(Rank);
 			m.avButtons = hud.Add<AVButtons>(AV);
 			m.scan = hud.Add<AlgorithmicScanGUI>(s => { s.scanWaveBackground = Tex("scan_background"); s.sineTex = Tex("sine"); s.waveTex = Tex("wave"); s.shader = shader; });
 			m.audiCortex = hud.Add<AudiCortexGUI>(a => { a.sine1Tex = a.sine2Tex = a.sine3Tex = Tex("sine"); a.shader = shader; });

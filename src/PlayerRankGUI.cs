@@ -39,7 +39,7 @@ public class PlayerRankGUI : MonoBehaviour, IFadable
 		// the GUI plane.
 		GL.MultMatrix(Matrix4x4.TRS(new Vector3(pivot.x, pivot.y, -50), Quaternion.AngleAxis(Time.time * SPEED % 360, Vector3.down), Vector3.one));
 		// Drawn around the origin because the matrix already moves it to the pivot.
-		GUI.DrawTexture(rect.SetCenter(Vector2.zero), rankIcons[0]);
+		GUI.DrawTexture(rect.SetCenter(Vector2.zero), rankIcons[PlayerStats.rank]);
 
 		GL.PopMatrix();
 	}

@@ -71,6 +71,9 @@ public class HubTests
 		Assert.False(Door(2).isLocked || Door(2).cross.enabled);
 		Assert.Equal("MISSION2_CATEGORY", Door(2).missionCategoryText.GetComponent<LocalizedTextMesh>().key);
 		Assert.True(Door(3).isLocked && Door(3).cross.enabled);
+		// The HUD's rank rises with the finished mission, its icon with it.
+		Assert.Contains(Host.drawn, c => c.text == "Pilot");
+		Assert.Contains(Host.drawn, c => c.text == "rank_icon_1");
 	}
 
 	[Fact]
