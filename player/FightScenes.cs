@@ -119,8 +119,7 @@ public static partial class GameScenes
 		EnemySpecialMoveInput specialInput = root.Add<EnemySpecialMoveInput>();
 		RangeDefinitions ranges = root.Add<RangeDefinitions>(r => r.rangeDefinitions = new List<RangeDefinitions.RangeDefinition>
 		{
-			new RangeDefinitions.RangeDefinition { rangeType = RangeDefinitions.RangeDefinitionType.melee, sweetRange = 6f, maxRange = 9f },
-			new RangeDefinitions.RangeDefinition { rangeType = RangeDefinitions.RangeDefinitionType.safeDistance, sweetRange = 80f, maxRange = 100f }
+			new RangeDefinitions.RangeDefinition { rangeType = RangeDefinitions.RangeDefinitionType.melee, sweetRange = 6f, maxRange = 9f }
 		});
 		TargetInput targets = root.Add<TargetInput>(t => t.enemyType = EntityType.Player);
 		A_Movement movement = root.Add<A_Movement>(m => { m.animator = anim; m.movementAnimations = walks; m.idleAnimation = "idle"; });
@@ -244,8 +243,6 @@ public static partial class GameScenes
 			b.rangeDefinitions = ranges;
 			b.rangeType = RangeDefinitions.RangeDefinitionType.melee;
 		}
-		// It flees to a refuge within 80.
-		flee.rangeType = RangeDefinitions.RangeDefinitionType.safeDistance;
 
 		GameObject body = Obj("Body", null, root);
 		body.Add<AI_Brain>();

@@ -9,7 +9,7 @@ public class AI_B_Flee : AI_B_MoveToTarget
 	public PanicInput panicInput;
 
 	/// <summary>
-	/// Valid only while panicking and inside the range of the refuge point;
+	/// Valid while panicking and not yet in range of the refuge point;
 	/// CheckCloseEnoughToPosition keeps its hysteresis state across calls.
 	/// </summary>
 	public override bool IsValid()
@@ -19,7 +19,7 @@ public class AI_B_Flee : AI_B_MoveToTarget
 			return false;
 		}
 
-		return CheckCloseEnoughToPosition( panicInput.refugePoint.position );
+		return ! CheckCloseEnoughToPosition( panicInput.refugePoint.position );
 	}
 
 	protected override void OnDeactivate()
